@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// fc UI.
+/// </summary>
+public class fcUI : fcUIBase {
+
+}
