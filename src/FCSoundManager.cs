@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+#if DUPLICATE_ENUM // second copy of the enum in fcProtoDefine.cs, which the callers use; left out of the build
 public enum fcE_SOUND_TYPE
 {
     // BGM
@@ -70,6 +71,7 @@ public enum fcE_SOUND_TYPE
 
     Count,
 }
+#endif
 
 /// <summary>
 /// One looping BGM source and a pool of 16 SFX sources, all added to the AudioListener's

@@ -394,7 +394,7 @@ public class fcAttackManager : fcSingleton<fcAttackManager>
 			}
 			else
 			{
-				DEBUG.LogError("[GetCardAttackType]fcCardInfo Error - " + card_info.p_item_order);
+				DEBUG.LogError("[GetCardAttackType]fcCardInfo Error - " + card_info._card_uid);
 			}
 		}
 		return GetCardAttackType(check_playing_card_list, out attack_card_list);

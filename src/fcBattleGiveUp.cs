@@ -25,7 +25,7 @@ public class fcBattleGiveUp : fcBaseState
         // The data is set before Show, so the popup opens with this surrender's _param.
         fcSingleton<fcUIManager>.Instance.GetUI<fcUI_BattleGiveUp>(fcUIBase.UIType.B_GiveUp).SetData(null, _param);
         // Input is locked until the popup's callback calls Release.
-        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.B_GiveUp, null, Release);
+        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.B_GiveUp, null, (System.Action)Release);
     }
 
     void Release()

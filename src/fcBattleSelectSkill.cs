@@ -78,7 +78,7 @@ public class fcBattleSelectSkill : fcBaseState {
 			_current_state = SelectSkillState.SkillCardWait;
 			// The system button sends an empty skill request, so pressing it passes on choosing a
 			// skill.
-			fcUIManager.Instance.Show(fcUIBase.UIType.B_Static_SystemButton, null, NoSelectSkillReq, false);
+			fcUIManager.Instance.Show(fcUIBase.UIType.B_Static_SystemButton, null, (System.Action)NoSelectSkillReq, false);
 			if(end_callback != null)
 				end_callback.Invoke();
 		});
@@ -93,7 +93,7 @@ public class fcBattleSelectSkill : fcBaseState {
 		fcUIManager.Instance.Show(fcUIBase.UIType.B_Scene_BattleSkillSelect, fcUIScene_BattleSkillSelect.SceneAppearType.Instant, () => {
 			fcGameMessageManager.Instance.SetDirectionRelease();
 			_current_state = SelectSkillState.SkillCardWait;
-			fcUIManager.Instance.Show(fcUIBase.UIType.B_Static_SystemButton, null, NoSelectSkillReq);
+			fcUIManager.Instance.Show(fcUIBase.UIType.B_Static_SystemButton, null, (System.Action)NoSelectSkillReq);
 			if (end_callback != null)
 				end_callback.Invoke();
 		});

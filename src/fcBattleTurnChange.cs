@@ -96,7 +96,7 @@ public class fcBattleTurnChange : fcBaseState {
 		fcPlayingCard enemyCard = fcCardMgr.GetInst().GetJokerCard(!isMyTurn);
 		enemyCard.p_owner_battle_uid = fcBattleManager.Instance.GetPlayer(fcBattleRoomPlayerData.PlayerSearchCondition.P2).p_battle_uid;
 		enemyCard.Move(enemy_card_slot.position, LeanTweenType.easeOutQuart, 0.8f);
-		enemyCard.ChangeCardBack();
+		enemyCard.ChangeCardBack(0.8f);
 		LeanTween.rotate(enemyCard.gameObject, enemy_card_slot.eulerAngles, 0.8f).setEase(LeanTweenType.easeOutQuart);
 
 		fcDataInfoCard my_card_info = null;
@@ -158,7 +158,7 @@ public class fcBattleTurnChange : fcBaseState {
 		fcSoundManager.Instance.PlaySFX(fcE_SOUND_TYPE.CardTurn);
 		yield return new WaitForSeconds(1f);
 
-        fcCardRankDirectionMgr.GetInst().Play(fcE_HAND_RANK_TYPE.Count);
+        fcCardRankDirectionMgr.GetInst().Play(fcE_HAND_RANK_TYPE.Count, null);
 
 		yield return new WaitForSeconds(1.2f);
 

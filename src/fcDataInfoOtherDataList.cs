@@ -1,6 +1,7 @@
 using UnityEngine;
 
 // 기타 데이타 리스트 타입
+#if DUPLICATE_ENUM // second copy of the enum in fcProtoDefine.cs, which the callers use; left out of the build
 public enum fcE_OTHER_DATA_LIST_TYPE
 {
 	None,	// 아무것도 아님
@@ -15,6 +16,7 @@ public enum fcE_OTHER_DATA_LIST_TYPE
 	// end
 	Max,
 }
+#endif
 
 /// <summary>
 /// 기타 리스트

@@ -12,7 +12,7 @@ public class fcGM_Packet_BigWheelResult : fcGameMessage
 	long					_start_gold = 0;
 	long					_start_chip = 0;
 
-	fcBigWheelManager.Rank	_win_rank = fcBigWheelManager.Rank.Not_Set;
+	fcBigWheelManager.Rank	_win_rank = fcBigWheelManager.Rank.None;
 	
 	public fcGM_Packet_BigWheelResult( fcBigWheelManager.Rank win_rank, int win_slot_index, long win_gold, long win_chip, long start_gold, long start_chip )
 	{

@@ -81,7 +81,7 @@ public class fcGM_Packet_BillingResultAck : fcGameMessage
 											// 우편함 화면 팝업하여 보여줌
 											fcSingleton<fcUIManager>.Instance.Show( fcUIBase.UIType.M_Scene_Mail );
 											// 우편함 리스트 요청
-											fcWebPacketHandler_System.WebPacket_MailBoxListReq( fcSingleton<fcPlayerInfo>.Instance.p_player_no );
+											fcWebPacketHandler_System.WebPacket_MailBoxListReq( fcSingleton<fcPlayerInfo>.Instance.p_player_no, 0 );
 										}
 										else
 										{// 닫기

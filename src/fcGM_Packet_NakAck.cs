@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class fcGM_Packet_NakAck : fcGameMessage
 {
-	fcE_NAK_TYPE _nak_type = fcE_NAK_TYPE.NONE;
+	fcE_NAK_TYPE _nak_type = fcE_NAK_TYPE.None;
 	fcE_PROCESS_NAK_TYPE _process_type = fcE_PROCESS_NAK_TYPE.ShowMessageBox;
 	int _param = 0;
 
@@ -39,7 +39,7 @@ public class fcGM_Packet_NakAck : fcGameMessage
 	public override void Update()
 	{
 		// NONE is ignored with no message.
-		if( _nak_type == fcE_NAK_TYPE.NONE ) return;
+		if( _nak_type == fcE_NAK_TYPE.None ) return;
 		else if( _nak_type == fcE_NAK_TYPE.AUTH_ACCOUNT_BANNED )
 		{
 			// 계정 차단 정보 요청
@@ -91,7 +91,7 @@ public class fcGM_Packet_NakAck : fcGameMessage
 				// an int caps this at about 3.5 minutes.
 				System.TimeSpan ts = new System.TimeSpan((long)_param);
 
-				string time = fcSingleton<fcTimer>.Instance.GetTimeString( ts );
+				string time = fcSingleton<fcTimer>.Instance.GetTimeString( ts, false );
 
 				s = s.Replace("{time}", time);
 			}

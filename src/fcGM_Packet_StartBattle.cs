@@ -52,7 +52,7 @@ public class fcGM_Packet_StartBattleAck : fcGameMessage
     {
         // Only a successful result starts a battle, and an unknown mission key stops it before any
         // state is changed.
-        if (_result == fcPacket_StartBattleAck.fcE_RESULT_TYPE.Success)
+        if (_result == fcPacket_StartBattleAck.fcE_RESULT_TYPE.SUCCEED)
         {
             fcDataInfoMission mission_param = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoMission>(_mission_key, fcE_DATAINFO_TYPE.Mission);
             if (mission_param == null)

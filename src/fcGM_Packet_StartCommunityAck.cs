@@ -23,7 +23,7 @@ public class fcGM_Packet_StartCommunityAck : fcGameMessage
     {
         // Any result other than Success is turned into a NAK message that sends the player back to
         // login.
-        if (_result == fcE_NAK_TYPE.Success)
+        if (_result == fcE_NAK_TYPE.None)
         {
             // 게임서버 을 거치지 않았을 경우
             if (_server_ip.Length > 0 && _server_port > 0)

@@ -324,11 +324,11 @@ public class fcGameText : fcSingleton<fcGameText>
         {
             if (type.Equals("id") == true)
             {
-                fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_Error_Login_ID"), null);
+                fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_Error_Login_ID"));
             }
             else if (type.Equals("nickname") == true)
             {
-                fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_NAK_PLAYER_NICKNAME_INVAILD"), null);
+                fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_NAK_PLAYER_NICKNAME_INVAILD"));
             }
             return false;
         }
@@ -339,13 +339,13 @@ public class fcGameText : fcSingleton<fcGameText>
             string message = GetText("GT_Error_Wrong_Input_Out_Range_Length");
             message = message.Replace("{value}", (2).ToString());
             message = message.Replace("{value2}", (12).ToString());
-            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, message, null);
+            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, message);
             return false;
         }
 
         if (name.Contains(" "))
         {
-            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_Error_Wrong_Input_Not_Space"), null);
+            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_Error_Wrong_Input_Not_Space"));
             return false;
         }
 
@@ -360,7 +360,7 @@ public class fcGameText : fcSingleton<fcGameText>
                 (tmp_char >= 0x5B && tmp_char <= 0x60) ||
                 (tmp_char >= 0x7B && tmp_char <= 0x7F))
             {
-                fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_Error_Wrong_Input_Not_Special_Char"), null);
+                fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, GetText("GT_Error_Wrong_Input_Not_Special_Char"));
                 return false;
             }
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using fcDefine;
+using static fcDefine;
 
 
 public class fcGlobalObject : MonoBehaviour

@@ -95,7 +95,7 @@ public class fcMainSceneRoot : fcSceneRoot
             fcSingleton<fcPlayerInfo>.Instance.p_league_info.p_is_open_upper_league = true;
 
             // 리그가 개방되었습니다.
-            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, fcSingleton<fcGameText>.Instance.GetText("GT_Open_Upper_Leauges"), null);
+            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, fcSingleton<fcGameText>.Instance.GetText("GT_Open_Upper_Leauges"));
         }
 
 

@@ -17,7 +17,7 @@ public class fcPacket_NakAck : fcPacketBase
 
 	public fcPacket_NakAck()
 	{
-		type = (uint)fcE_PACKET_TYPE_GLOBAL.NAK_ACK;
+		type = (ushort)fcE_PACKET_TYPE_GLOBAL.NAK_ACK;
 	}
 
 	protected override int _ByteToPacket(byte[] data)
@@ -47,7 +47,7 @@ public class fcPacket_AuthorizeReq : fcPacketBase
 
 	public fcPacket_AuthorizeReq()
 	{
-		type = (uint)fcE_PACKET_TYPE_GLOBAL.AUTHORIZE_REQ;
+		type = (ushort)fcE_PACKET_TYPE_GLOBAL.AUTHORIZE_REQ;
 	}
 
 	/// <summary>
@@ -77,7 +77,7 @@ public class fcPacket_KeepAliveReq : fcPacketBase
     public fcPacket_KeepAliveReq()
     {
         // Carries no body; only the header with this type is sent.
-        type = (uint)fcE_PACKET_TYPE_GLOBAL.KEEP_ALIVE_REQ;
+        type = (ushort)fcE_PACKET_TYPE_GLOBAL.KEEP_ALIVE_REQ;
     }
 }
 
@@ -86,7 +86,7 @@ public class fcPacket_KeepAliveAck : fcPacketBase
     // constructor...
     public fcPacket_KeepAliveAck()
     {
-        type = (uint)fcE_PACKET_TYPE_GLOBAL.KEEP_ALIVE_ACK;
+        type = (ushort)fcE_PACKET_TYPE_GLOBAL.KEEP_ALIVE_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -117,7 +117,7 @@ public class fcPacket_AdminCommandReq : fcPacketBase
 
     public fcPacket_AdminCommandReq()
     {
-        type = (uint)(fcE_PACKET_TYPE_GLOBAL.ADMIN_COMMAND_REQ);
+        type = (ushort)(fcE_PACKET_TYPE_GLOBAL.ADMIN_COMMAND_REQ);
     }
 
     protected override void _PacketToByte(fcByteStream stream)
@@ -187,7 +187,7 @@ public class fcPacket_StartMatchingAck : fcPacketBase
 
     public fcPacket_StartMatchingAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_MATCHING.START_MATCHING_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_MATCHING.START_MATCHING_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -214,7 +214,7 @@ public class fcPacket_MatchingTimeAck : fcPacketBase
     // constructor...
     public fcPacket_MatchingTimeAck()
     {
-        type = (uint)fcE_PACKET_TYPE_MATCHING.MATCHING_TIME_ACK;
+        type = (ushort)fcE_PACKET_TYPE_MATCHING.MATCHING_TIME_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -234,7 +234,7 @@ public class fcPacket_CancelMatchingReq : fcPacketBase
     // constructor...
     public fcPacket_CancelMatchingReq()
     {
-        type = (uint)fcE_PACKET_TYPE_MATCHING.CANCEL_MATCHING_REQ;
+        type = (ushort)fcE_PACKET_TYPE_MATCHING.CANCEL_MATCHING_REQ;
     }
 }
 
@@ -242,7 +242,7 @@ public class fcPacket_CancelMatchingAck : fcPacketBase
 {
     public fcPacket_CancelMatchingAck()
     {
-        type = (uint)fcE_PACKET_TYPE_MATCHING.CANCEL_MATCHING_ACK;
+        type = (ushort)fcE_PACKET_TYPE_MATCHING.CANCEL_MATCHING_ACK;
     }
 }
 #endregion MATCHING

@@ -9,7 +9,7 @@ public class fcPacket_JackpotGoldAck : fcPacketBase
 
     public fcPacket_JackpotGoldAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.JACKPOT_GOLD_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.JACKPOT_GOLD_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -35,7 +35,7 @@ public class fcPacket_StartCommunityAck : fcPacketBase
 
     public fcPacket_StartCommunityAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.START_COMMUNITY_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.START_COMMUNITY_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -63,7 +63,7 @@ public class fcPacket_NoticeAck : fcPacketBase
 
     public fcPacket_NoticeAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.NOTICE_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.NOTICE_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -87,7 +87,7 @@ public class fcPacket_HeraldAck : fcPacketBase
 
     public fcPacket_HeraldAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.HERALD_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.HERALD_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -117,7 +117,7 @@ public class fcPacket_BattleRequestAck : fcPacketBase
     public int nickcode;
     public fcPacket_BattleRequestAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_REQUEST_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_REQUEST_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -139,7 +139,7 @@ public class fcPacket_BattleAcceptAck : fcPacketBase
 
     public fcPacket_BattleAcceptAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_ACCEPT_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_ACCEPT_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -159,7 +159,7 @@ public class fcPacket_BattleCancelAck : fcPacketBase
 
     public fcPacket_BattleCancelAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_CANCEL_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_CANCEL_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -180,7 +180,7 @@ public class fcPacket_BillingResultAck : fcPacketBase
 
     public fcPacket_BillingResultAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.BILLING_RESULT_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.BILLING_RESULT_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -202,7 +202,7 @@ public class fcPacket_MailReceiveAck : fcPacketBase
 {
     public fcPacket_MailReceiveAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.MAIL_RECEIVE_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.MAIL_RECEIVE_ACK);
     }
 }
 
@@ -213,7 +213,7 @@ public class fcPacket_FriendRequestAck : fcPacketBase
 {
     public fcPacket_FriendRequestAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.FRIEND_REQUEST_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.FRIEND_REQUEST_ACK);
     }
 }
 
@@ -224,7 +224,7 @@ public class fcPacket_ItemRefreshAck : fcPacketBase
 {
     public fcPacket_ItemRefreshAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.ITEM_REFRESH_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.ITEM_REFRESH_ACK);
     }
 }
 
@@ -237,7 +237,7 @@ public class fcPacket_BattleEnterChangeAck : fcPacketBase
 
     public fcPacket_BattleEnterChangeAck()
     {
-        type = (uint)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_ENTER_CHANGE_ACK);
+        type = (ushort)(fcE_PACKET_TYPE_COMMUNITY.BATTLE_ENTER_CHANGE_ACK);
     }
 
     protected override int _ByteToPacket(byte[] data)

@@ -8,7 +8,7 @@ public class fcPacket_GoldAck : fcPacketBase
     
     public fcPacket_GoldAck()
     {
-        type = (uint)fcE_PACKET_TYPE_INVENTORY.GOLD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_INVENTORY.GOLD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -78,7 +78,7 @@ public class fcPacket_QuestListAck : fcPacketBase
 
     public fcPacket_QuestListAck()
     {
-        type = (uint)fcE_PACKET_TYPE_INVENTORY.QUEST_LIST_ACK;
+        type = (ushort)fcE_PACKET_TYPE_INVENTORY.QUEST_LIST_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -157,7 +157,7 @@ public class fcPacket_ItemListAck : fcPacketBase
 
     public fcPacket_ItemListAck()
     {
-        type = (uint)fcE_PACKET_TYPE_INVENTORY.ITEM_LIST_ACK;
+        type = (ushort)fcE_PACKET_TYPE_INVENTORY.ITEM_LIST_ACK;
     }
     protected override int _ByteToPacket(byte[] data)
     {

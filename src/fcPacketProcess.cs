@@ -99,7 +99,7 @@ public class fcPacket_FinishBattleReq : fcPacketBase
 
     public fcPacket_FinishBattleReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.FINISH_BATTLE_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.FINISH_BATTLE_REQ;
     }
     protected override void _PacketToByte(fcByteStream stream)
     {
@@ -113,7 +113,7 @@ public class fcPacket_FinishBattleAck : fcPacketBase
 
     public fcPacket_FinishBattleAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.FINISH_BATTLE_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.FINISH_BATTLE_ACK;
     }
     protected override int _ByteToPacket(byte[] data)
     {
@@ -141,7 +141,7 @@ public class fcPacket_BattleRoomStateAck : fcPacketBase
 
     public fcPacket_BattleRoomStateAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_ROOM_STATE_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_ROOM_STATE_ACK;
     }
     protected override int _ByteToPacket(byte[] data)
     {
@@ -166,7 +166,7 @@ public class fcPacket_BattleClientStateReq : fcPacketBase
 
     public fcPacket_BattleClientStateReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_CLIENT_STATE_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_CLIENT_STATE_REQ;
     }
 
     protected override void _PacketToByte(fcByteStream stream)
@@ -182,7 +182,7 @@ public class fcPacket_BattleRunAck : fcPacketBase
 {
     public fcPacket_BattleRunAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_RUN_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_RUN_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -202,7 +202,7 @@ public class fcPacket_StartBattleInfoEndAck : fcPacketBase
 {
     public fcPacket_StartBattleInfoEndAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.START_BATTLE_INFO_END_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.START_BATTLE_INFO_END_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -225,7 +225,7 @@ public class fcPacket_PlayerStatusAck : fcPacketBase
 
     public fcPacket_PlayerStatusAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.PLAYER_STATUS_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.PLAYER_STATUS_ACK;
     }
     protected override int _ByteToPacket(byte[] data)
     {
@@ -249,7 +249,7 @@ public class fcPacket_PlayerListAck : fcPacketBase
 
     public fcPacket_PlayerListAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.PLAYER_LIST_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.PLAYER_LIST_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -286,7 +286,7 @@ public class fcPacket_AddCardAck : fcPacketBase
     
     public fcPacket_AddCardAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.ADD_CARD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.ADD_CARD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -324,7 +324,7 @@ public class fcPacket_RemoveCardAck : fcPacketBase
     
     public fcPacket_RemoveCardAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.REMOVE_CARD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.REMOVE_CARD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -352,7 +352,7 @@ public class fcPacket_RemoveCardAllAck : fcPacketBase
     
     public fcPacket_RemoveCardAllAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.REMOVE_CARD_ALL_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.REMOVE_CARD_ALL_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -380,7 +380,7 @@ public class fcPacket_AttackAck : fcPacketBase
     
     public fcPacket_AttackAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.ATTACK_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.ATTACK_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -411,7 +411,7 @@ public class fcPacket_TurnChangeAck : fcPacketBase
 
     public fcPacket_TurnChangeAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.TURN_CHANGE_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.TURN_CHANGE_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -434,7 +434,7 @@ public class fcPacket_EndTurnReq : fcPacketBase
 
     public fcPacket_EndTurnReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.END_TURN_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.END_TURN_REQ;
     }
 
     protected override void _PacketToByte(fcByteStream stream)
@@ -455,7 +455,7 @@ public class fcPacket_ChangeStatAck : fcPacketBase
 
     public fcPacket_ChangeStatAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.CHANGE_STAT_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.CHANGE_STAT_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -480,7 +480,7 @@ public class fcPacket_TurnSkillListAck : fcPacketBase
 
     public fcPacket_TurnSkillListAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.TURN_SKILL_LIST_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.TURN_SKILL_LIST_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -505,7 +505,7 @@ public class fcPacket_SelectSkillReq : fcPacketBase
 
     public fcPacket_SelectSkillReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.SELECT_SKILL_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.SELECT_SKILL_REQ;
     }
 
     protected override void _PacketToByte(fcByteStream stream)
@@ -524,7 +524,7 @@ public class fcPacket_BattleStateConfirmReq : fcPacketBase
 
     public fcPacket_BattleStateConfirmReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_STATE_CONFIRM_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_STATE_CONFIRM_REQ;
     }
 
     protected override void _PacketToByte(fcByteStream stream)
@@ -541,7 +541,7 @@ public class fcPacket_BattleResultAck : fcPacketBase
 
     public fcPacket_BattleResultAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_RESULT_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_RESULT_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -565,7 +565,7 @@ public class fcPacket_JackpotRewardAck : fcPacketBase
 
     public fcPacket_JackpotRewardAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.JACKPOT_REWARD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.JACKPOT_REWARD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -591,7 +591,7 @@ public class fcPacket_BattleGoldAck : fcPacketBase
 
     public fcPacket_BattleGoldAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_GOLD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_GOLD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -616,7 +616,7 @@ public class fcPacket_CurrentBettingGoldAck : fcPacketBase
 
     public fcPacket_CurrentBettingGoldAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.CURRENT_BETTING_GOLD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.CURRENT_BETTING_GOLD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -638,7 +638,7 @@ public class fcPacket_BattleLogListAck : fcPacketBase
 
     public fcPacket_BattleLogListAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.BATTLE_LOG_LIST_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.BATTLE_LOG_LIST_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -668,7 +668,7 @@ public class fcPacket_GameGoldAck : fcPacketBase
 
     public fcPacket_GameGoldAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.GAME_GOLD_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.GAME_GOLD_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -690,7 +690,7 @@ public class fcPacket_TutorialCompleteReq : fcPacketBase
 {
     public fcPacket_TutorialCompleteReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.TUTORIAL_COMPLETE_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.TUTORIAL_COMPLETE_REQ;
     }
 }
 
@@ -700,7 +700,7 @@ public class fcPacket_TutorialCompleteAck : fcPacketBase
 
     public fcPacket_TutorialCompleteAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.TUTORIAL_COMPLETE_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.TUTORIAL_COMPLETE_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -723,7 +723,7 @@ public class fcPacket_SendEmoticonReq : fcPacketBase
 
     public fcPacket_SendEmoticonReq(int key)
     {
-        type	= (uint)fcE_PACKET_TYPE_BATTLE.SEND_EMTICON_REQ;
+        type	= (ushort)fcE_PACKET_TYPE_BATTLE.SEND_EMTICON_REQ;
         _key	= key;
     }
 
@@ -740,7 +740,7 @@ public class fcPacket_SendEmoticonAck : fcPacketBase
 
     public fcPacket_SendEmoticonAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.SEND_EMTICON_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.SEND_EMTICON_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -762,7 +762,7 @@ public class fcPacket_GiveUpAck : fcPacketBase
 
     public fcPacket_GiveUpAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.GIVE_UP_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.GIVE_UP_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -783,7 +783,7 @@ public class fcPacket_SetFirstPlayerAck : fcPacketBase
 
     public fcPacket_SetFirstPlayerAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.SET_FIRST_PLAYER_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.SET_FIRST_PLAYER_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)
@@ -804,7 +804,7 @@ public class fcPacket_ActiveObserveReq : fcPacketBase
 
     public fcPacket_ActiveObserveReq()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.ACTIVE_OBSERVE_REQ;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.ACTIVE_OBSERVE_REQ;
     }
 
     protected override void _PacketToByte(fcByteStream stream)
@@ -819,7 +819,7 @@ public class fcPacket_ActiveObserveAck : fcPacketBase
 
     public fcPacket_ActiveObserveAck()
     {
-        type = (uint)fcE_PACKET_TYPE_BATTLE.ACTIVE_OBSERVE_ACK;
+        type = (ushort)fcE_PACKET_TYPE_BATTLE.ACTIVE_OBSERVE_ACK;
     }
 
     protected override int _ByteToPacket(byte[] data)

@@ -136,6 +136,7 @@ public enum fcE_Battle_Wait_State
 
 public enum fcE_Billing_Refresh
 {
+    None = 0,
     Refresh = 1,
     Not_Refresh,
 }
@@ -145,6 +146,7 @@ public enum fcE_Billing_Refresh
 /// </summary>
 public enum fcE_Billing_Result
 {
+    None = 0,
     BS_SUCCESS = 1,
     BS_FAIL_BILLING,
     BS_FAIL_MAIL,
@@ -265,6 +267,7 @@ public enum fcE_ITEM_COUNT_TYPE
 /// </summary>
 public enum fcE_ITEM_KEY
 {
+    NULL = 0,
     Gold = 1,
     Carat = 2,
     Chip = 3,

@@ -83,7 +83,7 @@ public class fcRankingInfo
         // Only types from Level through PvP get an entry, so the enum values in that range must be
         // contiguous. Any other type, or any call before Init, makes the indexers throw
         // KeyNotFoundException.
-        for (fcE_RANKING_TYPE rank_type = fcE_RANKING_TYPE.Level; rank_type <= fcE_RANKING_TYPE.PvP; rank_type++)
+        for (fcE_RANKING_TYPE rank_type = fcE_RANKING_TYPE.Level; rank_type <= fcE_RANKING_TYPE.SeasonWin; rank_type++)
         {
             _last_season_ranking_save_data_dic.Add(rank_type, new fcRankingSaveData());
         }

@@ -24,7 +24,7 @@ public class fcSceneManager : fcSingleton<fcSceneManager>
         _end_callback = end_callback;
 
         // Going from the logo scene to login loads at once with no loading screen or coroutine.
-        if (_current_game_scene == fcE_GAMESCENE_TYPE.LOGO_SCENE_BEFOR_LOGIN_SCENE && targetScene == fcE_GAMESCENE_TYPE.LoginScene)
+        if (_current_game_scene == fcE_GAMESCENE_TYPE.StartScene && targetScene == fcE_GAMESCENE_TYPE.LoginScene)
         {
             InstantLoading(targetScene);
         }
@@ -35,7 +35,7 @@ public class fcSceneManager : fcSingleton<fcSceneManager>
 
             if (_current_game_scene == fcE_GAMESCENE_TYPE.MainScene)
             {
-                if (targetScene != fcE_GAMESCENE_TYPE.LOGO_SCENE_BEFOR_LOGIN_SCENE && targetScene != fcE_GAMESCENE_TYPE.LoginScene)
+                if (targetScene != fcE_GAMESCENE_TYPE.StartScene && targetScene != fcE_GAMESCENE_TYPE.LoginScene)
                 {
                     // Leaving the lobby for anything but logo or login declines any pending friend
                     // battle invite.
@@ -158,7 +158,7 @@ public class fcSceneManager : fcSingleton<fcSceneManager>
         // 로그인 씬에서 넘어올때 - 타이틀 끄고, 로비씬 도중 로딩, BGM 켬.
         else if (_current_game_scene == fcE_GAMESCENE_TYPE.LoginScene)
         {
-            if (targetScene == fcE_GAMESCENE_TYPE.LOGO_SCENE_BEFOR_LOGIN_SCENE)
+            if (targetScene == fcE_GAMESCENE_TYPE.StartScene)
             {
                 UnityEngine.SceneManagement.SceneManager.LoadScene(0);
 

@@ -112,7 +112,7 @@ public class fcUIGridItem_Emoticon : fcUISimpleBaseGridItem
         {
             _remain_time_label.text
                 = fcSingleton<fcGameText>.Instance.GetText("GT_Remain_Time").Replace("{time}"
-                    , fcSingleton<fcTimer>.Instance.GetTimeString(fcSingleton<fcTimer>.Instance.MakeTime(item.p_expire_time) - fcSingleton<fcTimer>.Instance.Now()));
+                    , fcSingleton<fcTimer>.Instance.GetTimeString(fcSingleton<fcTimer>.Instance.MakeTime(item.p_expire_time) - fcSingleton<fcTimer>.Instance.Now(), false));
 
             if(_remain_time_label.gameObject.activeInHierarchy == false)
                 _remain_time_label.gameObject.SetActive(true);

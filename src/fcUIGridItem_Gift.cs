@@ -57,7 +57,7 @@ public class fcUIGridItem_Gift : fcUISimpleBaseGridItem
             InitItem();
 
         _item_icon.Show();
-        _item_icon.SetRewardInfo(new fcItem(_mail._item_key, _mail._item_count));
+        _item_icon.SetRewardInfo(new fcItem(_mail._item_key, _mail._item_count, 0));
         _grid_icon.Reposition();
     }
 
@@ -98,6 +98,6 @@ public class fcUIGridItem_Gift : fcUISimpleBaseGridItem
         // The text is rebuilt every frame so the countdown stays current while visible.
         if(_date_label.gameObject.activeInHierarchy == true)
             _date_label.text 
-                = fcSingleton<fcGameText>.Instance.GetText("GT_Remain_Time").Replace("{time}", ": " + fcSingleton<fcTimer>.Instance.GetTimeString(GetExpireTime()));
+                = fcSingleton<fcGameText>.Instance.GetText("GT_Remain_Time").Replace("{time}", ": " + fcSingleton<fcTimer>.Instance.GetTimeString(GetExpireTime(), false));
     }
 }

@@ -156,7 +156,7 @@ public class fcUIGridItem_League : fcUISimpleBaseGridItem {
 
         _reward_obj.SetActive(false);
 
-        if (_casino_data._type == fcE_CASINO_TYPE.SIMPLE) {
+        if (_casino_data._type == fcE_Casino_Type.BigWheel) {
             _bg_texture.mainTexture = fcSingleton<fcResourceManager>.Instance.Load<Texture>(fcResourceManager.ResourceFolderType.League, "UIBG_06");
             _black_texture.enabled = true;
             _black_texture.mainTexture = _bg_texture.mainTexture;
@@ -205,7 +205,7 @@ public class fcUIGridItem_League : fcUISimpleBaseGridItem {
             reserve.SetParam(_league_data.p_raw_mission, true, 0UL, false);
             reserve.Excute();
         }
-        else if (_casino_data._type == fcE_CASINO_TYPE.SIMPLE) {
+        else if (_casino_data._type == fcE_Casino_Type.BigWheel) {
             fcMsgBox.Show(fcMsgBox.MBType.YES_NO, fcSingleton<fcGameText>.Instance.GetText("GT_BigWheel_Enter_Ask"), (fcMsgBox.MBResult result) => {
                 if (result == fcMsgBox.MBResult.YES) {
                     fcSingleton<fcBigWheelManager>.Instance.EnterGame();
@@ -218,7 +218,7 @@ public class fcUIGridItem_League : fcUISimpleBaseGridItem {
     private IEnumerator PlayEffect() {
         // Skipped when the effect is already playing, the gold check fails, or the casino tile is
         // not SIMPLE.
-        if (_effect_particles[0].isPlaying || (_league_data != null && !_league_data.p_raw_mission.CheckEnterGold(fcSingleton<fcPlayerInfo>.Instance.p_player.p_gold)) || (_casino_data != null && _casino_data._type != fcE_CASINO_TYPE.SIMPLE)) {
+        if (_effect_particles[0].isPlaying || (_league_data != null && !_league_data.p_raw_mission.CheckEnterGold(fcSingleton<fcPlayerInfo>.Instance.p_player.p_gold)) || (_casino_data != null && _casino_data._type != fcE_Casino_Type.BigWheel)) {
             yield break;
         }
 
@@ -253,7 +253,7 @@ public class fcUIGridItem_League : fcUISimpleBaseGridItem {
                 return;
             }
         }
-        if (_casino_data != null && _casino_data._type != fcE_CASINO_TYPE.SIMPLE) {
+        if (_casino_data != null && _casino_data._type != fcE_Casino_Type.BigWheel) {
             return;
         }
         Vector3 normalized_center_diff = _center.GetLocalOffset_FromCenter(cached_tr);

@@ -122,7 +122,7 @@ public class fcUIGridItem_PlayerIcon : fcUISimpleBaseGridItem
             if(item != null)
             {
                 _remain_time_label.text = fcGameText.Instance.GetText("GT_Remain_Time")
-                    .Replace("{time}", fcTimer.Instance.GetTimeString(fcTimer.Instance.MakeTime(item.p_expire_time, true) - fcTimer.Instance.Now()));
+                    .Replace("{time}", fcTimer.Instance.GetTimeString(fcTimer.Instance.MakeTime(item.p_expire_time, true) - fcTimer.Instance.Now(), false));
 
                 if(!_remain_time_label.gameObject.activeInHierarchy)
                     _remain_time_label.gameObject.SetActive(true);

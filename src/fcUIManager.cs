@@ -50,7 +50,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
     public void AddUI(fcUIBase ui, bool is_root_ui = false)
     {
         // 씬이 존재 하지 않으면 Return
-        if (ui.GetUIType() == fcUIBase.UIType.None)
+        if (ui.GetUIType() == fcUIBase.UIType.Not_Set)
             return;
         
         // 해당 UI의 component를 가져 오는 부분
@@ -85,7 +85,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
      */
     public void Show(fcUIBase.UIType ui_type, System.Enum state = null, object set_data = null, bool is_power_show = false)
     {
-        if (ui_type == fcUIBase.UIType.None)
+        if (ui_type == fcUIBase.UIType.Not_Set)
             return;
 
         // current_ui_table에 ui가 없으면 return
@@ -304,7 +304,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 
         // [튜토리얼 완료]
         if (!fcSingleton<fcPlayerInfo>.Instance.p_tutorial_complete)
-            if (fcSingleton<fcSceneManager>.Instance.p_current_game_scene != fcE_GAMESCENE_TYPE.None && fcSingleton<fcSceneManager>.Instance.p_current_game_scene != fcE_GAMESCENE_TYPE.LoginScene)
+            if (fcSingleton<fcSceneManager>.Instance.p_current_game_scene != fcE_GAMESCENE_TYPE.StartScene && fcSingleton<fcSceneManager>.Instance.p_current_game_scene != fcE_GAMESCENE_TYPE.LoginScene)
                 return;
 
         // Any open message box takes the key; all boxes are closed and nothing else happens this
@@ -359,7 +359,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
             {
                 // 로드스크린 시작 Scene Type이 None이면 종료, 타이틀에서 종료
                 // [튜토리얼 완료]
-                if (fcSingleton<fcSceneManager>.Instance.p_current_game_scene == fcE_GAMESCENE_TYPE.None || fcSingleton<fcSceneManager>.Instance.p_current_game_scene == fcE_GAMESCENE_TYPE.LoginScene || _current_run_ui_scene.GetUIType() == fcUIBase.UIType.M_Scene_Lobby)
+                if (fcSingleton<fcSceneManager>.Instance.p_current_game_scene == fcE_GAMESCENE_TYPE.StartScene || fcSingleton<fcSceneManager>.Instance.p_current_game_scene == fcE_GAMESCENE_TYPE.LoginScene || _current_run_ui_scene.GetUIType() == fcUIBase.UIType.M_Scene_Lobby)
                     fcMsgBox.Show(fcMsgBox.MBType.YES_NO, fcSingleton<fcGameText>.Instance.GetText("GT_Quit"), (fcMsgBox.MBResult result) =>
                     {
                         if (result == fcMsgBox.MBResult.YES)

@@ -88,7 +88,7 @@ public class fcUIPopup_Emoticon : fcUIPopup
                     // No axis restriction, so the icon can be dragged freely between slots.
                     dragDropItem.restriction = UIDragDropItem.Restriction.None;
                     dragDropItem.p_item_type = fcE_ITEM_TYPE.Emoticon;
-                    dragDropItem.SetContainer(dragDropContainers[i]);
+                    dragDropItem.SetContainer(dragDropContainers[i], true);
                     dragDropItem.SetEndAction(emo.Handler_DragDropEnd_Icon);
                 }
             }

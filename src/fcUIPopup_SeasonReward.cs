@@ -100,7 +100,7 @@ public class fcUIPopup_SeasonReward : fcUIPopup {
             _prev_season_btn.gameObject.SetActive(true);
             // 노티가 없을 경우만 생성 해준다
             if( noti == null )  {
-                fcUIPool.GetInst().GetUI<fcUI_Notification>(_prev_season_btn.transform, 5).SetPos(new Vector3(29, 59, 0));
+                fcUIPool.GetInst().GetUI<fcUI_Notification>(_prev_season_btn.transform, 5).SetLocalPosition(new Vector3(29, 59, 0));
             }
         } else {
             // 노티가 있을 경우 리턴해 준다

@@ -323,7 +323,7 @@ public class fcUIPopup_SlotMachine : fcUIPopup
 		{
 			if (fcAdManager.Instance.IsLoadedRewardAd() && !_playing_check_close_ad_coroutine)
 			{
-				fcAdManager.Instance.ShowRewardAd();
+				fcAdManager.Instance.ShowRewardAd(null);
 				StartCoroutine(CheckClosedAd());
 			}
 			else

@@ -88,7 +88,7 @@ public class fcUIPopup_Vault : fcUIPopup
 						if (result == fcMsgBox.MBResult.YES)
 							Handler_Btn_Close();
 					}
-					, autoCloseType : fcMsgBox.fcE_Close_Type.Auto
+					, close_type : fcMsgBox.fcE_Close_Type.Auto
 				);
 			}
 			else

@@ -213,7 +213,7 @@ public class fcUIScene_BattleWin : fcUIScene {
 		_gold_safe.gameObject.SetActive(false);
 
 		_rankup_direction_go.gameObject.SetActive(false);
-		fcSingleton<fcUIManager>.Instance.Hide(fcUIBase.UIType.B_Static_GetJackpot, null, null);
+		fcSingleton<fcUIManager>.Instance.Hide(fcUIBase.UIType.B_Static_GetJackpot);
 
 		// The player number is passed twice, once as requester and once as target. RenderResult is
 		// the callback and gets the new rank and the new grade score.
@@ -706,7 +706,7 @@ public class fcUIScene_BattleWin : fcUIScene {
 					fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.B_Static_GetJackpot, null, param);
 				});
 			} else {
-				fcSingleton<fcUIManager>.Instance.Hide(fcUIBase.UIType.B_Static_GetJackpot, null, null);
+				fcSingleton<fcUIManager>.Instance.Hide(fcUIBase.UIType.B_Static_GetJackpot);
 			}
 		}
 	}

@@ -212,7 +212,7 @@ public class fcUIScene_BigWheelMain : fcUIScene
         // Starting with no chips bet shows a notice and sends no request.
         if (bet_total <= 0)
         {
-            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, fcSingleton<fcGameText>.Instance.GetText("GT_BigWheel_NoticeNoBetting"), null);
+            fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, fcSingleton<fcGameText>.Instance.GetText("GT_BigWheel_NoticeNoBetting"));
             return;
         }
 
@@ -372,7 +372,7 @@ public class fcUIScene_BigWheelMain : fcUIScene
 
     void Handler_Btn_Vault()
     {
-        fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, fcSingleton<fcGameText>.Instance.GetText("GT_Safe_Desc"), null);
+        fcMsgBox.Show(fcMsgBox.MBType.OK_ONLY, fcSingleton<fcGameText>.Instance.GetText("GT_Safe_Desc"));
     }
     #endregion
 

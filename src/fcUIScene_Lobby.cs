@@ -246,7 +246,7 @@ public class fcUIScene_Lobby : fcUIScene
 			_achieve_noti_parent_transform.GetComponentInChildren<fcUI_Notification>() == null)
 		{
 			fcUI_Notification noti		= fcUIPool.GetInst().GetUI<fcUI_Notification>(_achieve_noti_parent_transform, 5);
-			noti.SetPos(new Vector3(29f, -22f));
+			noti.SetLocalPosition(new Vector3(29f, -22f));
 		}
 	}
 	
@@ -256,7 +256,7 @@ public class fcUIScene_Lobby : fcUIScene
 			_friends_noti_parent_transform.GetComponentInChildren<fcUI_Notification>() == null)
 		{
 			fcUI_Notification noti		= fcUIPool.GetInst().GetUI<fcUI_Notification>(_friends_noti_parent_transform, 5);
-			noti.SetPos(new Vector3(29f, -22f));
+			noti.SetLocalPosition(new Vector3(29f, -22f));
 		}
 	}
 	
@@ -266,7 +266,7 @@ public class fcUIScene_Lobby : fcUIScene
 			_mail_noti_parent_transform.GetComponentInChildren<fcUI_Notification>() == null)
 		{
 			fcUI_Notification noti		= fcUIPool.GetInst().GetUI<fcUI_Notification>(_mail_noti_parent_transform, 5);
-			noti.SetPos(new Vector3(29f, -22f));
+			noti.SetLocalPosition(new Vector3(29f, -22f));
 		}
 	}
 	#endregion
@@ -350,11 +350,11 @@ public class fcUIScene_Lobby : fcUIScene
 						{
 							fcWebPacketHandler_System.WebPacket_SupportGoldReq(fcSingleton<fcPlayerInfo>.Instance.p_player_no);
 						}
-						, autoCloseType : fcMsgBox.fcE_Close_Type.Auto);
+						, close_type : fcMsgBox.fcE_Close_Type.Auto);
 					}
 				}
 			}
-			, autoCloseType : fcMsgBox.fcE_Close_Type.Auto);
+			, close_type : fcMsgBox.fcE_Close_Type.Auto);
 		}
 		else
 		{

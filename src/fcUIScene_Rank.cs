@@ -392,7 +392,7 @@ public class fcUIScene_Rank : fcUIScene
 
         foreach (var it in quest_list)
         {
-            if (it.GetState() == fcE_QUEST_STATE.Complete)
+            if (it.GetState() == fcQuest.QuestState.Achievement)
                 return true;
         }
         return false;
@@ -412,7 +412,7 @@ public class fcUIScene_Rank : fcUIScene
                 // created and it is returned to the same pool index 5.
                 noti_ui = fcUIPool.GetInst().GetUI<fcUI_Notification>(_season_reward_btn_noti_parent_widget.transform, 5);
                 noti_ui.SetWidgetDepth(_season_reward_btn_noti_parent_widget);
-                noti_ui.SetPos(new Vector3(110.0f, 30.0f, 0.0f));
+                noti_ui.SetLocalPosition(new Vector3(110.0f, 30.0f, 0.0f));
             }
         }
         else

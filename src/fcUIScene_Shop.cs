@@ -154,7 +154,7 @@ public class fcUIScene_Shop : fcUIScene
             _shop_tab_scrollView.ResetPosition();
             fcShopInfo.Instance.SetShowingGroupKey(fcE_Shop_Identifier.None);
         }
-        else if (_set_identifier < fcE_Shop_Identifier.MINIMUM)
+        else if (_set_identifier < fcE_Shop_Identifier.Membership)
         {
             fcShopInfo.Instance.SetShowingGroupKey(_set_identifier);
         }
@@ -165,7 +165,7 @@ public class fcUIScene_Shop : fcUIScene
             fcShopInfo.Instance.SetShowingGroupKey(fcE_Shop_Identifier.None);
 
             // SpecialOffer
-            if (_set_identifier > fcE_Shop_Identifier.MINIMUM)
+            if (_set_identifier > fcE_Shop_Identifier.Membership)
             {
                 Vector3 size = Vector3.zero;
 
@@ -315,7 +315,7 @@ public class fcUIScene_Shop : fcUIScene
             // Remaining time is the membership item's expiry minus the current time. With no such
             // item the label is blank.
             TimeSpan ts = fcSingleton<fcTimer>.Instance.MakeTime(item.p_expire_time) - fcSingleton<fcTimer>.Instance.Now();
-            _membership_product_remain_time_label.text = fcSingleton<fcGameText>.Instance.GetText("GT_Remain_Time", true).Replace("{time}", fcSingleton<fcTimer>.Instance.GetTimeString(ts));
+            _membership_product_remain_time_label.text = fcSingleton<fcGameText>.Instance.GetText("GT_Remain_Time", true).Replace("{time}", fcSingleton<fcTimer>.Instance.GetTimeString(ts, false));
         }
 
         // 광고 쿨타임중이면 여기서 시간 체크 업데이트
@@ -350,7 +350,7 @@ public class fcUIScene_Shop : fcUIScene
         // 광고 시간 체크
         if (fcSingleton<fcPlayerInfo>.Instance.p_ad_reward_info.IsCanGetReward())
         {
-            fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Popup_SlotMachine, isShowEffect: true);
+            fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Popup_SlotMachine);
         }
         else
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Item for fcUIComplexScrollView; GetItemSize must return the real size, because the default
 /// Rect.zero gives the item no height.
 /// </summary>
-public class fcUISimpleBaseGridItem : UIDragScrollView
+public class fcUISimpleBaseGridItem : fcUIBase
 {
     private Vector3 _default_scale = Vector3.zero;
 
@@ -16,6 +16,10 @@ public class fcUISimpleBaseGridItem : UIDragScrollView
     {
         // The original scale is recorded once here; the pop effect below always grows back to it.
         _default_scale = transform.localScale;
+    }
+
+    protected virtual void OnPress(bool pressed)
+    {
     }
 
     public virtual Rect GetItemSize()

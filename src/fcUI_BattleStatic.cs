@@ -89,7 +89,7 @@ public class fcUI_BattleStatic : fcUI
 	public void Handler_Btn_Exit()
 	{
 		// Exiting is ignored before the room reaches Begin.
-		if (fcBattleStateHandler.GetInst().GetBattleRoomState() < fcE_BATTLEROOM_STATE.Begin)
+		if (fcBattleStateHandler.GetInst().GetBattleRoomState() < fcE_BATTLEROOM_STATE.GameStart)
 			return;
 		
 		// 관전 중 나가기

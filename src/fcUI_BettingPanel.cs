@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using fcDefine;
+using static fcDefine;
 
 
 /// <summary>

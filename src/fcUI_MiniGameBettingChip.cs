@@ -1,5 +1,5 @@
 using UnityEngine;
-using fcDefine;
+using static fcDefine;
 
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using fcDefine;
+using static fcDefine;
 
 
 /// <summary>

@@ -258,7 +258,7 @@ public class fcUI_SkillIcon : fcUI
         }
       );
     }
-    else if( _skill_data.GetExcuteMaterialCardType() != fcE_CARD_TYPE.None )
+    else if( _skill_data.GetExcuteMaterialCardType() != fcE_SKILL_MATERIAL_CARD.None )
     {
       //성당,3절.
       fcBattleSelectSkill state = (fcBattleSelectSkill)fcBattleStateHandler.GetInst().GetCurrentState();

@@ -133,7 +133,7 @@ public class new_fcUI_MainStatic : fcUI
     }
     void Handler_Btn_Profile()
     {
-        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Profile, isShowEffect: true);
+        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Profile);
         fcWebPacketHandler_System.WebPacket_ShowUserInfoReq(fcSingleton<fcPlayerInfo>.Instance.p_player_no, fcSingleton<fcPlayerInfo>.Instance.p_player_no);
     }
     /// <summary>
@@ -142,17 +142,17 @@ public class new_fcUI_MainStatic : fcUI
     /// </summary>
     void Handler_Btn_Gold()
     {
-        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Shop, fcSingleton<fcDataManager>.Instance.p_other_data.GetShopIdentifierInfo("M_Static_Gold"), isShowEffect: false);
+        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Shop, fcSingleton<fcDataManager>.Instance.p_other_data.GetShopIdentifierInfo("M_Static_Gold"));
     }
 
     void Handler_Btn_Chip()
     {
-        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Shop, fcSingleton<fcDataManager>.Instance.p_other_data.GetShopIdentifierInfo("M_Static_Chip"), isShowEffect: false);
+        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Shop, fcSingleton<fcDataManager>.Instance.p_other_data.GetShopIdentifierInfo("M_Static_Chip"));
     }
 
     void Handler_Btn_Carat()
     {
-        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Shop, fcSingleton<fcDataManager>.Instance.p_other_data.GetShopIdentifierInfo("M_Static_Carat"), isShowEffect: false);
+        fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Shop, fcSingleton<fcDataManager>.Instance.p_other_data.GetShopIdentifierInfo("M_Static_Carat"));
     }
 
     void Handler_Btn_Option()
@@ -161,11 +161,11 @@ public class new_fcUI_MainStatic : fcUI
         // and in a scene it returns to the lobby, matching the home sprite.
         if (_go_user_profile.gameObject.activeInHierarchy)
         {
-            fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Option, isShowEffect: false);
+            fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Option);
         }
         else
         {
-            fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Lobby, isShowEffect: false);
+            fcSingleton<fcUIManager>.Instance.Show(fcUIBase.UIType.M_Scene_Lobby);
         }
     }
 }
