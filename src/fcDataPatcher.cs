@@ -12,7 +12,7 @@ public class fcDataPatcher : fcSingleton<fcDataPatcher>
 #if UNITY_EDITOR
     public readonly string _version_url = @"http://cdn.game-cdn.example/CustomPoker/";
 #else
-	public readonly string _version_url = "http://cdn.game-cdn.example/CustomPoker/";
+	public readonly string _version_url = Environment.GetEnvironmentVariable("GAME_VERSION_URL") ?? "http://cdn.game-cdn.example/CustomPoker/";
 #endif
 
     private System.Text.StringBuilder _str_builder = new System.Text.StringBuilder();

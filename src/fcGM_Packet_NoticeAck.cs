@@ -19,6 +19,6 @@ public class fcGM_Packet_NoticeAck : fcGameMessage
     /// </summary>
     public override void Update()
     {
-        fcUI_GlobalNotice.Instance.Show(null, _notice_message, false);
+        fcUI_GlobalNotice.GetInst().Show(null, _notice_message, false);
     }
 }

@@ -159,9 +159,9 @@ public class fcUIScene_Friends : fcUIScene {
                 // Online friends go before offline ones. The comparer returns 0 when both are
                 // online or both are offline, so this sort only separates the two groups.
                 friend_list.Sort((x, y) => {
-                    if (x._connect_state != fcFriendData.fcE_Connect.Offline && y._connect_state == fcFriendData.fcE_Connect.Offline) {
+                    if (x._connect_state != fcFriendData.fcE_Connect_State.Disconnect && y._connect_state == fcFriendData.fcE_Connect_State.Disconnect) {
                         return -1;
-                    } else if (x._connect_state == fcFriendData.fcE_Connect.Offline && y._connect_state != fcFriendData.fcE_Connect.Offline){
+                    } else if (x._connect_state == fcFriendData.fcE_Connect_State.Disconnect && y._connect_state != fcFriendData.fcE_Connect_State.Disconnect){
                         return 1;
                     }
                     return 0;

@@ -326,7 +326,7 @@ public class fcUIScene_Shop : fcUIScene
         {
             if (_ad_reward_noti == null)
             {
-                _ad_reward_noti = fcUIPool.GetInst().GetUI<fcUI_Notification>(_ad_reward_trans, fcE_UIPoolType.UI_Notification);
+                _ad_reward_noti = fcUIPool.GetInst().GetUI<fcUI_Notification>(_ad_reward_trans, (int)fcE_UIPoolType.UI_Notification);
                 _ad_reward_noti.SetLocalPosition(new Vector3(221.5f, 62.5f, 0f));
             }
         }
@@ -334,7 +334,7 @@ public class fcUIScene_Shop : fcUIScene
         {
             if (_ad_reward_noti != null)
             {
-                fcUIPool.GetInst().ReturnUI(_ad_reward_noti, fcE_UIPoolType.UI_Notification);
+                fcUIPool.GetInst().ReturnUI(_ad_reward_noti, (int)fcE_UIPoolType.UI_Notification);
                 _ad_reward_noti = null;
             }
         }

@@ -1,0 +1,297 @@
+// Stand-in for the game's servers: profile, friends, friend battle and ranking paths, answering
+// from World's state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+	public static partial class Api
+	{
+		static void RegisterSocial()
+		{
+			var K = WebServer.Kind.Player;
+			WebServer.Add("player/view/select", K, ViewSelect);
+			WebServer.Add("player/icon/change", K, r => ChangeOwned(r, "playericon", v => r.P.Icon = v));
+			WebServer.Add("player/cardimage/change", K, r => ChangeOwned(r, "cardimage", v => r.P.CardImage = v));
+			WebServer.Add("player/nation/change", K, NationChange);
+			WebServer.Add("player/emoticon/change", K, EmoticonChange);
+			WebServer.Add("player/nickname/change", K, NicknameChange);
+			WebServer.Add("player/score/reset", K, ScoreReset);
+			WebServer.Add("player/battle/result", K, BattleResult);
+			WebServer.Add("player/friend/search", K, FriendSearch);
+			WebServer.Add("player/friend/request", K, FriendRequest);
+			WebServer.Add("player/friend/request/accept", K, FriendAccept);
+			WebServer.Add("player/friend/request/cancel", K, r => FriendDrop(r, false));
+			WebServer.Add("player/friend/request/reject", K, r => FriendDrop(r, true));
+			WebServer.Add("player/friend/delete", K, FriendDelete);
+			WebServer.Add("player/friend/list", K, FriendList);
+			WebServer.Add("player/friend/list/ack", K, r => RequestList(r, "friendacklist", r.P.SentRequests));
+			WebServer.Add("player/friend/list/req", K, r => RequestList(r, "friendreqlist", World.Players.Values.Where(x => x.SentRequests.ContainsKey(r.P.No)).ToDictionary(x => x.No, x => x.SentRequests[r.P.No])));
+			WebServer.Add("player/battle/friend/request", K, BattleFriendRequest);
+			WebServer.Add("player/battle/friend/accept", K, BattleFriendAccept);
+			WebServer.Add("player/battle/friend/cancel", K, BattleFriendCancel);
+			K = WebServer.Kind.Rank;
+			WebServer.Add("player/ranking/select", K, RankingSelect);
+			WebServer.Add("player/ranking/list", K, RankingList);
+			WebServer.Add("player/ranking/select/realtime", K, RankingRealtime);
+		}
+
+		static Player Other(Req r, string key)
+		{
+			Player o;
+			if (!World.Players.TryGetValue(r.U(key), out o) || o.Nick.Length == 0) throw new ApiError(Nak.PLAYER_NOT_FOUND);
+			return o;
+		}
+
+		// ---- profile ----
+		static string FriendState(Player me, Player o)
+		{
+			if (me.Friends.Contains(o.No)) return "Friend";
+			if (me.SentRequests.ContainsKey(o.No)) return "Send_Request";
+			if (o.SentRequests.ContainsKey(me.No)) return "Accept_Waiting";
+			return "No_Friend";
+		}
+
+		static JsonArray ScoreJson(Player p)
+		{
+			JsonArray a = new JsonArray();
+			foreach (var s in p.Score) a.Add(new JsonObject { ["gamemode"] = s.Key, ["win"] = s.Value[0], ["lose"] = s.Value[1] });
+			return a;
+		}
+
+		static JsonObject ViewSelect(Req r)
+		{
+			Player o = Other(r, "targetplayerno");
+			JsonObject d = World.BaseJson(o);
+			d["friendstat"] = FriendState(r.P, o);
+			d["score"] = ScoreJson(o);
+			JsonArray rs = new JsonArray();
+			foreach (int t in new[] { 1, 2, 3 }) rs.Add(new JsonObject { ["ranktype"] = t, ["score"] = World.RankScore(o, t) });
+			d["rankingscore"] = rs;
+			return d;
+		}
+
+		// icon / card image: only an owned item
+		static JsonObject ChangeOwned(Req r, string key, Action<int> set)
+		{
+			int v = r.I(key);
+			if (r.P.Count(v) <= 0) throw new ApiError(Nak.ITEM_NOT_EXISTS);
+			set(v);
+			return new JsonObject { [key] = v };
+		}
+
+		static JsonObject NationChange(Req r)
+		{
+			int v = r.I("nation");
+			if (Data.Row("Country", v) == null) throw new ApiError(Nak.API_ARGS_MISMATCH);
+			r.P.Nation = v;
+			return new JsonObject { ["nation"] = v };
+		}
+
+		static JsonObject EmoticonChange(Req r)
+		{
+			int[] slots = new int[4];
+			for (int i = 0; i < 4; i++)
+			{
+				slots[i] = r.I("slot" + (i + 1));
+				if (slots[i] != 0 && r.P.Count(slots[i]) <= 0) throw new ApiError(Nak.ITEM_NOT_EXISTS);
+			}
+			r.P.Emoticon = slots;
+			return new JsonObject { ["emoticon"] = EmoticonJson(r.P) };
+		}
+
+		// pays with the ticket item (freebuy) or NickNameChangeCost gold
+		static void PayTicketOrGold(Req r, int ticket_key, string cost_type, int cost_no)
+		{
+			if (r.B("freebuy")) Take(r.P, ticket_key, 1);
+			else Take(r.P, World.GOLD, Data.OtherInt(cost_type, cost_no, 0));
+		}
+
+		static JsonObject NicknameChange(Req r)
+		{
+			string nick = r.S("nickname").Trim();
+			CheckNickname(nick);
+			PayTicketOrGold(r, Data.OtherInt("NicknameTicketItemKey", 36, 201), "NickNameChangeCost", 15);
+			r.P.Nick = nick;
+			return new JsonObject { ["nickname"] = nick, ["nickcode"] = r.P.NickCode, ["items"] = World.ItemsJson(r.P) };
+		}
+
+		static JsonObject ScoreReset(Req r)
+		{
+			PayTicketOrGold(r, Data.OtherInt("RecordTicketItemKey", 37, 301), "ScoreResetCost", 32);
+			r.P.Score.Clear();
+			return new JsonObject { ["score"] = ScoreJson(r.P), ["items"] = World.ItemsJson(r.P) };
+		}
+
+		static JsonObject BattleResult(Req r)
+		{
+			Player o = Other(r, "targetplayerno");
+			int mode = r.I("gamemode"), max = Data.OtherInt("MaxDisplayRecentGameResult", 13, 20);
+			JsonArray a = new JsonArray();
+			foreach (Record rec in o.Records.Where(x => mode == 0 || x.Mode == mode).OrderByDescending(x => x.EndTime).Take(max > 0 ? max : 20))
+			{
+				Player op;
+				World.Players.TryGetValue(rec.Opponent, out op);
+				a.Add(new JsonObject { ["opponentno"] = rec.Opponent, ["opponentnick"] = op != null ? op.Nick : string.Empty, ["opponentnickcode"] = op != null ? op.NickCode : 0, ["is_win"] = rec.Win, ["gold"] = rec.Gold, ["battleendtime"] = rec.EndTime });
+			}
+			return new JsonObject { ["battleresult"] = a };
+		}
+
+		// ---- friends ----
+		// fcFriendData.fcE_Connect_State: 0 Disconnect, 1 Lobby, 2 Game, 3 Observer
+		static int ConnectState(Player p)
+		{
+			if (BattleServer.IsInRoom(p.No)) return 2;
+			return CommunityServer.IsOnline(p.No) ? 1 : 0;
+		}
+
+		static JsonObject FriendSearch(Req r)
+		{
+			string s = r.S("searchnick").Trim();
+			if (s.Length == 0) throw new ApiError(Nak.FRIEND_SEARCH_FAIL);
+			int max = Data.OtherInt("FriendSearchLimitCount", 20, 20);
+			JsonArray a = new JsonArray();
+			foreach (Player o in World.Players.Values.Where(x => x != r.P && x.Nick.IndexOf(s, StringComparison.OrdinalIgnoreCase) >= 0).Take(max > 0 ? max : 20))
+				a.Add(World.BaseJson(o));
+			return new JsonObject { ["searchlist"] = a };
+		}
+
+		static JsonObject FriendRequest(Req r)
+		{
+			Player o = Other(r, "friendno");
+			if (o == r.P) throw new ApiError(Nak.FRIEND_CANNOT_ADD_MYSELF);
+			if (r.P.Friends.Contains(o.No)) throw new ApiError(Nak.FRIEND_STATUS_FRIEND);
+			if (r.P.SentRequests.ContainsKey(o.No)) throw new ApiError(Nak.FRIEND_ALREADY_REQ);
+			if (o.SentRequests.ContainsKey(r.P.No)) throw new ApiError(Nak.FRIEND_ALREADY_ACK);
+			int max = Data.OtherInt("MaxFriendRequestCount", 19, 30);
+			if (max > 0 && r.P.SentRequests.Count >= max) throw new ApiError(Nak.FRIEND_MAX_COUNT_REACHED);
+			r.P.SentRequests[o.No] = r.Now;
+			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.FRIEND_REQUEST_ACK));
+			return new JsonObject { ["result"] = true };
+		}
+
+		static JsonObject FriendAccept(Req r)
+		{
+			Player o = Other(r, "friendno");
+			if (!o.SentRequests.ContainsKey(r.P.No)) throw new ApiError(Nak.FRIEND_STATUS_NOT_FRIEND);
+			int max = Data.OtherInt("MaxFriendCount", 18, 50);
+			if (max > 0 && r.P.Friends.Count >= max) throw new ApiError(Nak.FRIEND_MAX_COUNT_REACHED);
+			World.MakeFriends(r.P, o);
+			return new JsonObject { ["result"] = true };
+		}
+
+		// cancel a sent request, or reject a received one
+		static JsonObject FriendDrop(Req r, bool reject)
+		{
+			Player o = Other(r, "friendno");
+			bool removed = reject ? o.SentRequests.Remove(r.P.No) : r.P.SentRequests.Remove(o.No);
+			if (!removed) throw new ApiError(Nak.FRIEND_STATUS_NOT_FRIEND);
+			return new JsonObject { ["result"] = true };
+		}
+
+		static JsonObject FriendDelete(Req r)
+		{
+			Player o = Other(r, "friendno");
+			if (!r.P.Friends.Remove(o.No)) throw new ApiError(Nak.FRIEND_STATUS_NOT_FRIEND);
+			o.Friends.Remove(r.P.No);
+			return new JsonObject { ["result"] = true };
+		}
+
+		static JsonObject FriendList(Req r)
+		{
+			JsonArray a = new JsonArray();
+			foreach (ulong no in r.P.Friends)
+			{
+				Player o = World.Players[no];
+				JsonObject f = World.BaseJson(o);
+				f["allowobserve"] = o.AllowObserve;
+				f["updatetime"] = r.P.FriendTimes.TryGetValue(no, out long t) ? t : 0;
+				f["stat"] = ConnectState(o);
+				a.Add(f);
+			}
+			return new JsonObject { ["friendlist"] = a };
+		}
+
+		static JsonObject RequestList(Req r, string name, Dictionary<ulong, long> requests)
+		{
+			JsonArray a = new JsonArray();
+			foreach (var kv in requests)
+			{
+				JsonObject f = World.BaseJson(World.Players[kv.Key]);
+				f["updatetime"] = kv.Value;
+				a.Add(f);
+			}
+			return new JsonObject { [name] = a };
+		}
+
+		// ---- friend battle (pushed over the community socket) ----
+		static Player OnlineFriend(Req r)
+		{
+			Player o = Other(r, "friendno");
+			if (!r.P.Friends.Contains(o.No)) throw new ApiError(Nak.FRIEND_STATUS_NOT_FRIEND);
+			if (ConnectState(o) != 1) throw new ApiError(Nak.FRIEND_STATUS_NOTLOBBY);
+			return o;
+		}
+
+		static JsonObject BattleFriendRequest(Req r)
+		{
+			Player o = OnlineFriend(r);
+			r.P.BattleRequestTo = o.No;
+			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_REQUEST_ACK).Long((long)r.P.No).Chars(r.P.Nick, 13).Int(r.P.NickCode));
+			return new JsonObject { ["friendno"] = o.No };
+		}
+
+		static JsonObject BattleFriendAccept(Req r)
+		{
+			Player o = OnlineFriend(r);
+			if (o.BattleRequestTo != r.P.No) throw new ApiError(Nak.FRIEND_STATUS_NOTLOBBY);
+			o.BattleRequestTo = 0;
+			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_ACCEPT_ACK).Long((long)r.P.No));
+			return new JsonObject { ["friendno"] = o.No };
+		}
+
+		static JsonObject BattleFriendCancel(Req r)
+		{
+			Player o = Other(r, "friendno");
+			if (r.P.BattleRequestTo == o.No) r.P.BattleRequestTo = 0;
+			if (o.BattleRequestTo == r.P.No) o.BattleRequestTo = 0;
+			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_CANCEL_ACK).Long((long)r.P.No).Int(r.I("reason")));
+			return new JsonObject { ["friendno"] = o.No };
+		}
+
+		// ---- ranking (fcE_RANKING_TYPE) ----
+		static JsonObject RankingSelect(Req r)
+		{
+			Player o = Other(r, "targetplayerno");
+			JsonArray a = new JsonArray();
+			foreach (int t in new[] { 1, 2, 3 })
+				a.Add(new JsonObject { ["ranktype"] = t, ["rank"] = World.Ranking(t).IndexOf(o) + 1, ["score"] = World.RankScore(o, t) });
+			return new JsonObject { ["ranking"] = a };
+		}
+
+		static JsonObject RankingList(Req r)
+		{
+			int type = r.I("ranktype"), per = Data.OtherInt("RankingCountPerPage", 43, 20);
+			if (per <= 0) per = 20;
+			var list = World.Ranking(type);
+			int last = Math.Max(1, (list.Count + per - 1) / per), page = Math.Min(Math.Max(1, r.I("page")), last);
+			JsonArray a = new JsonArray();
+			for (int i = (page - 1) * per; i < Math.Min(list.Count, page * per); i++)
+			{
+				Player o = list[i];
+				a.Add(new JsonObject { ["rank"] = i + 1, ["score"] = World.RankScore(o, type), ["playerno"] = o.No,
+					["extdata"] = new JsonObject { ["nickname"] = o.Nick, ["nickcode"] = o.NickCode, ["playericon"] = o.Icon, ["exp"] = o.Exp, ["nation"] = o.Nation } });
+			}
+			return new JsonObject { ["season"] = new JsonObject { ["current"] = 1, ["last"] = 1 }, ["page"] = new JsonObject { ["current"] = page, ["last"] = last }, ["rankinglist"] = a };
+		}
+
+		static JsonObject RankingRealtime(Req r)
+		{
+			Player o = Other(r, "targetplayerno");
+			int type = r.I("ranktype");
+			return new JsonObject { ["realtimerank"] = World.Ranking(type).IndexOf(o) + 1, ["realtimescore"] = World.RankScore(o, type) };
+		}
+	}
+}

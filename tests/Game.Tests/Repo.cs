@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace Game.Tests
+{
+	// Where the repository is, and one persistent data folder for the in-process tests of this run.
+	public static class Repo
+	{
+		public static readonly string Root = FindRoot();
+		public static readonly string Data = Path.Combine(Root, "src", "Data");
+
+		[ModuleInitializer]
+		internal static void Init()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+			Directory.CreateDirectory(dir);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", dir);
+		}
+
+		static string FindRoot()
+		{
+			foreach (var a in typeof(Repo).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
+				if (a.Key == "RepoRoot")
+					return Path.GetFullPath(a.Value);
+			return null;
+		}
+	}
+}
