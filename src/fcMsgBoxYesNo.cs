@@ -202,8 +202,8 @@ public class fcMsgBoxYesNo : fcUIMsgbox
                 break;
         }
 
-        SetLabelText("Lbl_BtnYesDesc", yes_title);
-        SetLabelText("Lbl_BtnNoDesc", no_title);
+        SetLabelText("Lbl_BtnYesDesc", yes_title, false);
+        SetLabelText("Lbl_BtnNoDesc", no_title, false);
 
         _result = fcMsgBox.MBResult.Not_Set;
     }
