@@ -4,6 +4,7 @@
 //
 // One object a line, children indented below their parent:
 //   [-]Name : Component1, Component2 {field=value, field2=value} [dontdestroy]
+// or "include <file>": that file's lines at this line's indentation.
 // "-" starts the object inactive; "dontdestroy" marks a root the scene file keeps across loads.
 // A field value is read by the field's type: a path to another object of the same description
 // (relative to the object: "Child/Grand", "../Sibling"; from a root: "/Root/Child") for GameObject,
@@ -108,12 +109,31 @@ static class SceneBuilder
 		}
 	}
 
+	// "include <file>" stands for the lines of that file (relative to this one), indented as the include line.
+	static List<string> ReadLines(string file)
+	{
+		List<string> result = new List<string>();
+		foreach (string line in File.ReadAllLines(file))
+		{
+			string body = line.TrimStart();
+			if (!body.StartsWith("include "))
+			{
+				result.Add(line);
+				continue;
+			}
+			string pad = line.Substring(0, line.Length - body.Length);
+			foreach (string sub in ReadLines(Path.Combine(Path.GetDirectoryName(file), body.Substring(8).Trim())))
+				result.Add(pad + sub);
+		}
+		return result;
+	}
+
 	static List<Node> Parse(string file)
 	{
 		List<Node> roots = new List<Node>();
 		List<KeyValuePair<int, Node>> stack = new List<KeyValuePair<int, Node>>();
-		string[] lines = File.ReadAllLines(file);
-		for (int i = 0; i < lines.Length; i++)
+		List<string> lines = ReadLines(file);
+		for (int i = 0; i < lines.Count; i++)
 		{
 			string body = lines[i].Trim();
 			if (body.Length == 0 || body.StartsWith("#"))

@@ -43,7 +43,9 @@ namespace Game.Tests
 		{
 			using (var run = new GameRun())
 			{
-				run.ToLobby().Send("quit");
+				var first = run.ToLobby();
+				first.Send("quit");
+				Assert.True(first.WaitExit(20), first.Output);
 				var host = run.StartHost();
 				host.Expect(@"\(fcUIScene_Lobby\)|\(fcUIScene_Login_NickName\)", 60, true);
 				host.Expect("UserName: Tester", 5, true);
