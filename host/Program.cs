@@ -18,6 +18,10 @@ static class Program
 		(0, "StartScene"),
 		(1, "LoginScene"),
 		(2, "MainScene"),
+		(3, "BattleScene"),
+		(4, "Gameroom01"),
+		(5, "BigWheel01"),
+		(6, "Gameroom_BigWheel01"),
 	};
 
 	static int Main()
@@ -26,7 +30,8 @@ static class Program
 		foreach ((int index, string name) scene in s_scenes)
 		{
 			string file = Path.Combine(dir, "Scenes", scene.name + ".txt");
-			SceneManager.RegisterBuilder(scene.index, scene.name, () => SceneBuilder.BuildScene(file));
+			if (File.Exists(file))
+				SceneManager.RegisterBuilder(scene.index, scene.name, () => SceneBuilder.BuildScene(file));
 		}
 
 		string prefabs = Path.Combine(dir, "Prefabs");
