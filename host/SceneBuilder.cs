@@ -10,7 +10,8 @@
 // (relative to the object: "Child/Grand", "../Sibling"; from a root: "/Root/Child") for GameObject,
 // Transform and component fields, or "prefab:<resource path>" for a prefab; "path:Method" for an
 // EventDelegate (e.g. a button's onClick); "new" for a fresh asset (e.g. a Material); values split by
-// "|" for arrays and lists; else a number, a string or an enum name.
+// "|" for arrays and lists; for a plain object (not an engine object) a new one named by the value;
+// else a number, a string or an enum name. "a.b=value" sets member b of what member a holds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -202,24 +203,34 @@ static class SceneBuilder
 	static void SetField(Node node, string key, string value)
 	{
 		foreach (Component component in node.go.GetComponents<Component>())
-		{
-			for (Type type = component.GetType(); type != null && type != typeof(object); type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(key, ANY);
-				if (field != null)
-				{
-					field.SetValue(component, Convert(node, field.FieldType, value));
-					return;
-				}
-				PropertyInfo property = type.GetProperty(key, ANY);
-				if (property != null && property.CanWrite)
-				{
-					property.SetValue(component, Convert(node, property.PropertyType, value));
-					return;
-				}
-			}
-		}
+			if (SetMember(node, component, key, value))
+				return;
 		throw new Exception(node.where + ": no field " + key + " on " + node.name);
+	}
+
+	// "a.b" sets member b of the object that member a holds (e.g. a material's texture).
+	static bool SetMember(Node node, object target, string key, string value)
+	{
+		int dot = key.IndexOf('.');
+		string name = dot < 0 ? key : key.Substring(0, dot);
+		for (Type type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
+		{
+			FieldInfo field = type.GetField(name, ANY);
+			PropertyInfo property = field == null ? type.GetProperty(name, ANY) : null;
+			if (field == null && (property == null || (dot < 0 && !property.CanWrite)))
+				continue;
+			if (dot >= 0)
+			{
+				object inner = field != null ? field.GetValue(target) : property.GetValue(target);
+				return inner != null && SetMember(node, inner, key.Substring(dot + 1), value);
+			}
+			if (field != null)
+				field.SetValue(target, Convert(node, field.FieldType, value));
+			else
+				property.SetValue(target, Convert(node, property.PropertyType, value));
+			return true;
+		}
+		return false;
 	}
 
 	static object Convert(Node node, Type type, string value)
@@ -270,6 +281,14 @@ static class SceneBuilder
 				if (ctor == null || c.GetParameters().Length < ctor.GetParameters().Length)
 					ctor = c;
 			return ctor.Invoke(new object[ctor.GetParameters().Length]);
+		}
+
+		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type))
+		{
+			// A plain object (e.g. an atlas's sprite) named by the value.
+			object plain = Activator.CreateInstance(type);
+			type.GetField("name").SetValue(plain, value);
+			return plain;
 		}
 
 		GameObject go = value.StartsWith("prefab:") ? Resources.Load<GameObject>(value.Substring(7)) : Resolve(node, value).go;

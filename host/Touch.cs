@@ -6,7 +6,8 @@
 //   show                       prints the active screens and message boxes with their labels' texts
 //   quit                       ends the loop as Application.Quit does
 // A path runs from a root ("StartSceneRoot/S_Scene_Start/btn_admin") or is the end of one ("btn_admin")
-// when that is unique among the active objects.
+// when that is unique among the active objects; "<path>#n" is the n-th active object on that path (e.g. one
+// of several copies of a prefab).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -123,17 +124,25 @@ static class Touch
 
 	static GameObject Find(string path, out string error)
 	{
+		int n = 0, hash = path.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n))
+			path = path.Substring(0, hash);
 		List<GameObject> hits = new List<GameObject>();
 		foreach (GameObject go in ActiveObjects())
 		{
 			string full = PathOf(go.transform);
-			if (full == path)
+			if (full == path && n == 0)
 			{
 				error = null;
 				return go;
 			}
-			if (full.EndsWith("/" + path))
+			if (full == path || full.EndsWith("/" + path))
 				hits.Add(go);
+		}
+		if (n > 0)
+		{
+			error = hits.Count >= n ? null : "not found: " + path + "#" + n;
+			return hits.Count >= n ? hits[n - 1] : null;
 		}
 		error = hits.Count == 0 ? "not found: " + path : "not unique: " + path + " (" + hits.Count + " objects, e.g. " + PathOf(hits[0].transform) + ")";
 		return hits.Count == 1 ? hits[0] : null;

@@ -566,13 +566,12 @@ public class fcCardMgr : MonoBehaviour
             (
                 (x, y) =>
                 {
-                    // The comparer never returns 0, so cards at equal x get an unstable order.
                     if (x.transform.position.x > y.transform.position.x)
                     {
                         return 1;
                     }
     
-                    return -1;
+                    return x.transform.position.x < y.transform.position.x ? -1 : 0;
                 }
             );   
         }
@@ -587,7 +586,7 @@ public class fcCardMgr : MonoBehaviour
                         return -1;
                     }
     
-                    return 1;
+                    return x.transform.position.x < y.transform.position.x ? 1 : 0;
                 }
             );               
         }
@@ -690,7 +689,7 @@ public class fcCardMgr : MonoBehaviour
                         return 1;
                     }
     
-                    return -1;
+                    return x.transform.position.x < y.transform.position.x ? -1 : 0;
                 }
             );   
         }
@@ -705,7 +704,7 @@ public class fcCardMgr : MonoBehaviour
                         return -1;
                     }
     
-                    return 1;
+                    return x.transform.position.x < y.transform.position.x ? 1 : 0;
                 }
             );               
         }

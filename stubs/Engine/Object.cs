@@ -201,6 +201,13 @@ namespace UnityEngine
 				Remap(c, map);
 				return c;
 			}
+			// a plain object the engine does not serialize: the copy holds a new one, as its field initializer makes
+			if (t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly && t.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object c = Activator.CreateInstance(t);
+				map[v] = c;
+				return c;
+			}
 			return v;
 		}
 

@@ -7,6 +7,9 @@ using System.Text.Json.Nodes;
 
 namespace Server
 {
+	// how a player the server plays answers friend and battle requests and what it does by itself
+	[Flags] public enum Mood { None = 0, Accepts = 1, Rejects = 2, AsksFriends = 4, Challenges = 8, Plays = 16 }
+
 	public static partial class Api
 	{
 		static void RegisterSocial()
@@ -140,11 +143,18 @@ namespace Server
 		}
 
 		// ---- friends ----
-		// fcFriendData.fcE_Connect_State: 0 Disconnect, 1 Lobby, 2 Game, 3 Observer
+		// fcFriendData.fcE_Connect_State: 0 Disconnect, 1 Lobby, 2 Game, 3 Observer; a player the server
+		// plays is always on
 		static int ConnectState(Player p)
 		{
 			if (BattleServer.IsInRoom(p.No)) return 2;
-			return CommunityServer.IsOnline(p.No) ? 1 : 0;
+			return CommunityServer.IsOnline(p.No) || p.Mood != Mood.None ? 1 : 0;
+		}
+
+		// runs a step under World.Lock after a delay (a held player's answer)
+		static void Later(double seconds, Action step)
+		{
+			System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(_ => { lock (World.Lock) step(); });
 		}
 
 		static JsonObject FriendSearch(Req r)
@@ -158,6 +168,15 @@ namespace Server
 			return new JsonObject { ["searchlist"] = a };
 		}
 
+		static void SendFriendRequest(Player from, Player to, long now)
+		{
+			from.SentRequests[to.No] = now;
+			CommunityServer.Push(to.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.FRIEND_REQUEST_ACK));
+			// a held player answers at once as its mood says; one that neither accepts nor rejects leaves it waiting
+			if (to.Mood.HasFlag(Mood.Accepts)) BecomeFriends(to, from);
+			else if (to.Mood.HasFlag(Mood.Rejects)) from.SentRequests.Remove(to.No);
+		}
+
 		static JsonObject FriendRequest(Req r)
 		{
 			Player o = Other(r, "friendno");
@@ -167,9 +186,15 @@ namespace Server
 			if (o.SentRequests.ContainsKey(r.P.No)) throw new ApiError(Nak.FRIEND_ALREADY_ACK);
 			int max = Data.OtherInt("MaxFriendRequestCount", 19, 30);
 			if (max > 0 && r.P.SentRequests.Count >= max) throw new ApiError(Nak.FRIEND_MAX_COUNT_REACHED);
-			r.P.SentRequests[o.No] = r.Now;
-			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.FRIEND_REQUEST_ACK));
+			SendFriendRequest(r.P, o, r.Now);
 			return new JsonObject { ["result"] = true };
+		}
+
+		static void BecomeFriends(Player a, Player b)
+		{
+			World.MakeFriends(a, b);
+			Challenge(a, b);
+			Challenge(b, a);
 		}
 
 		static JsonObject FriendAccept(Req r)
@@ -178,7 +203,7 @@ namespace Server
 			if (!o.SentRequests.ContainsKey(r.P.No)) throw new ApiError(Nak.FRIEND_STATUS_NOT_FRIEND);
 			int max = Data.OtherInt("MaxFriendCount", 18, 50);
 			if (max > 0 && r.P.Friends.Count >= max) throw new ApiError(Nak.FRIEND_MAX_COUNT_REACHED);
-			World.MakeFriends(r.P, o);
+			BecomeFriends(r.P, o);
 			return new JsonObject { ["result"] = true };
 		}
 
@@ -226,7 +251,48 @@ namespace Server
 			return new JsonObject { [name] = a };
 		}
 
+		// a player came on (community): held players that ask newcomers for friendship ask it, held
+		// friends that challenge ask it for a battle
+		public static void CameOn(Player p)
+		{
+			Later(1, () =>
+			{
+				if (!CommunityServer.IsOnline(p.No)) return;
+				foreach (Player o in World.Players.Values.Where(x => x.Mood.HasFlag(Mood.AsksFriends)).ToList())
+					if (!o.Friends.Contains(p.No) && !o.SentRequests.ContainsKey(p.No) && !p.SentRequests.ContainsKey(o.No))
+						SendFriendRequest(o, p, World.Now());
+				foreach (ulong no in p.Friends) Challenge(World.Players[no], p);
+			});
+		}
+
 		// ---- friend battle (pushed over the community socket) ----
+		// fcE_Battle_Cancel_Reason_State
+		const int CANCEL_NORMAL = 1, CANCEL_WAIT_REQUEST = 2, CANCEL_EXPIRED = 4;
+
+		static PacketWriter CancelAck(Player from, int reason)
+		{
+			return new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_CANCEL_ACK).Long((long)from.No).Int(reason);
+		}
+
+		// a held player that challenges asks its friend in the lobby for a battle, and takes it back
+		// when the friend's wait time (BattleFriendMatchingWaitTime) is over
+		static void Challenge(Player o, Player p)
+		{
+			if (!o.Mood.HasFlag(Mood.Challenges)) return;
+			Later(2, () =>
+			{
+				if (!o.Friends.Contains(p.No) || o.BattleRequestTo != 0 || p.BattleRequestTo != 0 || ConnectState(o) != 1 || !CommunityServer.IsOnline(p.No) || ConnectState(p) != 1) return;
+				o.BattleRequestTo = p.No;
+				CommunityServer.Push(p.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_REQUEST_ACK).Long((long)o.No).Chars(o.Nick, 13).Int(o.NickCode));
+				Later(Data.OtherInt("BattleFriendMatchingWaitTime", 26, 30), () =>
+				{
+					if (o.BattleRequestTo != p.No) return;
+					o.BattleRequestTo = 0;
+					CommunityServer.Push(p.No, CancelAck(o, CANCEL_EXPIRED));
+				});
+			});
+		}
+
 		static Player OnlineFriend(Req r)
 		{
 			Player o = Other(r, "friendno");
@@ -238,8 +304,20 @@ namespace Server
 		static JsonObject BattleFriendRequest(Req r)
 		{
 			Player o = OnlineFriend(r);
-			r.P.BattleRequestTo = o.No;
-			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_REQUEST_ACK).Long((long)r.P.No).Chars(r.P.Nick, 13).Int(r.P.NickCode));
+			Player me = r.P;
+			me.BattleRequestTo = o.No;
+			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_REQUEST_ACK).Long((long)me.No).Chars(me.Nick, 13).Int(me.NickCode));
+			// a held friend answers after a moment as its mood says (one busy with its own request
+			// refuses as a client does); one that neither accepts nor rejects lets the asker's timer cancel
+			if (o.Mood != Mood.None)
+				Later(2, () =>
+				{
+					if (me.BattleRequestTo != o.No) return;
+					int reason = o.BattleRequestTo != 0 ? CANCEL_WAIT_REQUEST : o.Mood.HasFlag(Mood.Rejects) ? CANCEL_NORMAL : 0;
+					if (reason == 0 && !o.Mood.HasFlag(Mood.Accepts)) return;
+					me.BattleRequestTo = 0;
+					CommunityServer.Push(me.No, reason != 0 ? CancelAck(o, reason) : new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_ACCEPT_ACK).Long((long)o.No));
+				});
 			return new JsonObject { ["friendno"] = o.No };
 		}
 
@@ -252,12 +330,14 @@ namespace Server
 			return new JsonObject { ["friendno"] = o.No };
 		}
 
+		// either side takes back a pending request; the other side hears of it with the reason
 		static JsonObject BattleFriendCancel(Req r)
 		{
 			Player o = Other(r, "friendno");
+			bool pending = r.P.BattleRequestTo == o.No || o.BattleRequestTo == r.P.No;
 			if (r.P.BattleRequestTo == o.No) r.P.BattleRequestTo = 0;
 			if (o.BattleRequestTo == r.P.No) o.BattleRequestTo = 0;
-			CommunityServer.Push(o.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BATTLE_CANCEL_ACK).Long((long)r.P.No).Int(r.I("reason")));
+			if (pending) CommunityServer.Push(o.No, CancelAck(r.P, r.I("reason")));
 			return new JsonObject { ["friendno"] = o.No };
 		}
 

@@ -83,7 +83,8 @@ namespace Server
 
 		static Seat HumanSeat(Player p)
 		{
-			return new Seat { P = p, Name = p.Nick, Exp = p.Exp, Gold = p.Gold, GameGold = p.Gold, Icon = p.Icon, CardImage = p.CardImage, Nation = p.Nation };
+			// a player the server plays (ApiSocial Mood) is there from the start, played by the room
+			return new Seat { P = p, Name = p.Nick, Exp = p.Exp, Gold = p.Gold, GameGold = p.Gold, Icon = p.Icon, CardImage = p.CardImage, Nation = p.Nation, Loaded = p.Mood != Mood.None };
 		}
 
 		// the computer opponent: a dummy name ("#@n"), the human's stake and about its experience
@@ -314,7 +315,7 @@ namespace Server
 			s.Status = 2;
 			s.C.Send(B(fcE_PACKET_TYPE_BATTLE.BATTLE_RUN_ACK));
 			All(B(fcE_PACKET_TYPE_BATTLE.PLAYER_STATUS_ACK).Int(s.Uid).Int(s.Status));
-			s.C.Send(StateAck());
+			if (_decide != 0) s.C.Send(StateAck());	// an animated state is not replayed: the next one follows
 			if (_decide != 0 && _cur == s) Later(Math.Max(0, _limit - Since(_state_at)) + GRACE, () => TimeOut(s));
 		}
 
@@ -325,7 +326,7 @@ namespace Server
 			s.Loaded = false;
 			if (Over || !Started)
 			{
-				if (Seats.All(x => x.C == null) && (Over || Seats.All(x => x.P == null || x.Loaded))) Close();
+				if (Over && Seats.All(x => x.C == null)) Close();	// (before the start the load timeout closes it)
 				return;
 			}
 			s.Status = 3;
@@ -351,7 +352,7 @@ namespace Server
 			foreach (Seat s in Seats)
 			{
 				if (s.P == null) continue;
-				s.Status = s.C != null ? 2 : 3;
+				s.Status = s.C != null || s.Loaded ? 2 : 3;
 				Send(s, B(fcE_PACKET_TYPE_BATTLE.BATTLE_RUN_ACK));
 			}
 			foreach (Seat s in Seats) if (s.P != null) All(B(fcE_PACKET_TYPE_BATTLE.PLAYER_STATUS_ACK).Int(s.Uid).Int(s.Status));
@@ -615,7 +616,7 @@ namespace Server
 		{
 			if (Started && !Over)
 			{
-				s.Quit = true;
+				s.Quit = exit;
 				foreach (Seat o in Seats) if (o != s) Send(o, B(fcE_PACKET_TYPE_BATTLE.GIVE_UP_ACK).Int(s.Uid));
 				if (!exit)
 				{

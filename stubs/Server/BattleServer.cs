@@ -78,7 +78,12 @@ namespace Server
 				return;
 			}
 			Seat s = c.Tag as Seat;
-			if (s == null) return;
+			if (s == null)
+			{
+				// a connection that has left its room still gets its answer
+				if (r.Type == (int)fcE_PACKET_TYPE_BATTLE.FINISH_BATTLE_REQ) c.Send(new PacketWriter(fcE_PACKET_TYPE_BATTLE.FINISH_BATTLE_ACK).Bool(r.Bool()));
+				return;
+			}
 			BattleRoom b = s.Room;
 			switch (r.Type)
 			{

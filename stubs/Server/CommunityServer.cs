@@ -1,7 +1,18 @@
 // Stand-in for the game's community server: START_COMMUNITY_REQ (plain token) -> START_COMMUNITY_ACK;
-// keeps one connection per player so pushes (GOLD_ACK, MAIL_RECEIVE_ACK, FRIEND_REQUEST_ACK, ...)
-// reach it later.
+// keeps one connection per player so pushes (GOLD_ACK, MAIL_RECEIVE_ACK, FRIEND_REQUEST_ACK, the friend
+// battle's BATTLE_REQUEST/ACCEPT/CANCEL_ACK) reach it later; a player coming on meets the held players (Api.CameOn).
+// The server's console (standard input) takes an operator's commands:
+//   notice <text>               posts a board notice; online players see it as a banner (NOTICE_ACK)
+//   jackpot <nick> <gold>       the player wins gold from the jackpot (HERALD_ACK, JACKPOT_GOLD_ACK)
+//   gold|exp <nick> <n>         adds gold / exp (GOLD_ACK / EXP_ACK)
+//   give|take <nick> <key> <n>  adds / takes items (ITEM_LIST_ACK with the row / ITEM_REFRESH_ACK)
+//   quest <nick> <key> <count>  sets a quest's progress (QUEST_LIST_ACK)
+//   kick <nick> [quit|login|lobby|box]  NAK_ACK PLAYER_KICK with that process type (default quit)
+//   expire <nick>               the player's token expires (NAK_ACK AUTH_TOKEN_EXPIRED, to login)
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
 
 namespace Server
 {
@@ -44,13 +55,18 @@ namespace Server
 						c.AccountNo = a.No;
 						c.PlayerNo = p.No;
 						Conn old;
-						if (_online.TryGetValue(p.No, out old) && old != c) old.Close();
+						if (_online.TryGetValue(p.No, out old) && old != c) old.Send(NakAck(Nak.DUPLICATED_LOGIN, 3));
 						_online[p.No] = c;
 						// a player still seated in a battle room goes back to it
 						if (BattleServer.IsInRoom(p.No)) { ip = "127.0.0.1"; port = Program.BattlePort; }
 					}
 					c.Send(new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.START_COMMUNITY_ACK).Int(result).Chars(ip, 128).Int(port));
 					if (result != 0) c.Close();
+					else
+					{
+						c.Send(new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.JACKPOT_GOLD_ACK).ULong((ulong)World.Jackpot));
+						Api.CameOn(World.Players[c.PlayerNo]);
+					}
 					break;
 				}
 			}
@@ -61,6 +77,111 @@ namespace Server
 			Conn cur;
 			if (c.PlayerNo != 0 && _online.TryGetValue(c.PlayerNo, out cur) && cur == c)
 				_online.Remove(c.PlayerNo);
+		}
+
+		static Timer _token_timer;
+
+		public static void ReadConsole()
+		{
+			_token_timer = new Timer(_ => { lock (World.Lock) CheckTokens(); }, null, 1000, 1000);
+			new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null)
+				{
+					string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					if (w.Length > 0)
+						lock (World.Lock) Program.Log("console " + line.Trim() + ": " + Command(w, line.Trim()));
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		// an online player whose token has expired is sent back to the login
+		static void CheckTokens()
+		{
+			long now = World.Now();
+			foreach (var kv in _online.ToList())
+			{
+				Account a;
+				if (World.Accounts.TryGetValue(kv.Value.AccountNo, out a) && now > a.Expires)
+				{
+					kv.Value.Send(NakAck(Nak.AUTH_TOKEN_EXPIRED, 3));
+					_online.Remove(kv.Key);
+				}
+			}
+		}
+
+		static void PushAll(PacketWriter w)
+		{
+			foreach (Conn c in _online.Values) c.Send(w);
+		}
+
+		static string Command(string[] w, string line)
+		{
+			if (w[0] == "notice")
+			{
+				World.NoticeText = line.Substring(6).Trim();
+				World.NoticeNo++;
+				PushAll(new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.NOTICE_ACK).Chars(World.NoticeText, 129));
+				return "notice " + World.NoticeNo + " posted";
+			}
+			Player p = w.Length > 1 ? World.Players.Values.FirstOrDefault(x => x.Nick == w[1]) : null;
+			if (p == null) return "no such player";
+			long[] n = new long[2];
+			for (int i = 0; i < 2 && i + 2 < w.Length; i++) long.TryParse(w[i + 2], out n[i]);
+			switch (w[0])
+			{
+				case "jackpot":
+				{
+					long win = Math.Min(Math.Max(0, n[0]), World.Jackpot);
+					World.Jackpot -= win;
+					World.AddItem(p, World.GOLD, win, null);
+					PushAll(new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.HERALD_ACK).Chars(p.Nick, 13).Int(p.NickCode).Long(win).Long(World.Jackpot));
+					PushAll(new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.JACKPOT_GOLD_ACK).ULong((ulong)World.Jackpot));
+					Push(p.No, new PacketWriter(fcE_PACKET_TYPE_INVENTORY.GOLD_ACK).Long(p.Gold));
+					return "jackpot now " + World.Jackpot;
+				}
+				case "gold":
+					World.AddItem(p, World.GOLD, Math.Max(n[0], -p.Gold), null);
+					Push(p.No, new PacketWriter(fcE_PACKET_TYPE_INVENTORY.GOLD_ACK).Long(p.Gold));
+					return "gold " + p.Gold;
+				case "exp":
+					p.Exp = Math.Max(0, p.Exp + n[0]);
+					Push(p.No, new PacketWriter(fcE_PACKET_TYPE_INVENTORY.EXP_ACK).ULong(p.No).Long(p.Exp));
+					return "exp " + p.Exp;
+				case "give":
+				case "take":
+				{
+					if (Data.Row("Item", (int)n[0]) == null) return "no such item";
+					long count = w[0] == "give" ? Math.Max(0, n[1]) : -Math.Min(Math.Max(0, n[1]), p.Count((int)n[0]));
+					World.AddItem(p, (int)n[0], count, null);
+					Item it = p.Items.FirstOrDefault(i => i.Key == (int)n[0]);
+					if (w[0] == "give" && it != null)
+						Push(p.No, new PacketWriter(fcE_PACKET_TYPE_INVENTORY.ITEM_LIST_ACK).Int(1).ULong(it.No).Int(it.Key).Long(it.Count).Long(it.Expire));
+					else
+						Push(p.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.ITEM_REFRESH_ACK));
+					return "item " + n[0] + " count " + p.Count((int)n[0]);
+				}
+				case "quest":
+				{
+					long[] q;
+					if (!p.Quests.TryGetValue((int)n[0], out q)) p.Quests[(int)n[0]] = q = new long[2];
+					q[0] = Math.Max(0, n[1]);
+					Push(p.No, new PacketWriter(fcE_PACKET_TYPE_INVENTORY.QUEST_LIST_ACK).Int(1).Int((int)n[0]).Long(q[0]).Int((int)q[1]));
+					return "quest " + n[0] + " count " + q[0];
+				}
+				case "kick":
+				{
+					int process = Array.IndexOf(new[] { "box", "quit", "login", "lobby" }, w.Length > 2 ? w[2] : "quit") + 1;
+					if (process == 0) return "kick: quit, login, lobby or box";
+					Push(p.No, NakAck(1006, process, process == 2 ? 1 : 0));	// PLAYER_KICK
+					return IsOnline(p.No) ? "kicked" : "not online";
+				}
+				case "expire":
+					World.Accounts[p.AccountNo].Expires = World.Now() - 1;
+					return "token expired";
+			}
+			return "unknown command";
 		}
 	}
 }

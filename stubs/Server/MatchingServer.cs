@@ -46,6 +46,13 @@ namespace Server
 					int nak = BattleServer.CanEnter(p, mission_key, matching_player_no, is_observer);
 					if (nak != 0) { c.Send(NakAck(nak, 4)); return; }
 					if (is_observer) { Matched(c, mission_key, matching_player_no); return; }
+					Player held;	// a friend the server plays comes at once (ApiSocial Mood)
+					if (World.Players.TryGetValue(matching_player_no, out held) && held.Mood != Mood.None && !BattleServer.IsInRoom(held.No))
+					{
+						BattleServer.Open(mission_key, new List<Player> { p, held });
+						Matched(c, mission_key, 0);
+						return;
+					}
 					string type = Data.Str(Data.Row("Mission", mission_key), "BattleType");
 					if (type != "League" && type != "Friend")
 					{

@@ -55,6 +55,7 @@ namespace Server
 			new CommunityServer().Start(CommunityPort);
 			WebServer.Start(HttpPort);
 			Log("listening on 127.0.0.1: http " + HttpPort + ", matching " + MatchingPort + ", battle " + BattlePort + ", community " + CommunityPort);
+			CommunityServer.ReadConsole();
 			Thread.Sleep(Timeout.Infinite);
 			return 0;
 		}

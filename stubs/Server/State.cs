@@ -74,6 +74,7 @@ namespace Server
 		public int LastNotice;
 		public long JackpotSave;
 		public ulong BattleRequestTo;	// friend battle asked of
+		public Mood Mood;	// a player the server plays (None: a person at a client), ApiSocial
 		public List<int> BigWheel = new List<int>();	// last winning panels, newest first
 
 		public long Count(int key)
@@ -115,6 +116,7 @@ namespace Server
 				AddItem(p, GOLD, 50000L * (names.Length - i), null);
 				p.SeasonGold = 10000L * (i + 1);
 				p.Score[3] = new[] { 3 + i, 2 };
+				p.Mood = new[] { Mood.Accepts, Mood.Rejects | Mood.AsksFriends, Mood.AsksFriends, Mood.Accepts | Mood.Plays, Mood.Accepts | Mood.Challenges }[i];
 			}
 			var seeded = Players.Values.ToList();
 			for (int i = 0; i + 1 < seeded.Count; i++)

@@ -17,14 +17,23 @@ namespace Game.Tests
 
 		public readonly int PortBase = 20000 + (Environment.ProcessId % 100) * 400 + Interlocked.Increment(ref s_next) * 30;
 		public readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
-		public readonly Proc Server;
+		readonly string[] _server_args;
+		public Proc Server;
 		public Proc Host;
 
 		public GameRun(params string[] server_args)
 		{
 			Directory.CreateDirectory(Persistent);
+			_server_args = server_args;
+			StartServer();
+		}
+
+		// Starts the server stand-in (again: a new one on the same ports, with its state in memory lost).
+		public void StartServer()
+		{
+			Server?.Dispose();
 			var args = new List<string> { "--port-base", PortBase.ToString(), "--data", Repo.Data };
-			args.AddRange(server_args);
+			args.AddRange(_server_args);
 			Server = new Proc(Path.Combine(Bin, "Server.dll"), args, null);
 			for (int i = 0; i < 150; i++)
 			{
