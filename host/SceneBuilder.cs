@@ -11,7 +11,9 @@
 // Transform and component fields, or "prefab:<resource path>" for a prefab; "path:Method" for an
 // EventDelegate (e.g. a button's onClick); "new" for a fresh asset (e.g. a Material); values split by
 // "|" for arrays and lists; for a plain object (not an engine object) a new one named by the value;
-// else a number, a string or an enum name. "a.b=value" sets member b of what member a holds.
+// "x y z" for a Vector3 (e.g. a Transform's localPosition where the code measures a distance);
+// else a number, a string or an enum name. "a.b=value" sets member b of what member a holds; "tag=X" the
+// object's tag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -202,6 +204,11 @@ static class SceneBuilder
 
 	static void SetField(Node node, string key, string value)
 	{
+		if (key == "tag")
+		{
+			node.go.tag = value;
+			return;
+		}
 		foreach (Component component in node.go.GetComponents<Component>())
 			if (SetMember(node, component, key, value))
 				return;
@@ -255,6 +262,11 @@ static class SceneBuilder
 					list.Add(item);
 			}
 			return list;
+		}
+		if (type == typeof(Vector3))
+		{
+			float[] v = Array.ConvertAll(value.Split(' '), x => float.Parse(x, CultureInfo.InvariantCulture));
+			return new Vector3(v[0], v[1], v[2]);
 		}
 		if (type == typeof(EventDelegate))
 		{

@@ -1,7 +1,10 @@
 // Lines from standard input act as the touch screen; one line is applied between two frames:
-//   click <object path>        sends OnClick to the active object, as NGUI's UICamera does on a tap
+//   click <object path>        taps the active object: sends OnClick, as NGUI's UICamera does, and the
+//                              game's own raycasts hit it (none when its collider is off)
 //   type <object path> <text>  sets the UIInput's value and submits it
 //   key <KeyCode>              a key pressed and released (Escape is the back key)
+//   drag <object path>         presses the object and drags it: OnDragStart, the next frame OnDragEnd where the touch is
+//                              (nothing is laid out, so every object stands at the origin)
 //   wait <seconds>             keeps running frames that long before the next line
 //   show                       prints the active screens and message boxes with their labels' texts
 //   quit                       ends the loop as Application.Quit does
@@ -19,6 +22,7 @@ static class Touch
 {
 	static readonly ConcurrentQueue<string> s_lines = new ConcurrentQueue<string>();
 	static int s_wait_frames;
+	static GameObject s_dragged;
 
 	public static void StartReading()
 	{
@@ -39,6 +43,12 @@ static class Touch
 			s_wait_frames--;
 			return;
 		}
+		if (s_dragged != null)
+		{
+			s_dragged.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+			s_dragged = null;
+			return;
+		}
 		string line;
 		if (!s_lines.TryDequeue(out line))
 			return;
@@ -56,6 +66,7 @@ static class Touch
 			{
 				case "click": Click(arg); break;
 				case "type": Type(arg); break;
+				case "drag": Drag(arg); break;
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
 				case "wait": s_wait_frames = (int)Math.Ceiling(double.Parse(arg, CultureInfo.InvariantCulture) / EngineLoop.FrameStep); break;
 				case "show": Show(); break;
@@ -75,8 +86,23 @@ static class Touch
 		GameObject go = Find(path, out error);
 		if (go == null)
 			Console.WriteLine("error: " + error);
+		else if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled)
+			Console.WriteLine("error: " + path + " takes no touch (its collider is off)");
 		else
+		{
+			Input.Tap(go);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	static void Drag(string path)
+	{
+		string error;
+		s_dragged = Find(path, out error);
+		if (s_dragged == null)
+			Console.WriteLine("error: " + error);
+		else
+			s_dragged.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
 	}
 
 	static void Type(string arg)

@@ -157,17 +157,15 @@ public class fcAttackManager : fcSingleton<fcAttackManager>
 		//같은 카드 타입이 5개 있는지 검사
 		{
 			_attack_number_sort_list.AddRange(player_card_list);
-			// The comparer never returns 1, so equal and lower numbers both read as "no order";
-			// List.Sort is unstable, so cards of equal number may come out in any order, and the
-			// descending order here relies on that comparer alone.
-			_attack_number_sort_list.Sort((x, y) => { if (x.p_number > y.p_number) { return -1; } return 0; });
+			// List.Sort is unstable, so cards of equal number may come out in any order.
+			_attack_number_sort_list.Sort((x, y) => { if (x.p_number > y.p_number) { return -1; } return x.p_number < y.p_number ? 1 : 0; });
 		}
 		fcE_CARD_TYPE check_card_type = fcE_CARD_TYPE.None;
 		foreach (List<fcDataInfoCard> list in _attack_same_card_type_list.Values)
 		{
 			if (list.Count >= 5)
 			{
-				list.Sort((x, y) => { if (x.p_number > y.p_number) { return -1; } return 0; });
+				list.Sort((x, y) => { if (x.p_number > y.p_number) { return -1; } return x.p_number < y.p_number ? 1 : 0; });
 				var list5 = new List<fcDataInfoCard>();
 				for (int i = 0; i < 5; ++i)
 				{
@@ -312,7 +310,7 @@ public class fcAttackManager : fcSingleton<fcAttackManager>
 		if (_attack_hand_rank_list[(int)fcE_HAND_RANK_TYPE.OnePair].Count > 1)
 		{
 			List<List<fcDataInfoCard>> temp_list = _attack_hand_rank_list[(int)fcE_HAND_RANK_TYPE.OnePair];
-			temp_list.Sort((x, y) => { if (x[0].p_number > y[0].p_number) { return -1; } return 0; });
+			temp_list.Sort((x, y) => { if (x[0].p_number > y[0].p_number) { return -1; } return x[0].p_number < y[0].p_number ? 1 : 0; });
 			attack_card_list = new List<fcDataInfoCard>();
 			attack_card_list.AddRange(temp_list[0]);
 			attack_card_list.AddRange(temp_list[1]);
@@ -331,7 +329,7 @@ public class fcAttackManager : fcSingleton<fcAttackManager>
 		{
 			attack_card_list = new List<fcDataInfoCard>();
 			attack_card_list.AddRange(player_card_list);
-			attack_card_list.Sort((x, y) => { if (x.p_number > y.p_number) { return -1; } return 0; });
+			attack_card_list.Sort((x, y) => { if (x.p_number > y.p_number) { return -1; } return x.p_number < y.p_number ? 1 : 0; });
 			return fcE_HAND_RANK_TYPE.HighCard;
 		}
 		attack_card_list = player_card_list;

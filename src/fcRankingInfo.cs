@@ -80,7 +80,7 @@ public class fcRankingInfo
         _player_last_season_ranking_info_list = null;
         // 랭킹 페이지 정보 초기화
         _last_season_ranking_save_data_dic.Clear();
-        // Only types from Level through PvP get an entry, so the enum values in that range must be
+        // Only types from Level through SeasonWin get an entry, so the enum values in that range must be
         // contiguous. Any other type, or any call before Init, makes the indexers throw
         // KeyNotFoundException.
         for (fcE_RANKING_TYPE rank_type = fcE_RANKING_TYPE.Level; rank_type <= fcE_RANKING_TYPE.SeasonWin; rank_type++)
@@ -218,10 +218,10 @@ public class fcRankingInfo
         foreach (fcDataInfoRanking ranking_data in fcSingleton<fcDataManager>.Instance.GetDataList(fcE_DATAINFO_TYPE.Ranking).Values)
         {
             // Both bounds are strict: at exactly the start or end time the season does not match.
-            // The first matching row wins.
+            // The first matching row wins. The table holds seconds; MakeTime takes milliseconds.
             if (ranking_data.p_ranking_type == fcE_RANKING_TYPE.SeasonGold && 
-                fcSingleton<fcTimer>.Instance.GetUTCTime() > fcSingleton<fcTimer>.Instance.MakeTime(ranking_data.p_start_time, false) &&
-                fcSingleton<fcTimer>.Instance.GetUTCTime() < fcSingleton<fcTimer>.Instance.MakeTime(ranking_data.p_end_time, false))
+                fcSingleton<fcTimer>.Instance.GetUTCTime() > fcSingleton<fcTimer>.Instance.MakeTime(ranking_data.p_start_time * 1000L, false) &&
+                fcSingleton<fcTimer>.Instance.GetUTCTime() < fcSingleton<fcTimer>.Instance.MakeTime(ranking_data.p_end_time * 1000L, false))
             {
                 season_info._last_no = ranking_data.p_season_no;
                 break;

@@ -41,7 +41,8 @@ public class fcUIGridItem_Gift : fcUISimpleBaseGridItem
     public override void Show(System.Enum state = null, object set_data = null, bool is_power_show = false)
     {
         base.Show(state, set_data, is_power_show);
-        InitItem();
+        if(_grid_icon.transform.childCount == 0)
+            InitItem();
     }
 
     public override void SetData(System.Enum state = null, object data = null)

@@ -35,10 +35,10 @@ public class fcUIGridItem_SeasonQuest : fcUISimpleBaseGridItem {
         _reward_btn = SetButtonEvent("Reward", Handler_Btn_Reward);
         _reward_name_label = GetLabel("Lbl_RewardName");
         _reward_tween_rotation = GetGameObject("Reward").GetComponent<TweenRotation>();
-        _reward_textures = _reward_btn.gameObject.GetComponentsInChildren<UITexture>();
+        _reward_textures = _reward_btn.gameObject.GetComponentsInChildren<UITexture>(true);
 
         _complete_obj = GetGameObject("Complete");
-        _complete_reward_textures = _complete_obj.GetComponentsInChildren<UITexture>();
+        _complete_reward_textures = _complete_obj.GetComponentsInChildren<UITexture>(true);
 		_light_obj = GetGameObject("Tex_Light");
 	}
 

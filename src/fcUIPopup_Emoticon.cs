@@ -35,7 +35,7 @@ public class fcUIPopup_Emoticon : fcUIPopup
         SetLabelText("Lbl_Deck", "GT_Emoticon_Popup_Deck_Title");
 
         // Slot numbers start at 1 and follow the order the containers appear in the hierarchy.
-        dragDropContainers = GetComponentsInChildren<fcUIDragDropContainer>();
+        dragDropContainers = GetComponentsInChildren<fcUIDragDropContainer>(true);
         for(int i = 0; i < dragDropContainers.Length; i++)
         {
             dragDropContainers[i].p_slot_num = i + 1;

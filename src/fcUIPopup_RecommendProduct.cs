@@ -34,7 +34,7 @@ public class fcUIPopup_RecommendProduct : fcUIPopup
 		_bg_texture					= GetFCTexture		("Texture_BG_Image");
 		_number_times_label			= GetLabel			("Lbl_NumberTimes");
 		_gold_label					= GetLabel			("Lbl_Gold");
-		SetLabelText				("Lbl_Desc",			fcSingleton<fcGameText>.Instance.GetText("GT_Special_Product_Desc").Replace("{nickname}", fcSingleton<fcPlayerInfo>.Instance.p_name));
+		SetLabelText				("Lbl_Desc",			fcSingleton<fcGameText>.Instance.GetText("GT_Special_Product_Desc").Replace("{nickname}", fcSingleton<fcPlayerInfo>.Instance.p_name), false);
 		_remain_time_label			= GetLabel			("Label_RemainTime");
 		_price_label				= GetLabel			("Lbl_Value");
 

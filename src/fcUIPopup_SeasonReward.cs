@@ -30,7 +30,7 @@ public class fcUIPopup_SeasonReward : fcUIPopup {
         _title_label = GetLabel("Lbl_Title");
         _prev_season_btn = SetButtonEvent("PreviousReward_Btn", Handler_Btn_Prev_Season);
         SetLabelText("Lbl_Prev", "GT_Prev_Season");
-        _quest_gird_items = GetGameObject("Rewards").GetComponentsInChildren<fcUIGridItem_SeasonQuest>();
+        _quest_gird_items = GetGameObject("Rewards").GetComponentsInChildren<fcUIGridItem_SeasonQuest>(true);
         foreach( fcUIGridItem_SeasonQuest quest_gird_item in _quest_gird_items ) {
             quest_gird_item.InitComponents();
         }

@@ -89,7 +89,7 @@ public class fcUIPopup_SlotMachine : fcUIPopup
 		_scrolls[0].p_effect_action = ChangeLightEffectSpeed;
 
 		SetButtonEvent("Spr_InputBlock", Handler_Btn_Skip);
-		_effect_slotmachine = GetComponentInChildren<fcUI_Effect_SlotMachine>();
+		_effect_slotmachine = GetComponentInChildren<fcUI_Effect_SlotMachine>(true);
 		
 		fcUIGridItem_Jewel.SetJewelDictionary();
 	}

@@ -253,11 +253,11 @@ public class fcUIScene_Shop : fcUIScene
         List<fcRewardData> rewardList = fcShopInfo.Instance.GetMembershipShopData().GetSellRewardList(fcSingleton<fcPlayerInfo>.Instance.p_player.p_exp);
         foreach (fcRewardData data in rewardList)
         {
-            if (data._data_item.p_key == (long)fcE_ITEM_TYPE.Gold)
+            if (data._data_item.p_item_type == fcE_ITEM_TYPE.Gold)
             {
                 _membership_product_daily_gold_label.text = fcStringFormat.GetGoldUnitForLanguage(fcStringFormat.GetNumberOneDigitToString(data._count));
             }
-            else if (data._data_item.p_key == (long)fcE_ITEM_TYPE.Chip)
+            else if (data._data_item.p_item_type == fcE_ITEM_TYPE.Chip)
             {
                 _membership_product_daily_chip_label.text = fcStringFormat.NumberWithComma(data._count);
             }

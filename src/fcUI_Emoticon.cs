@@ -10,10 +10,10 @@ public class fcUI_Emoticon : fcUI
 {
 
     /// <summary>
-    /// Never assigned here, so it keeps the float default of 0 and the cooldown check in
-    /// Handler_Btn_Emoticon only blocks sends made within the same frame time.
+    /// Seconds between two sends; InitComponents dates the last send this long back so the first
+    /// one passes.
     /// </summary>
-    readonly float SEND_EMOTICON_DELAY;
+    readonly float SEND_EMOTICON_DELAY = 10.0f;
 
     readonly int TOGGLE_GROUP_NUMBER = 2;
 

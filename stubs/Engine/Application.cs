@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Application, PlayerPrefs, Debug, Input, Screen and device settings: values come
 // from environment settings (UNITY_APP_VERSION, UNITY_PERSISTENT_PATH, UNITY_SYSTEM_LANGUAGE) or are plain holders;
-// Debug prints to standard output; Input.PressKey (an API of this stand-in) lets the host press a key.
+// Debug prints to standard output; Input.PressKey and Input.Tap (APIs of this stand-in) let the host press a key
+// or tap an object.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -147,8 +148,16 @@ namespace UnityEngine
 		// The key is down during the next frame and released (GetKeyUp) in the frame after.
 		public static void PressKey(KeyCode key) { lock (_pressed) _pressed.Add(key); }
 
+		static GameObject _tap, _tapped;
+
+		// The touch screen taps an object: the button is up until the end of the next frame, and a ray then hits
+		// that object (there is no projection).
+		public static void Tap(GameObject go) { lock (_pressed) _tap = go; }
+		internal static GameObject tapped { get { lock (_pressed) return _tap ?? _tapped; } }
+
 		internal static void NextFrame()
 		{
+			lock (_pressed) { _tapped = _tap; _tap = null; }
 			_up.Clear();
 			_up.AddRange(_down);
 			_down.Clear();
@@ -158,7 +167,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && tapped != null; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static int touchCount { get { return 0; } }
 	}

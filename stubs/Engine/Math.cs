@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's math types: Vector2/3/4, Color, Mathf, Rect, Bounds, Random, and Ray/RaycastHit/
-// Physics (no physics world: Raycast hits nothing).
+// Physics (no physics world: Raycast hits the object the touch screen tapped).
 using System;
 
 namespace UnityEngine
@@ -218,11 +218,20 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Transform transform { get { return null; } }
+		internal Transform _transform;
+		public Transform transform { get { return _transform; } }
 	}
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+		// A ray hits the object the touch screen tapped, when it has a collider.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+		{
+			GameObject go = Input.tapped;
+			hitInfo = new RaycastHit();
+			if (go == null || go.GetComponent<Collider>() == null) return false;
+			hitInfo._transform = go.transform;
+			return true;
+		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIButtonColor and UIButton: a button runs its onClick list when its object receives the OnClick
-// message (UIButton.current is set meanwhile); isEnabled false blocks it. No colours are tweened.
+// message (UIButton.current is set meanwhile); isEnabled false (or the component disabled) blocks it. No colours are tweened.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -29,11 +29,13 @@ public class UIButton : UIButtonColor
 
 	bool mEnabled = true;
 
-	// Follows the object's collider when it has one, as a touch reaches a button only through its collider.
+	// False while the component is disabled; else follows the object's collider when it has one, as a touch reaches
+	// a button only through its collider.
 	public bool isEnabled
 	{
 		get
 		{
+			if (!enabled) return false;
 			Collider c = GetComponent<Collider>();
 			return c != null ? c.enabled : mEnabled;
 		}

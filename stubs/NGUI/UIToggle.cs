@@ -11,9 +11,14 @@ public class UIToggle : MonoBehaviour
 	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	bool mValue;
+	bool mValue, mStarted;
 
-	public bool value { get { return mValue; } set { Set(value); } }
+	// Before Start a value only says how the toggle starts, as startsActive does.
+	public bool value
+	{
+		get { return mStarted ? mValue : startsActive; }
+		set { if (mStarted) Set(value); else startsActive = value; }
+	}
 
 	public static UIToggle GetActiveToggle(int group)
 	{
@@ -24,6 +29,7 @@ public class UIToggle : MonoBehaviour
 
 	protected void Start()
 	{
+		mStarted = true;
 		if (startsActive && !mValue) Set(true);
 	}
 

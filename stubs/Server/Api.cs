@@ -10,6 +10,7 @@ namespace Server
 	public static partial class Api
 	{
 		static readonly long _start_time = World.Now();
+		const int DEVICE = 5;	// fcE_Site_code.AP_ANDROID: the guest login with the device id
 
 		public static void Register()
 		{
@@ -65,27 +66,34 @@ namespace Server
 			if (r.U("accountno") != r.Acc.No) throw new ApiError(Nak.API_ARGS_MISMATCH);
 		}
 
-		// links a site to this account; a site already on another account is left there (the client then restarts into it)
+		// links a site to this account; a site already on another account takes this device's guest key
+		// there (the client then restarts into that account)
 		static JsonObject AuthAdd(Req r)
 		{
 			CheckAccountNo(r);
 			int site = r.I("site_code");
-			string key = r.S("auth_key");
+			string key = r.S("auth_key"), cur;
 			Account other = World.FindAccount(site, key);
-			if (other == null)
+			if (other != null && other != r.Acc)
 			{
-				string cur;
+				if (r.Acc.Sites.TryGetValue(DEVICE, out cur)) { other.Sites[DEVICE] = cur; r.Acc.Sites.Remove(DEVICE); }
+			}
+			else
+			{
 				if (r.Acc.Sites.TryGetValue(site, out cur) && cur != key) throw new ApiError(Nak.AUTH_ACCOUNT_ALREADY_LINKED);
 				r.Acc.Sites[site] = key;
 			}
 			return new JsonObject { ["result"] = true };
 		}
 
+		// takes a login off a linked account (the device's guest key: the device starts anew); an account
+		// with no other login is not linked and keeps it
 		static JsonObject AuthRemove(Req r)
 		{
 			CheckAccountNo(r);
 			int site = r.I("site_code");
-			if (!r.Acc.Sites.ContainsKey(site)) throw new ApiError(Nak.AUTH_SITE_CHECK_FAIL);
+			string cur;
+			if (!r.Acc.Sites.TryGetValue(site, out cur) || cur != r.S("auth_key") || r.Acc.Sites.Count < 2) throw new ApiError(Nak.AUTH_SITE_CHECK_FAIL);
 			r.Acc.Sites.Remove(site);
 			return new JsonObject { ["result"] = true };
 		}

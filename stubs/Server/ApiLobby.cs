@@ -18,7 +18,7 @@ namespace Server
 			WebServer.Add("player/shop/purchase/create", K, PurchaseCreate);
 			WebServer.Add("player/shop/purchase/check", K, PurchaseCheck);
 			WebServer.Add("player/shop/random/list", K, r => RandomShop(r, false));
-			WebServer.Add("player/shop/random/refresh", K, r => RandomShop(r, true));
+			WebServer.Add("player/shop/random/refresh", K, RandomShopRefresh);
 			WebServer.Add("player/mailbox/check", K, r => new JsonObject { ["result"] = true });
 			WebServer.Add("player/mailbox/list", K, MailList);
 			WebServer.Add("player/mailbox/read", K, MailRead);
@@ -35,18 +35,18 @@ namespace Server
 			WebServer.Add("player/minigame/bigwheel/result", K, BigWheel);
 		}
 
-		// ---- shop ----
+		// ---- shop: a player's purchase records (shop key -> { count, limit time, last buy time }) exist
+		// only for what was bought or offered; the client reads a record as "bought" ----
 		static JsonObject ShopRowJson(Player p, int key)
 		{
-			long[] b;
-			if (!p.ShopBuys.TryGetValue(key, out b)) b = new long[3];
+			long[] b = p.ShopBuys[key];
 			return new JsonObject { ["shopkey"] = key, ["buycount"] = b[0], ["buylimittime"] = b[1], ["lastbuytime"] = b[2] };
 		}
 
 		static JsonObject ShopList(Req r)
 		{
 			JsonArray a = new JsonArray();
-			foreach (var row in Data.Rows("Shop")) a.Add(ShopRowJson(r.P, Data.Int(row, "Key")));
+			foreach (int key in r.P.ShopBuys.Keys) a.Add(ShopRowJson(r.P, key));
 			return new JsonObject { ["shop"] = a };
 		}
 
@@ -60,6 +60,36 @@ namespace Server
 			if (count <= 0) return;
 			if (p.Count(key) < count) throw new ApiError(InsufficientError(key));
 			World.AddItem(p, key, -count, null);
+		}
+
+		static bool IsProfile(Dictionary<string, string> row)
+		{
+			return Data.Str(Data.Row("ShopGroup", Data.Int(row, "GroupKey")), "Identifier") == "Profile";
+		}
+
+		// the product's row when it may be bought now: active; a Profile product only from the player's
+		// random set, once, and not owned; an offer (Rank > 0) only while it runs; else not before
+		// NextBuyTime after the last buy; at most NumberTimes in all
+		static Dictionary<string, string> Sellable(Player p, int key, int times, long now)
+		{
+			var row = Data.Row("Shop", key);
+			if (row == null || !Data.Bool(row, "Active")) throw new ApiError(Nak.SHOP_INVALID_PRODUCT);
+			long[] b;
+			p.ShopBuys.TryGetValue(key, out b);
+			if (IsProfile(row))
+			{
+				int i = Array.IndexOf(p.RandomShop, key);
+				if (i < 0) throw new ApiError(Nak.SHOP_INVALID_PRODUCT);
+				if (p.RandomShopBuy[i] || p.Count(Data.Int(row, "SellKey")) > 0) throw new ApiError(Nak.SHOP_LIMIT_BUY);
+			}
+			if (Data.Int(row, "Rank") > 0)
+			{
+				if (b == null || now > b[1]) throw new ApiError(Nak.SHOP_LIMIT_BUYTIME);
+			}
+			else if (b != null && now < b[2] + Data.Long(row, "NextBuyTime") * 1000) throw new ApiError(Nak.SHOP_LIMIT_NEXTBUYTIME);
+			long limit = Data.Long(row, "NumberTimes");
+			if (limit > 0 && (b == null ? 0 : b[0]) + times > limit) throw new ApiError(Nak.SHOP_LIMIT_BUY);
+			return row;
 		}
 
 		// gives a shop product's goods (by mail when ReceiveType is Mail)
@@ -82,14 +112,8 @@ namespace Server
 			Player p = r.P;
 			int key = r.I("shopkey"), times = Math.Max(1, r.I("buycount"));
 			var row = Data.Row("Shop", key);
-			if (row == null || (row.ContainsKey("Active") && !Data.Bool(row, "Active"))) throw new ApiError(Nak.SHOP_INVALID_PRODUCT);
-			if (!Data.Bool(row, "BulkPurchase")) times = 1;
-			long[] b;
-			if (!p.ShopBuys.TryGetValue(key, out b)) p.ShopBuys[key] = b = new long[3];
-			long next = Data.Long(row, "NextBuyTime");
-			if (next > 0 && b[2] > 0 && r.Now < b[2] + next * 1000) throw new ApiError(Nak.SHOP_LIMIT_NEXTBUYTIME);
-			long limit = Data.Long(row, "NumberTimes");
-			if (limit > 0 && b[0] + times > limit) throw new ApiError(Nak.SHOP_LIMIT_BUY);
+			if (row != null && !Data.Bool(row, "BulkPurchase")) times = 1;
+			row = Sellable(p, key, times, r.Now);
 			if (free)
 			{
 				// a free product needs its free pass item (used up)
@@ -104,45 +128,53 @@ namespace Server
 			}
 			var added = new List<KeyValuePair<int, long>>();
 			Deliver(p, row, times, added);
+			long[] b;
+			if (!p.ShopBuys.TryGetValue(key, out b)) p.ShopBuys[key] = b = new long[3];
 			b[0] += times;
 			b[2] = r.Now;
-			if (next > 0) b[1] = r.Now + next * 1000;
+			if (Data.Int(row, "Rank") == 0) b[1] = r.Now + Data.Long(row, "NextBuyTime") * 1000;
+			int i = Array.IndexOf(p.RandomShop, key);
+			if (i >= 0) p.RandomShopBuy[i] = true;
 			return new JsonObject { ["shop"] = new JsonArray(ShopRowJson(p, key)), ["items"] = World.ItemsJson(p), ["additems"] = World.AddItemsJson(added) };
 		}
 
 		static readonly Dictionary<string, int[]> _billing = new Dictionary<string, int[]>();	// token -> { player, shop key }
 
+		// a store product may be bought now: a billing token for the store's receipt
 		static JsonObject PurchaseCreate(Req r)
 		{
 			int key = r.I("shopkey");
-			var row = Data.Row("Shop", key);
-			if (row == null || Data.Str(row, "BuyType") != "Purchase") throw new ApiError(Nak.SHOP_INVALID_PRODUCT);
+			var row = Sellable(r.P, key, 1, r.Now);
+			if (Data.Str(row, "BuyType") != "Purchase") throw new ApiError(Nak.SHOP_INVALID_PRODUCT);
 			string token = World.NewToken();
 			_billing[token] = new[] { (int)r.P.No, key };
 			return new JsonObject { ["billingtoken"] = token };
 		}
 
-		// a store receipt can't be verified here: the purchase is refused (unpaid)
+		// the store stand-in confirms no receipt: a known token ends unpaid (BILLING_RESULT_ACK billing failed), nothing is given
 		static JsonObject PurchaseCheck(Req r)
 		{
-			if (!_billing.ContainsKey(r.S("billingtoken"))) throw new ApiError(Nak.SHOP_PURCHASE_GET_FAIL);
+			int[] t;
+			if (!_billing.TryGetValue(r.S("billingtoken"), out t) || t[0] != (int)r.P.No) throw new ApiError(Nak.SHOP_PURCHASE_GET_FAIL);
 			_billing.Remove(r.S("billingtoken"));
 			CommunityServer.Push(r.P.No, new PacketWriter(fcE_PACKET_TYPE_COMMUNITY.BILLING_RESULT_ACK).Int(2).Int(2));
 			return new JsonObject { ["result"] = false };
 		}
 
-		// three unowned icons, card images or emoticons, renewed after ShopRandomProductRenewalTime
+		// three Profile products whose items the player lacks; kept until a refresh, which waits
+		// ShopRandomProductRenewalTime after the last one (the admin command refreshes at once)
+		static JsonObject RandomShopRefresh(Req r)
+		{
+			if (r.Now < r.P.RandomShopTime + Data.OtherInt("ShopRandomProductRenewalTime", 39, 86400) * 1000L) throw new ApiError(Nak.SHOP_LIMIT_NEXTBUYTIME);
+			return RandomShop(r, true);
+		}
+
 		static JsonObject RandomShop(Req r, bool refresh)
 		{
 			Player p = r.P;
-			long renew = Data.OtherInt("ShopRandomProductRenewalTime", 39, 86400) * 1000L;
-			if (refresh || p.RandomShopTime == 0 || r.Now >= p.RandomShopTime + renew)
+			if (refresh || p.RandomShopTime == 0)
 			{
-				var pool = Data.Rows("Item").Where(row =>
-				{
-					string t = Data.Str(row, "ItemType");
-					return (t == "PlayerIcon" || t == "CardImage" || t == "Emoticon") && p.Count(Data.Int(row, "Key")) == 0;
-				}).Select(row => Data.Int(row, "Key")).ToList();
+				var pool = Data.Rows("Shop").Where(row => IsProfile(row) && Data.Bool(row, "Active") && p.Count(Data.Int(row, "SellKey")) == 0).Select(row => Data.Int(row, "Key")).ToList();
 				for (int i = 0; i < 3; i++)
 				{
 					int k = pool.Count > 0 ? pool[World.Rand(pool.Count)] : 0;
@@ -156,7 +188,7 @@ namespace Server
 			for (int i = 0; i < 3; i++)
 			{
 				o["shopkey" + (i + 1)] = p.RandomShop[i];
-				o["shopkey" + (i + 1) + "_buy"] = p.RandomShopBuy[i] || (p.RandomShop[i] != 0 && p.Count(p.RandomShop[i]) > 0);
+				o["shopkey" + (i + 1) + "_buy"] = p.RandomShopBuy[i] || (p.RandomShop[i] != 0 && p.Count(Data.Int(Data.Row("Shop", p.RandomShop[i]), "SellKey")) > 0);
 			}
 			return new JsonObject { ["randomshop"] = o };
 		}
@@ -190,21 +222,33 @@ namespace Server
 		}
 
 		// ---- items, quests, rewards ----
-		// one weighted pick (Rate) among the RandomGroup rows of a group
+		// the RandomGroup rows of a group: all of them (MainRandomType ALL) or one weighted pick (Rate)
 		static void RandomReward(Player p, int group, List<KeyValuePair<int, long>> added)
 		{
 			var rows = Data.Rows("RandomGroup").Where(x => Data.Int(x, "MainGroupKey") == group || (Data.Int(x, "MainGroupKey") == 0 && Data.Int(x, "Key") == group)).ToList();
 			if (rows.Count == 0) return;
+			if (Data.Str(rows[0], "MainRandomType") == "ALL")
+			{
+				foreach (var x in rows) GiveRow(p, x, added);
+				return;
+			}
 			double total = rows.Sum(x => Math.Max(0.0, Rate(x))), pick = World.Rand(1000000) / 1000000.0 * total;
 			foreach (var x in rows)
 			{
 				pick -= Math.Max(0.0, Rate(x));
 				if (pick <= 0 || x == rows[rows.Count - 1])
 				{
-					World.AddItem(p, Data.Int(x, "ItemKey"), Data.Long(x, "Count"), added);
+					GiveRow(p, x, added);
 					return;
 				}
 			}
+		}
+		// ItemType ItemRate: Count is a percentage of the player's Level RewardGold
+		static void GiveRow(Player p, Dictionary<string, string> x, List<KeyValuePair<int, long>> added)
+		{
+			long n = Data.Long(x, "Count");
+			if (Data.Str(x, "ItemType") == "ItemRate") n = n * Data.Long(Data.Row("Level", World.Level(p.Exp)), "RewardGold") / 100;
+			World.AddItem(p, Data.Int(x, "ItemKey"), n, added);
 		}
 		static double Rate(Dictionary<string, string> row)
 		{
@@ -212,7 +256,7 @@ namespace Server
 			return double.TryParse(Data.Str(row, "Rate"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? d : 1;
 		}
 
-		// a Box item opens into its RandomGroup (Param1, else MainKey); other Use items give MainKey x Param1
+		// a Box item opens into its RandomGroup (Param1, else MainKey); a Use item gives its RandomGroup (Param1)
 		static JsonObject ItemUse(Req r)
 		{
 			Player p = r.P;
@@ -222,18 +266,26 @@ namespace Server
 			string type = Data.Str(row, "ItemType");
 			var added = new List<KeyValuePair<int, long>>();
 			if (type == "Box") { World.AddItem(p, it.Key, -1, null); RandomReward(p, Data.Int(row, "Param1") != 0 ? Data.Int(row, "Param1") : Data.Int(row, "MainKey"), added); }
-			else if (type == "Use") { World.AddItem(p, it.Key, -1, null); World.AddItem(p, Data.Int(row, "MainKey"), Math.Max(1, Data.Long(row, "Param1")), added); }
+			else if (type == "Use") { World.AddItem(p, it.Key, -1, null); RandomReward(p, Data.Int(row, "Param1"), added); }
 			else throw new ApiError(Nak.ITEM_UNSUITABLE_TYPE);
 			return new JsonObject { ["items"] = World.ItemsJson(p), ["additems"] = World.AddItemsJson(added), ["quest"] = World.QuestJson(p), ["rewardtime"] = p.TimeRewardTime };
 		}
 
-		// support gold when the player has less than PlayerGoldMinThreshold: topped up to it
+		// support gold: PlayerGoldMinThreshold gold to a player who has less than that; the first time, the
+		// special offer (a Shop row with Rank > 0) opens for NextBuyTime seconds (SpecialShopAck)
 		static JsonObject SupportGold(Req r)
 		{
+			Player p = r.P;
 			long min = Data.OtherInt("PlayerGoldMinThreshold", 27, 1000);
-			if (r.P.Gold >= min) throw new ApiError(Nak.PLAYER_REWARD_SET_FAIL);
-			World.AddItem(r.P, World.GOLD, min - r.P.Gold, null);
-			return new JsonObject { ["items"] = World.ItemsJson(r.P) };
+			if (p.Gold >= min) throw new ApiError(Nak.PLAYER_REWARD_SET_FAIL);
+			World.AddItem(p, World.GOLD, min, null);
+			var offer = Data.Rows("Shop").FirstOrDefault(x => Data.Int(x, "Rank") > 0 && Data.Bool(x, "Active") && !p.ShopBuys.ContainsKey(Data.Int(x, "Key")));
+			if (offer != null)
+			{
+				p.ShopBuys[Data.Int(offer, "Key")] = new long[] { 0, r.Now + Data.Long(offer, "NextBuyTime") * 1000, 0 };
+				CommunityServer.Push(p.No, new PacketWriter((int)fcPacketType.Packet_SpecialShopAck).Int(Data.Int(offer, "Key")));
+			}
+			return new JsonObject { ["items"] = World.ItemsJson(p) };
 		}
 
 		static JsonObject QuestReward(Req r)
@@ -245,6 +297,8 @@ namespace Server
 			var row = Data.Rows("Quest").FirstOrDefault(x => Data.Int(x, "QuestKey") == key && Data.Int(x, "Level") == q[1] + 1);
 			if (row == null) throw new ApiError(Nak.QUEST_NOT_FOUND);
 			if (q[0] < Data.Long(row, "MaxCount")) throw new ApiError(Nak.QUEST_REWARD_COND_FAIL);
+			// a season's reward can be had in that season and the next
+			if (Data.Str(row, "QuestType").StartsWith("Season") && Data.Int(row, "Param") < World.LatestSeason(r.Now) - 1) throw new ApiError(Nak.QUEST_REWARD_COND_FAIL);
 			var added = new List<KeyValuePair<int, long>>();
 			RandomReward(p, Data.Int(row, "RewardGroupKey"), added);
 			q[1]++;
@@ -260,6 +314,8 @@ namespace Server
 			return new JsonObject { ["quest"] = World.QuestJson(r.P) };
 		}
 
+		// time reward: timerewardtime is the last claim (unix ms); the next one after TimeRewardTime seconds gives
+		// one tier of the TimeRewardKey group (the slot machine shows the tier)
 		static JsonObject TimeRewardReceive(Req r)
 		{
 			Player p = r.P;
@@ -285,8 +341,12 @@ namespace Server
 			return new JsonObject { ["server_ip"] = seated ? "127.0.0.1" : string.Empty, ["server_port"] = seated ? Program.BattlePort : 0 };
 		}
 
-		// ---- big wheel: gold bet per panel; a slot is drawn (OtherDataList BigWheelPanelInfo: slot, panel),
-		// the bet on its panel pays stake x (1 + win rate) (BigWheelWinInfo: panel, rate) ----
+		// ---- big wheel: chips bet per panel; a slot is drawn (OtherDataList BigWheelPanelInfo: slot, panel), the bet on
+		// its panel pays stake x (1 + win rate) (BigWheelWinInfo: panel, rate) in gold at the chip rate when exchangegold,
+		// else in chips; the vault (SafeItemKey) gets the bet's gold x SafeItemGoldRateBigWheel %. A console
+		// "wheel <nick> <slot>" fixes a player's next draw. ----
+		public static readonly Dictionary<ulong, int> WheelSlot = new Dictionary<ulong, int>();
+
 		static JsonObject BigWheel(Req r)
 		{
 			Player p = r.P;
@@ -300,16 +360,25 @@ namespace Server
 				}
 			var slots = Data.Rows("OtherDataList").Where(x => Data.Str(x, "Type") == "BigWheelPanelInfo").ToList();
 			if (bets.Count == 0 || slots.Count == 0) throw new ApiError(Nak.MINIGAME_CAL_FAIL);
-			Take(p, World.GOLD, bets.Values.Sum());
-			var slot = slots[World.Rand(slots.Count)];
+			long bet = bets.Values.Sum(), rate = Data.OtherInt("ExchangeRateCasinoChipToGold", 23, 1);
+			Take(p, World.CHIP, bet);
+			var slot = WheelSlot.Remove(p.No, out int fixed_slot) ? slots.FirstOrDefault(x => Data.Int(x, "Param1") == fixed_slot) : null;
+			slot = slot ?? slots[World.Rand(slots.Count)];
 			int win_panel = Data.Int(slot, "Param2");
 			var rate_row = Data.Rows("OtherDataList").FirstOrDefault(x => Data.Str(x, "Type") == "BigWheelWinInfo" && Data.Int(x, "Param1") == win_panel);
 			long win = bets.TryGetValue(win_panel, out long stake) ? stake * (1 + Data.Long(rate_row, "Param2")) : 0;
-			World.AddItem(p, World.GOLD, win, null);
-			p.RankScore[5] = (p.RankScore.TryGetValue(5, out long best) ? best : 0) + win;
+			bool exchange = r.N("exchangegold")?.GetValue<bool>() ?? true;
+			long win_gold = exchange ? win * rate : 0, win_chip = exchange ? 0 : win;
+			World.AddItem(p, World.GOLD, win_gold, null);
+			World.AddItem(p, World.CHIP, win_chip, null);
+			int vault = Data.OtherInt("SafeItemKey", 33, 0);
+			long room = Data.Long(Data.Row("Item", vault), "MaxCount") - p.Count(vault);
+			World.AddItem(p, vault, Math.Max(0, Math.Min(room, bet * rate * Data.OtherInt("SafeItemGoldRateBigWheel", 35, 0) / 100)), null);
+			p.RankScore[5] = (p.RankScore.TryGetValue(5, out long best) ? best : 0) + win_gold;
 			p.BigWheel.Insert(0, win_panel);
 			if (p.BigWheel.Count > 20) p.BigWheel.RemoveAt(20);
-			return new JsonObject { ["slot"] = Data.Int(slot, "Param1"), ["wingold"] = win, ["winchip"] = 0, ["items"] = World.ItemsJson(p) };
+			Program.Log("bigwheel " + p.Nick + ": bets " + string.Join(" ", bets.Select(x => x.Key + ":" + x.Value)) + ", slot " + Data.Int(slot, "Param1") + " panel " + win_panel + ", won " + win_gold + " gold, " + win_chip + " chips");
+			return new JsonObject { ["slot"] = Data.Int(slot, "Param1"), ["wingold"] = win_gold, ["winchip"] = win_chip, ["items"] = World.ItemsJson(p) };
 		}
 
 		// ---- admin (fcE_WEB_ADMIN_COMMAND) ----

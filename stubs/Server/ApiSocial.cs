@@ -35,6 +35,7 @@ namespace Server
 			WebServer.Add("player/battle/friend/request", K, BattleFriendRequest);
 			WebServer.Add("player/battle/friend/accept", K, BattleFriendAccept);
 			WebServer.Add("player/battle/friend/cancel", K, BattleFriendCancel);
+			_plays = new System.Threading.Timer(_ => { lock (World.Lock) Plays(); }, null, 0, 2000);
 			K = WebServer.Kind.Rank;
 			WebServer.Add("player/ranking/select", K, RankingSelect);
 			WebServer.Add("player/ranking/list", K, RankingList);
@@ -71,7 +72,7 @@ namespace Server
 			d["friendstat"] = FriendState(r.P, o);
 			d["score"] = ScoreJson(o);
 			JsonArray rs = new JsonArray();
-			foreach (int t in new[] { 1, 2, 3 }) rs.Add(new JsonObject { ["ranktype"] = t, ["score"] = World.RankScore(o, t) });
+			for (int t = 1; t <= 6; t++) rs.Add(new JsonObject { ["ranktype"] = t, ["score"] = World.RankScore(o, t) });
 			d["rankingscore"] = rs;
 			return d;
 		}
@@ -105,25 +106,25 @@ namespace Server
 			return new JsonObject { ["emoticon"] = EmoticonJson(r.P) };
 		}
 
-		// pays with the ticket item (freebuy) or NickNameChangeCost gold
-		static void PayTicketOrGold(Req r, int ticket_key, string cost_type, int cost_no)
+		// pays with the ticket item (freebuy) or the cost in carats
+		static void PayTicketOrCarats(Req r, int ticket_key, string cost_type, int cost_no)
 		{
 			if (r.B("freebuy")) Take(r.P, ticket_key, 1);
-			else Take(r.P, World.GOLD, Data.OtherInt(cost_type, cost_no, 0));
+			else Take(r.P, World.CARAT, Data.OtherInt(cost_type, cost_no, 0));
 		}
 
 		static JsonObject NicknameChange(Req r)
 		{
 			string nick = r.S("nickname").Trim();
 			CheckNickname(nick);
-			PayTicketOrGold(r, Data.OtherInt("NicknameTicketItemKey", 36, 201), "NickNameChangeCost", 15);
+			PayTicketOrCarats(r, Data.OtherInt("NicknameTicketItemKey", 36, 201), "NickNameChangeCost", 15);
 			r.P.Nick = nick;
 			return new JsonObject { ["nickname"] = nick, ["nickcode"] = r.P.NickCode, ["items"] = World.ItemsJson(r.P) };
 		}
 
 		static JsonObject ScoreReset(Req r)
 		{
-			PayTicketOrGold(r, Data.OtherInt("RecordTicketItemKey", 37, 301), "ScoreResetCost", 32);
+			PayTicketOrCarats(r, Data.OtherInt("RecordTicketItemKey", 37, 301), "ScoreResetCost", 32);
 			r.P.Score.Clear();
 			return new JsonObject { ["score"] = ScoreJson(r.P), ["items"] = World.ItemsJson(r.P) };
 		}
@@ -148,7 +149,17 @@ namespace Server
 		static int ConnectState(Player p)
 		{
 			if (BattleServer.IsInRoom(p.No)) return 2;
+			if (BattleServer.IsWatching(p.No)) return 3;
 			return CommunityServer.IsOnline(p.No) || p.Mood != Mood.None ? 1 : 0;
+		}
+
+		// a held player that plays sits at a friend-battle table against the computer, again when a game is over
+		static System.Threading.Timer _plays;
+		static void Plays()
+		{
+			var m = Data.Rows("Mission").FirstOrDefault(x => Data.Str(x, "BattleType") == "Friend");
+			foreach (Player p in World.Players.Values.Where(x => x.Mood.HasFlag(Mood.Plays) && !BattleServer.IsInRoom(x.No)).ToList())
+				if (m != null) BattleServer.Open(Data.Int(m, "Key"), new List<Player> { p });
 		}
 
 		// runs a step under World.Lock after a delay (a held player's answer)
@@ -267,7 +278,7 @@ namespace Server
 
 		// ---- friend battle (pushed over the community socket) ----
 		// fcE_Battle_Cancel_Reason_State
-		const int CANCEL_NORMAL = 1, CANCEL_WAIT_REQUEST = 2, CANCEL_EXPIRED = 4;
+		const int CANCEL_NORMAL = 1, CANCEL_WAIT_REQUEST = 2, CANCEL_EXPIRED = 4, CANCEL_NOT_MAIN_SCENE = 5;
 
 		static PacketWriter CancelAck(Player from, int reason)
 		{
@@ -276,10 +287,10 @@ namespace Server
 
 		// a held player that challenges asks its friend in the lobby for a battle, and takes it back
 		// when the friend's wait time (BattleFriendMatchingWaitTime) is over
-		static void Challenge(Player o, Player p)
+		static void Challenge(Player o, Player p, double delay = 2)
 		{
 			if (!o.Mood.HasFlag(Mood.Challenges)) return;
-			Later(2, () =>
+			Later(delay, () =>
 			{
 				if (!o.Friends.Contains(p.No) || o.BattleRequestTo != 0 || p.BattleRequestTo != 0 || ConnectState(o) != 1 || !CommunityServer.IsOnline(p.No) || ConnectState(p) != 1) return;
 				o.BattleRequestTo = p.No;
@@ -338,6 +349,7 @@ namespace Server
 			if (r.P.BattleRequestTo == o.No) r.P.BattleRequestTo = 0;
 			if (o.BattleRequestTo == r.P.No) o.BattleRequestTo = 0;
 			if (pending) CommunityServer.Push(o.No, CancelAck(r.P, r.I("reason")));
+			if (pending && r.I("reason") == CANCEL_NOT_MAIN_SCENE) Challenge(o, r.P, 10);	// out of the lobby: a challenger asks again later
 			return new JsonObject { ["friendno"] = o.No };
 		}
 
@@ -346,25 +358,27 @@ namespace Server
 		{
 			Player o = Other(r, "targetplayerno");
 			JsonArray a = new JsonArray();
-			foreach (int t in new[] { 1, 2, 3 })
+			for (int t = 1; t <= 6; t++)
 				a.Add(new JsonObject { ["ranktype"] = t, ["rank"] = World.Ranking(t).IndexOf(o) + 1, ["score"] = World.RankScore(o, t) });
 			return new JsonObject { ["ranking"] = a };
 		}
 
 		static JsonObject RankingList(Req r)
 		{
-			int type = r.I("ranktype"), per = Data.OtherInt("RankingCountPerPage", 43, 20);
+			int type = r.I("ranktype"), per = Data.OtherInt("RankingCountPerPage", 43, 20), latest = World.LatestSeason(r.Now), season = r.I("seasonno");
 			if (per <= 0) per = 20;
-			var list = World.Ranking(type);
+			if (season <= 0 || season > latest) season = latest;	// 0: the latest season
+			bool past = season < latest && (type == 3 || type == 6);
+			var list = past ? World.PastRanking(season, type) : World.Ranking(type);
 			int last = Math.Max(1, (list.Count + per - 1) / per), page = Math.Min(Math.Max(1, r.I("page")), last);
 			JsonArray a = new JsonArray();
 			for (int i = (page - 1) * per; i < Math.Min(list.Count, page * per); i++)
 			{
 				Player o = list[i];
-				a.Add(new JsonObject { ["rank"] = i + 1, ["score"] = World.RankScore(o, type), ["playerno"] = o.No,
+				a.Add(new JsonObject { ["rank"] = i + 1, ["score"] = past ? World.PastScore(o, season, type) : World.RankScore(o, type), ["playerno"] = o.No,
 					["extdata"] = new JsonObject { ["nickname"] = o.Nick, ["nickcode"] = o.NickCode, ["playericon"] = o.Icon, ["exp"] = o.Exp, ["nation"] = o.Nation } });
 			}
-			return new JsonObject { ["season"] = new JsonObject { ["current"] = 1, ["last"] = 1 }, ["page"] = new JsonObject { ["current"] = page, ["last"] = last }, ["rankinglist"] = a };
+			return new JsonObject { ["season"] = new JsonObject { ["current"] = season, ["last"] = latest }, ["page"] = new JsonObject { ["current"] = page, ["last"] = last }, ["rankinglist"] = a };
 		}
 
 		static JsonObject RankingRealtime(Req r)

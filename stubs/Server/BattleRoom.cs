@@ -20,6 +20,7 @@ namespace Server
 		public string Name;
 		public long Exp, Gold, GameGold, StartGameGold;
 		public bool First, Loaded, Quit;
+		public Seat Watch;	// an observer's: the seat it watches (BattleRoom.Watchers)
 		public List<Card> Hand = new List<Card>(), Bank = new List<Card>();
 		public ulong No { get { return P != null ? P.No : 0; } }
 	}
@@ -34,10 +35,11 @@ namespace Server
 		const int LOG_SKILL = 0, LOG_ATTACK = 1, LOG_RAISE = 2, LOG_CALL = 3, LOG_WILD = 4;
 		const int CMD_CALL = 1, CMD_ATTACK = 2, CMD_BANK = 3, CMD_BET = 4;
 		const int HAND_MAX = 7, DRAW_PER_TURN = 2, BANK_MAX = 1;
-		const double AI_DELAY = 1, LOAD_TIMEOUT = 30, CONFIRM_TIMEOUT = 30, GRACE = 3;
+		const double AI_DELAY = 1, LOAD_TIMEOUT = 30, CONFIRM_TIMEOUT = 30, GRACE = 3, WATCH_PACE = 2;
 
 		public readonly int MissionKey;
 		public readonly Seat[] Seats = new Seat[2];
+		public readonly List<Seat> Watchers = new List<Seat>();	// observers (ACTIVE_OBSERVE): they get what their seat gets
 		public bool Started, Over, Closed;
 		readonly Dictionary<string, string> _m;
 		readonly List<int> _deck = new List<int>(), _grave = new List<int>();
@@ -78,7 +80,8 @@ namespace Server
 				s.GameGold -= ante;
 				_pot += ante;
 			}
-			Later(LOAD_TIMEOUT, () => { if (Seats.Any(s => s.C != null)) Begin(); else Close(); });
+			bool held = Seats.All(s => s.P == null || s.Loaded);	// only players the server plays: no one to wait for
+			Later(held ? 0.05 : LOAD_TIMEOUT, () => { if (held || Seats.Any(s => s.C != null)) Begin(); else Close(); });
 		}
 
 		static Seat HumanSeat(Player p)
@@ -112,7 +115,7 @@ namespace Server
 
 		// ---- sending ----
 		void Send(Seat s, PacketWriter w) { if (s.C != null) s.C.Send(w); }
-		void All(PacketWriter w) { foreach (Seat s in Seats) Send(s, w); }
+		void All(PacketWriter w) { foreach (Seat s in Seats.Concat(Watchers)) Send(s, w); }
 		static PacketWriter B(fcE_PACKET_TYPE_BATTLE t) { return new PacketWriter(t); }
 
 		PacketWriter StartAck()
@@ -121,12 +124,13 @@ namespace Server
 			return B(fcE_PACKET_TYPE_BATTLE.START_BATTLE_ACK).Int(0).Int(MissionKey).Int(_turn).Int(turn.Uid).Long(_cur_bet).Bool(!Started);
 		}
 
-		PacketWriter PlayerList()
+		PacketWriter PlayerList(List<Seat> list = null)
 		{
-			var w = B(fcE_PACKET_TYPE_BATTLE.PLAYER_LIST_ACK).Int(2);
-			foreach (Seat s in Seats)
+			list = list ?? Seats.Concat(Watchers).ToList();
+			var w = B(fcE_PACKET_TYPE_BATTLE.PLAYER_LIST_ACK).Int(list.Count);
+			foreach (Seat s in list)
 				w.ULong(s.No).Int(s.Uid).Int(s.Status).Chars(s.Name, 13).Int(s.Hp).Int(s.MaxHp).Long(s.GameGold).Long(s.Gold).Long(s.Exp)
-					.Int(s.Icon).Int(s.CardImage).Int(s.Nation).Bool(s.First).Int(s.Full).ULong(0);
+					.Int(s.Icon).Int(s.CardImage).Int(s.Nation).Bool(s.First).Int(s.Full).ULong(s.Watch != null ? s.Watch.No : 0);
 			return w;
 		}
 
@@ -139,12 +143,12 @@ namespace Server
 		// a viewer sees its own cards, shown cards and bank cards; other cards go with key 0
 		void AddCards(Seat owner, int type, bool bank, List<Card> cards, Seat only = null)
 		{
-			foreach (Seat v in Seats)
+			foreach (Seat v in Seats.Concat(Watchers))
 			{
 				if (v.C == null || (only != null && v != only)) continue;
 				var w = B(fcE_PACKET_TYPE_BATTLE.ADD_CARD_ACK).Int(owner.Uid).Int(type).Int(_deck.Count).Bool(bank).Int(cards.Count);
 				foreach (Card c in cards)
-					w.Int(c.Uid).Int(v == owner || c.Shown || bank ? c.Key : 0).Bool(c.Shown).Int(c.Buff);
+					w.Int(c.Uid).Int((v.Watch ?? v) == owner || c.Shown || bank ? c.Key : 0).Bool(c.Shown).Int(c.Buff);
 				v.C.Send(w);
 			}
 		}
@@ -236,7 +240,7 @@ namespace Server
 			_then = then;
 			_await.Clear();
 			foreach (Seat s in Seats) if (s.C != null && s.Loaded) _await.Add(s);
-			Later(_await.Count == 0 ? 0.05 : CONFIRM_TIMEOUT, Go);
+			Later(_await.Count > 0 ? CONFIRM_TIMEOUT : Watchers.Count > 0 ? WATCH_PACE : 0.05, Go);	// observers do not confirm: a steady pace
 		}
 
 		void Enter(int state, float limit, int param)
@@ -322,6 +326,7 @@ namespace Server
 		public void Leave(Seat s, Conn c)
 		{
 			if (s.C != c) return;
+			if (Unwatch(s)) return;
 			s.C = null;
 			s.Loaded = false;
 			if (Over || !Started)
@@ -333,6 +338,25 @@ namespace Server
 			All(B(fcE_PACKET_TYPE_BATTLE.PLAYER_STATUS_ACK).Int(s.Uid).Int(s.Status));
 			if (_then != null && _await.Remove(s) && _await.Count == 0) Later(0.05, Go);
 			if (_decide != 0 && _cur == s) Later(AI_DELAY, () => Computer(s));
+		}
+
+		// START_BATTLE_REQ with a target: an observer of the target's seat (its cards shown as to that seat)
+		public void Watch(Conn c, Player p, Seat target)
+		{
+			Seat s = HumanSeat(p);
+			s.Room = this; s.Watch = target; s.Uid = 10 + Watchers.Count + Seats.Length; s.Status = 1; s.Loaded = false;
+			while (Watchers.Any(x => x.Uid == s.Uid)) s.Uid++;
+			foreach (Seat o in Seats.Concat(Watchers)) Send(o, PlayerList(new List<Seat> { s }));
+			Watchers.Add(s);
+			Join(s, c);
+		}
+
+		bool Unwatch(Seat s)
+		{
+			if (!Watchers.Remove(s)) return false;
+			s.C = null;
+			All(B(fcE_PACKET_TYPE_BATTLE.PLAYER_STATUS_ACK).Int(s.Uid).Int(4));	// Exit
+			return true;
 		}
 
 		void Close()
@@ -614,6 +638,7 @@ namespace Server
 		// FINISH_BATTLE_REQ: during the battle a give-up (exit: leave at once); afterwards leaving the room
 		public void Finish(Seat s, bool exit)
 		{
+			if (s.Watch != null) { Detach(s, exit); Unwatch(s); return; }
 			if (Started && !Over)
 			{
 				s.Quit = exit;
@@ -653,7 +678,7 @@ namespace Server
 			All(B(fcE_PACKET_TYPE_BATTLE.BATTLE_GOLD_ACK).Int(0).Long(0).Long(0).Long(0).Int(0));
 			All(B(fcE_PACKET_TYPE_BATTLE.GAME_GOLD_ACK).ULong(win.No).Long(win.GameGold));
 			foreach (Seat s in Seats)
-				if (s.P != null) BattleRewards.Settle(s, s == win, Other(s), _m, BattleType);
+				if (s.P != null && s.P.Mood == Mood.None) BattleRewards.Settle(s, s == win, Other(s), _m, BattleType);	// a held player keeps no book
 			Enter(GAME_CLEAR, 0, loser.Uid);
 			if (Seats.All(x => x.C == null)) Close();
 		}

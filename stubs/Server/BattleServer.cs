@@ -16,6 +16,7 @@ namespace Server
 		// the room a player is seated in and that has not ended
 		public static BattleRoom RoomOf(ulong player_no) { return _rooms.FirstOrDefault(r => !r.Over && r.SeatOf(player_no) != null); }
 		public static bool IsInRoom(ulong player_no) { return RoomOf(player_no) != null; }
+		public static bool IsWatching(ulong player_no) { return _rooms.Any(r => r.Watchers.Any(s => s.No == player_no)); }
 
 		public static BattleRoom Open(int mission_key, List<Player> humans)
 		{
@@ -66,7 +67,15 @@ namespace Server
 				ulong target_player_no = r.ULong();
 				Player p = CheckLogin(c, token, account_no, client_version);
 				if (p == null) return;
-				if (target_player_no != 0) { c.Send(NakAck(2005, 4)); return; }	// CANNOT_OBSERVE_BATTLEROOM: no observers yet
+				if (target_player_no != 0)
+				{
+					// an observer: the target must be in a game that allows it and has room (ObserverCount)
+					BattleRoom watched = RoomOf(target_player_no);
+					if (watched == null) { c.Send(NakAck(Nak.CANNOT_FOUND_TARGET_BATTLEROOM, 4)); return; }
+					if (!World.Players[target_player_no].AllowObserve || watched.Watchers.Count >= Data.OtherInt("ObserverCount", 40, 5)) { c.Send(NakAck(2005, 4)); return; }	// CANNOT_OBSERVE_BATTLEROOM
+					watched.Watch(c, p, watched.SeatOf(target_player_no));
+					return;
+				}
 				BattleRoom room = RoomOf(p.No);
 				if (room == null)
 				{

@@ -9,6 +9,10 @@
 //   quest <nick> <key> <count>  sets a quest's progress (QUEST_LIST_ACK)
 //   kick <nick> [quit|login|lobby|box]  NAK_ACK PLAYER_KICK with that process type (default quit)
 //   expire <nick>               the player's token expires (NAK_ACK AUTH_TOKEN_EXPIRED, to login)
+//   clock <seconds>             the server's clock moves on (clients read it at login)
+//   mail <nick> <key> <n>       sends a gift by mail (MAIL_RECEIVE_ACK)
+//   tutorial <nick>             the player's tutorial counts as done (TUTORIAL_COMPLETE_ACK)
+//   wheel <nick> <slot>         the player's next big wheel draw stops on that slot (1-24)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -118,6 +122,11 @@ namespace Server
 
 		static string Command(string[] w, string line)
 		{
+			if (w[0] == "clock" && w.Length > 1 && long.TryParse(w[1], out long sec))
+			{
+				World.ClockOffset += sec * 1000;
+				return "clock +" + World.ClockOffset / 1000 + " s";
+			}
 			if (w[0] == "notice")
 			{
 				World.NoticeText = line.Substring(6).Trim();
@@ -177,9 +186,20 @@ namespace Server
 					Push(p.No, NakAck(1006, process, process == 2 ? 1 : 0));	// PLAYER_KICK
 					return IsOnline(p.No) ? "kicked" : "not online";
 				}
+				case "wheel":
+					Api.WheelSlot[p.No] = (int)n[0];
+					return "next wheel slot " + n[0];
 				case "expire":
 					World.Accounts[p.AccountNo].Expires = World.Now() - 1;
 					return "token expired";
+				case "mail":
+					if (Data.Row("Item", (int)n[0]) == null) return "no such item";
+					World.SendMail(p, (int)n[0], Math.Max(1, n[1]), 2, "from the team", 30);
+					return "mails " + p.Mails.Count;
+				case "tutorial":
+					p.Tutorial = true;
+					Push(p.No, new PacketWriter(fcE_PACKET_TYPE_BATTLE.TUTORIAL_COMPLETE_ACK).Bool(true));
+					return "tutorial done";
 			}
 			return "unknown command";
 		}

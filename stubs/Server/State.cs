@@ -71,6 +71,7 @@ namespace Server
 		public List<Record> Records = new List<Record>();
 		public Dictionary<int, int[]> Score = new Dictionary<int, int[]>();	// game mode -> { win, lose }
 		public Dictionary<int, long> RankScore = new Dictionary<int, long>();	// rank type -> score (other than level/gold)
+		public Dictionary<int, long[]> PastSeasons = new Dictionary<int, long[]>();	// ended season -> { season gold, season wins }
 		public int LastNotice;
 		public long JackpotSave;
 		public ulong BattleRequestTo;	// friend battle asked of
@@ -100,7 +101,8 @@ namespace Server
 		static int _next_mail = 1, _next_nickcode = 1000;
 		static readonly Random _rand = new Random();
 
-		public static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+		public static long ClockOffset;	// ms the server's clock runs ahead (console "clock")
+		public static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ClockOffset; }
 
 		public static void Init(string data_dir)
 		{
@@ -116,6 +118,9 @@ namespace Server
 				AddItem(p, GOLD, 50000L * (names.Length - i), null);
 				p.SeasonGold = 10000L * (i + 1);
 				p.Score[3] = new[] { 3 + i, 2 };
+				p.PastSeasons[1] = new[] { 20000L * (names.Length - i), 2L + i };
+				for (int k = 0; k < 5 + i; k++)	// the league games of that score
+					p.Records.Add(new Record { Opponent = p.No - (ulong)i + (ulong)((i + (k < 2 ? 1 : 4)) % names.Length), Win = k >= 2, Gold = k < 2 ? -1000 : 1000, EndTime = Now() - (k + 1) * 3600000L, Mode = 3 });
 				p.Mood = new[] { Mood.Accepts, Mood.Rejects | Mood.AsksFriends, Mood.AsksFriends, Mood.Accepts | Mood.Plays, Mood.Accepts | Mood.Challenges }[i];
 			}
 			var seeded = Players.Values.ToList();
@@ -213,19 +218,34 @@ namespace Server
 			}
 			if (it != null && !IsStack(key)) return;	// unique item already owned
 			if (count < 0) return;
-			long hours = Data.Long(Data.Row("Item", key), "Time");
-			p.Items.Add(new Item { No = _next_item++, Key = key, Count = count, Expire = hours > 0 ? Now() + hours * 3600000L : 0 });
+			long seconds = Data.Long(Data.Row("Item", key), "Time");
+			p.Items.Add(new Item { No = _next_item++, Key = key, Count = count, Expire = seconds > 0 ? Now() + seconds * 1000L : 0 });
 		}
 
-		// quest progress (Quest sheet QuestType): adds n, or with set raises the count to n
+		// quest progress (Quest sheet QuestType; a season quest only in its season, Param): adds n, or with
+		// set raises the count to n; the player is told (QUEST_LIST_ACK)
 		public static void AddQuestCount(Player p, string quest_type, long n, bool set)
 		{
-			foreach (int key in Data.Rows("Quest").Where(x => Data.Str(x, "QuestType") == quest_type).Select(x => Data.Int(x, "QuestKey")).Distinct())
+			int season = LatestSeason(Now());
+			var keys = Data.Rows("Quest").Where(x => Data.Str(x, "QuestType") == quest_type && (!quest_type.StartsWith("Season") || Data.Int(x, "Param") == season)).Select(x => Data.Int(x, "QuestKey")).Distinct().ToList();
+			var w = new PacketWriter(fcE_PACKET_TYPE_INVENTORY.QUEST_LIST_ACK).Int(Math.Min(5, keys.Count));
+			for (int i = 0; i < keys.Count; i++)
 			{
 				long[] q;
-				if (!p.Quests.TryGetValue(key, out q)) p.Quests[key] = q = new long[2];
+				if (!p.Quests.TryGetValue(keys[i], out q)) p.Quests[keys[i]] = q = new long[2];
 				q[0] = set ? Math.Max(q[0], n) : q[0] + n;
+				if (i < 5) w.Int(keys[i]).Long(q[0]).Int((int)q[1]);
 			}
+			if (keys.Count > 0) CommunityServer.Push(p.No, w);
+		}
+
+		// the latest season begun (Ranking sheet, SeasonGold rows; times in seconds)
+		public static int LatestSeason(long now)
+		{
+			int last = 1;
+			foreach (var r in Data.Rows("Ranking"))
+				if (Data.Str(r, "RankType") == "SeasonGold" && Data.Long(r, "StartTime") * 1000 <= now) last = Math.Max(last, Data.Int(r, "SeasonNo"));
+			return last;
 		}
 
 		public static void MakeFriends(Player a, Player b)
@@ -271,6 +291,17 @@ namespace Server
 		public static List<Player> Ranking(int rank_type)
 		{
 			return Players.Values.Where(p => p.Nick.Length > 0).OrderByDescending(p => RankScore(p, rank_type)).ThenBy(p => p.No).ToList();
+		}
+
+		// an ended season's ranking (3 SeasonGold, 6 SeasonWin) of the players who played it
+		public static long PastScore(Player p, int season, int rank_type)
+		{
+			long[] s;
+			return p.PastSeasons.TryGetValue(season, out s) ? s[rank_type == 3 ? 0 : 1] : 0;
+		}
+		public static List<Player> PastRanking(int season, int rank_type)
+		{
+			return Players.Values.Where(p => p.PastSeasons.ContainsKey(season)).OrderByDescending(p => PastScore(p, season, rank_type)).ThenBy(p => p.No).ToList();
 		}
 
 		// ---- JSON shapes the client reads ----

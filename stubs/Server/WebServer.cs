@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: HTTP on 127.0.0.1 — the CDN (ver.txt, <name>.txt,
-// <name>.compress) and the auth/game/rank web API (POST JSON under /api/v1, replies
+// <name>.compress, special/<offer image>) and the auth/game/rank web API (POST JSON under /api/v1, replies
 // {"data":{...}} or {"error":n,...}).
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace Server
 		public const int FRIEND_SEARCH_FAIL = 74001, FRIEND_MAX_COUNT_REACHED = 74004, FRIEND_ALREADY_ACK = 74006, FRIEND_ALREADY_REQ = 74007, FRIEND_STATUS_FRIEND = 74008,
 			FRIEND_STATUS_NOT_FRIEND = 74011, FRIEND_CANNOT_ADD_MYSELF = 74012, FRIEND_STATUS_NOTLOBBY = 74013;
 		public const int MAILBOX_MAIL_NOT_FOUND = 75001;
-		public const int SHOP_INVALID_PRODUCT = 76001, SHOP_PURCHASE_GET_FAIL = 76003, SHOP_LIMIT_NEXTBUYTIME = 76004, SHOP_LIMIT_BUY = 76007;
+		public const int SHOP_INVALID_PRODUCT = 76001, SHOP_PURCHASE_GET_FAIL = 76003, SHOP_LIMIT_NEXTBUYTIME = 76004, SHOP_LIMIT_BUYTIME = 76006, SHOP_LIMIT_BUY = 76007;
 		public const int BATTLE_RESULT_GET_FAIL = 80010;
 		public const int MINIGAME_CAL_FAIL = 85001;
 	}
@@ -207,6 +207,9 @@ namespace Server
 		static byte[] Cdn(string file)
 		{
 			if (file == "ver.txt") return Encoding.UTF8.GetBytes(VersionFile());
+			// a special offer's image (a Shop row's Image): a blank placeholder
+			if (file.StartsWith("special/"))
+				lock (World.Lock) return Data.Rows("Shop").Exists(x => Data.Int(x, "Rank") > 0 && "special/" + Data.Str(x, "Image") == file) ? BlankPng : null;
 			string name = Path.GetFileNameWithoutExtension(file), ext = Path.GetExtension(file);
 			byte[] packed;
 			lock (World.Lock)
@@ -219,6 +222,8 @@ namespace Server
 				return c;
 			}
 		}
+
+		static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
 		// read by fcVersionInfo.LoadInfo: key=value lines, ';' comments
 		public static string VersionFile()
@@ -235,7 +240,10 @@ namespace Server
 			sb.Append("matching_server_ip=127.0.0.1\n");
 			sb.Append("matching_server_port=" + Program.MatchingPort + "\n");
 			sb.Append("link_android=" + http + "/store\n");
-			sb.Append("offerwall_active=false\n");
+			sb.Append("offerwall_active=true\n");
+			sb.Append("special_product_url=" + http + "/special/\n");
+			sb.Append("access_terms=" + http + "/terms\n");
+			sb.Append("customer_service=support@localhost\n");
 			return sb.ToString();
 		}
 	}

@@ -15,7 +15,7 @@ namespace Game.Tests
 		static int s_next;
 		static readonly string Bin = AppContext.BaseDirectory;
 
-		public readonly int PortBase = 20000 + (Environment.ProcessId % 100) * 400 + Interlocked.Increment(ref s_next) * 30;
+		public readonly int PortBase = FreePortBase();
 		public readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
 		readonly string[] _server_args;
 		public Proc Server;
@@ -41,6 +41,26 @@ namespace Game.Tests
 				catch (SocketException) { Thread.Sleep(100); }
 			}
 			throw new Exception("server stand-in did not start:\n" + Server.Output);
+		}
+
+		// A port base whose four ports (N, N+21, N+22, N+23) are free now.
+		static int FreePortBase()
+		{
+			while (true)
+			{
+				int port_base = 20000 + (Environment.ProcessId % 100) * 400 + Interlocked.Increment(ref s_next) % 13 * 30;
+				try
+				{
+					foreach (int p in new[] { port_base, port_base + 21, port_base + 22, port_base + 23 })
+					{
+						var l = new TcpListener(System.Net.IPAddress.Loopback, p);
+						l.Start();
+						l.Stop();
+					}
+					return port_base;
+				}
+				catch (SocketException) { }
+			}
 		}
 
 		// Starts the host (again, for a second start of the same device: same data folder).

@@ -54,6 +54,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyOnTheLobbyAsksAndQuits()
+		{
+			using (var run = new GameRun())
+			{
+				var host = run.ToLobby();
+				run.Server.Send("tutorial Tester");
+				run.Server.Expect("tutorial done", 10);
+				host.Send("key Escape");
+				host.Expect("Lbl_BoxDesc: Quit the game", 10, true);
+				host.Send("click Btn_Yes");
+				Assert.True(host.WaitExit(10), host.Output);
+				run.Server.Expect("community #[0-9]+ closed", 10);
+			}
+		}
+
+		[Fact]
 		public void ANewerAppVersionForcesTheUpdate()
 		{
 			using (var run = new GameRun("--app-version", "9.0.0"))
