@@ -6,7 +6,8 @@
 //   drag <object path>         presses the object and drags it: OnDragStart, the next frame OnDragEnd where the touch is
 //                              (nothing is laid out, so every object stands at the origin)
 //   wait <seconds>             keeps running frames that long before the next line
-//   show                       prints the active screens and message boxes with their labels' texts
+//   show                       prints the active screens and message boxes with their labels' texts (and a
+//                              playing tutorial's)
 //   quit                       ends the loop as Application.Quit does
 // A path runs from a root ("StartSceneRoot/S_Scene_Start/btn_admin") or is the end of one ("btn_admin")
 // when that is unique among the active objects; "<path>#n" is the n-th active object on that path (e.g. one
@@ -128,7 +129,9 @@ static class Touch
 	{
 		foreach (GameObject go in ActiveObjects())
 		{
-			fcUIBase ui = go.GetComponent<fcUIBase>();
+			Component ui = go.GetComponent<fcUIBase>();
+			if (ui == null && fcTutorialManager.GetInst() != null && fcTutorialManager.GetInst().IsPlaying())
+				ui = go.GetComponent<fcTutorialManager>();	// the tutorial's tip and what it lifts above its dim block
 			if (ui == null || HasUIAbove(go.transform))
 				continue;
 			Console.WriteLine("[screen] " + PathOf(go.transform) + " (" + ui.GetType().Name + ")");

@@ -17,6 +17,7 @@ public class fcNetClient
     private TcpClient _client_socket;
 
     private NetworkStream _network_stream;
+    private byte[] _read_buffer;    // the current connection's, so a late read of an earlier one is told apart
     private fcE_NET_CLOSE_TYPE _net_close_type;
     private bool _is_connected;
     private fcE_NET_TYPE _net_type;
@@ -262,7 +263,7 @@ public class fcNetClient
         }
         _client_socket.ReceiveBufferSize = buffSize;
         _network_stream = _client_socket.GetStream();
-        byte[] buff = new byte[_client_socket.ReceiveBufferSize];
+        byte[] buff = _read_buffer = new byte[_client_socket.ReceiveBufferSize];
         _network_stream.BeginRead(buff, 0, buff.Length, new AsyncCallback(ReadCallback), buff);
 
         _is_connected = true;
@@ -275,6 +276,8 @@ public class fcNetClient
     void ReadCallback(IAsyncResult result)
     {
         int read_bytes = 0;
+        if (result.AsyncState != _read_buffer)
+            return;
         try
         {
             if (_network_stream == null)
@@ -288,7 +291,9 @@ public class fcNetClient
         }
         catch (Exception ex)
         {
-            NetClose(fcE_NET_CLOSE_TYPE.NetReadCallbackError, ex.Message);
+            // A read still pending when the client closes the connection itself fails too.
+            if (p_is_connected == true)
+                NetClose(fcE_NET_CLOSE_TYPE.NetReadCallbackError, ex.Message);
             return;
         }
 

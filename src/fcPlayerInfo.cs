@@ -477,6 +477,8 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 
         // 유저 정보
         _player = new fcPlayer(login_Info);
+        // whether others may watch this player's games (the observer list's toggle reads it)
+        _is_allow_observe = login_Info._is_allow_abserve;
 
         // 퀘스트 정보
         _quest_info.Init(login_Info._quest_list) ;

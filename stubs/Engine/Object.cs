@@ -158,11 +158,15 @@ namespace UnityEngine
 		// Rewrites the fields of a cloned component (or copied plain object) in place.
 		static void Remap(object target, Dictionary<object, object> map)
 		{
+			object fresh = null;
 			foreach (FieldInfo f in Fields(target.GetType()))
 			{
 				object v = f.GetValue(target);
 				if (v == null) continue;
-				object nv = Map(v, map);
+				Type t = v.GetType();
+				// a plain object of the game that the engine does not serialize: the copy holds what its field initializer makes
+				bool plain = t.Assembly == target.GetType().Assembly && t.Assembly != typeof(Object).Assembly && t.IsClass && !(v is Object) && !(v is Delegate) && !t.IsDefined(typeof(SerializableAttribute), false);
+				object nv = plain ? f.GetValue(fresh ?? (fresh = Activator.CreateInstance(target.GetType(), true))) : Map(v, map);
 				if (!ReferenceEquals(nv, v)) f.SetValue(target, nv);
 			}
 		}
@@ -199,13 +203,6 @@ namespace UnityEngine
 				object c = v.MemberwiseCloneObject();
 				map[v] = c;
 				Remap(c, map);
-				return c;
-			}
-			// a plain object the engine does not serialize: the copy holds a new one, as its field initializer makes
-			if (t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly && t.GetConstructor(Type.EmptyTypes) != null)
-			{
-				object c = Activator.CreateInstance(t);
-				map[v] = c;
 				return c;
 			}
 			return v;

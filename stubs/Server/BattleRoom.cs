@@ -22,6 +22,7 @@ namespace Server
 		public bool First, Loaded, Quit;
 		public Seat Watch;	// an observer's: the seat it watches (BattleRoom.Watchers)
 		public List<Card> Hand = new List<Card>(), Bank = new List<Card>();
+		public List<int> Next = new List<int>(), Offer = new List<int>();	// set by the operator: its next turn draws, its skill offers
 		public ulong No { get { return P != null ? P.No : 0; } }
 	}
 
@@ -69,7 +70,8 @@ namespace Server
 				s.StartGameGold = s.GameGold;
 				Seats[i] = s;
 			}
-			Seats[World.Rand(2)].First = true;
+			// a player yet to do the tutorial starts: its skill card and command steps play on turn 1
+			(Seats.FirstOrDefault(s => s.P != null && !s.P.Tutorial) ?? Seats[World.Rand(2)]).First = true;
 			foreach (var r in Data.Rows("Card")) _deck.Add(Data.Int(r, "Key"));
 			Shuffle(_deck);
 			// both stake the mission's base gold
@@ -385,6 +387,12 @@ namespace Server
 			State(GAME_START, 0, () => TurnStart(first));
 		}
 
+		// the operator deals the seat its next turn draws: the cards leave the deck until then
+		public void Deal(Seat s, IEnumerable<int> keys)
+		{
+			foreach (int k in keys) if (_deck.Remove(k)) s.Next.Add(k);
+		}
+
 		void TurnStart(Seat t)
 		{
 			Seat down = Seats.FirstOrDefault(s => s.Hp <= 0);
@@ -394,7 +402,10 @@ namespace Server
 			All(B(fcE_PACKET_TYPE_BATTLE.TURN_CHANGE_ACK).Int(_turn).Int(t.Uid));
 			State(TURN_CHANGE, 0, () =>
 			{
-				if (Give(t, ADD_TURN, Draw(Math.Min(DRAW_PER_TURN, HAND_MAX - t.Hand.Count)))) State(NEW_CARD, 0, () => Skills(t));
+				int n = Math.Min(DRAW_PER_TURN, HAND_MAX - t.Hand.Count);
+				foreach (int k in t.Next.Take(n).Reverse()) _deck.Add(k);	// drawn from the top
+				t.Next.RemoveRange(0, Math.Min(n, t.Next.Count));
+				if (Give(t, ADD_TURN, Draw(n))) State(NEW_CARD, 0, () => Skills(t));
 				else Skills(t);
 			});
 		}
@@ -405,8 +416,8 @@ namespace Server
 			SetFull(t, t.Hand.Count < HAND_MAX ? -1 : t.Full < 0 ? Data.OtherInt("FullCardAttackTurnCount", 30, 3) : Math.Max(0, t.Full - 1));
 			// MinPullSkillCount skills, drawn by SelectRate
 			var pool = Data.Rows("Skill").ToList();
-			_offer = new List<int>();
-			int count = Math.Min(5, Data.OtherInt("MinPullSkillCount", 9, 3));
+			_offer = new List<int>(t.Offer);
+			int count = _offer.Count > 0 ? 0 : Math.Min(5, Data.OtherInt("MinPullSkillCount", 9, 3));
 			while (_offer.Count < count && pool.Count > 0)
 			{
 				double total = pool.Sum(r => Rate(r)), pick = World.Rand(1000000) / 1000000.0 * total;

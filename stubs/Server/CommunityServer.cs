@@ -13,6 +13,9 @@
 //   mail <nick> <key> <n>       sends a gift by mail (MAIL_RECEIVE_ACK)
 //   tutorial <nick>             the player's tutorial counts as done (TUTORIAL_COMPLETE_ACK)
 //   wheel <nick> <slot>         the player's next big wheel draw stops on that slot (1-24)
+//   deal <nick> [foe] <card key>...  the next turn draws of the player (or its opponent) in its battle are
+//                               these cards (those still in the deck)
+//   offer <nick> [foe] <skill key>...  the skills offered to the player (or its opponent) from now on (none: random)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -140,6 +143,19 @@ namespace Server
 			for (int i = 0; i < 2 && i + 2 < w.Length; i++) long.TryParse(w[i + 2], out n[i]);
 			switch (w[0])
 			{
+				case "deal":
+				case "offer":
+				{
+					BattleRoom room = BattleServer.RoomOf(p.No);
+					if (room == null) return "not in a battle";
+					Seat seat = room.SeatOf(p.No);
+					bool foe = w.Length > 2 && w[2] == "foe";
+					if (foe) seat = room.Seats.First(x => x != seat);
+					var keys = w.Skip(foe ? 3 : 2).Select(x => int.TryParse(x, out int k) ? k : 0).ToList();
+					if (w[0] == "deal") room.Deal(seat, keys);
+					else seat.Offer = keys;
+					return w[0] + (foe ? " foe " : " ") + string.Join(" ", w[0] == "deal" ? seat.Next : seat.Offer);
+				}
 				case "jackpot":
 				{
 					long win = Math.Min(Math.Max(0, n[0]), World.Jackpot);
