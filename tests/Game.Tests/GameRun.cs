@@ -35,12 +35,8 @@ namespace Game.Tests
 			var args = new List<string> { "--port-base", PortBase.ToString(), "--data", Repo.Data };
 			args.AddRange(_server_args);
 			Server = new Proc(Path.Combine(Bin, "Server.dll"), args, null);
-			for (int i = 0; i < 150; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", PortBase)) return; }
-				catch (SocketException) { Thread.Sleep(100); }
-			}
-			throw new Exception("server stand-in did not start:\n" + Server.Output);
+			// Up once it says so: its ports are then its own, not another run's.
+			Server.Expect("listening on 127.0.0.1: http " + PortBase + ",", 15);
 		}
 
 		// A port base whose four ports (N, N+21, N+22, N+23) are free now.
@@ -48,7 +44,7 @@ namespace Game.Tests
 		{
 			while (true)
 			{
-				int port_base = 20000 + (Environment.ProcessId % 100) * 400 + Interlocked.Increment(ref s_next) % 13 * 30;
+				int port_base = 20000 + (Environment.ProcessId % 40) * 1000 + Interlocked.Increment(ref s_next) % 33 * 30;
 				try
 				{
 					foreach (int p in new[] { port_base, port_base + 21, port_base + 22, port_base + 23 })
