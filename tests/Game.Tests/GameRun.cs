@@ -44,7 +44,7 @@ namespace Game.Tests
 		{
 			while (true)
 			{
-				int port_base = 20000 + (Environment.ProcessId % 40) * 1000 + Interlocked.Increment(ref s_next) % 33 * 30;
+				int port_base = 20000 + (Environment.ProcessId % 10) * 1000 + Interlocked.Increment(ref s_next) % 33 * 30;	// below the ephemeral ports
 				try
 				{
 					foreach (int p in new[] { port_base, port_base + 21, port_base + 22, port_base + 23 })

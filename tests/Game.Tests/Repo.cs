@@ -3,6 +3,9 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+// Each test runs a host and a server in real time: two at a time keep their timers on time on a 2-core machine.
+[assembly: Xunit.CollectionBehavior(MaxParallelThreads = 2)]
+
 namespace Game.Tests
 {
 	// Where the repository is, and one persistent data folder for the in-process tests of this run.
