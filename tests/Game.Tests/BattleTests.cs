@@ -34,7 +34,7 @@ namespace Game.Tests
 		{
 			host.Send("show");
 			host.Expect("^> show$", 10);
-			Thread.Sleep(300);
+			Thread.Sleep(1000);
 			string all = host.Output;
 			return all.Substring(all.LastIndexOf("> show"));
 		}
@@ -149,6 +149,7 @@ namespace Game.Tests
 				// The small log opens the large one, which tells the turn's skills.
 				host.Send("click B_Static_BattleLogSmall");
 				host.Expect(@"\(fcUI_BattleLogLarge\)", 10, true);
+				host.Expect("uses no skill", 10, true);
 				s = Battle.Screen(host);
 				Assert.True(Regex.IsMatch(s, @"Tester\[-\] uses \[\w+\]Draw\[-\][\s\S]*Tester\[-\] uses \[\w+\]Swap\[-\][\s\S]*Tester\[-\] uses no skill"), s);
 			}

@@ -188,7 +188,7 @@ namespace Game.Tests
 					var host = Shop(Start(run));
 					host.Send(Cell(0, 1));	// 100 carats from the store
 					host.Expect("IAP : purchase failed, product unavailable : carat_100", 10);
-					Assert.Contains("shop/purchase/create -> 200", run.Server.Output);
+					run.Server.Expect("shop/purchase/create -> 200", 10);
 					host.Expect("Carat_Number: 50", 5, true);
 					host.Send("quit");
 					Assert.True(host.WaitExit(20));

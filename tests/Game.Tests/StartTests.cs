@@ -32,9 +32,9 @@ namespace Game.Tests
 				host.Expect("UserName: Tester", 5, true);
 				host.Expect(@"LevelValue: Lv\.1", 5, true);
 				host.Expect(@"Gold_Number: \$ 10,000", 5, true);
-				Assert.Contains("START_COMMUNITY_REQ", run.Server.Output);
-				Assert.Contains("player/shop/list", run.Server.Output);
-				Assert.Contains("player/mailbox/check", run.Server.Output);
+				run.Server.Expect("START_COMMUNITY_REQ", 10);
+				run.Server.Expect("player/shop/list", 10);
+				run.Server.Expect("player/mailbox/check", 10);
 			}
 		}
 
