@@ -59,6 +59,7 @@ namespace Game.Tests
 					host.Expect(@"Lbl_BoxDesc: Change the language to Deutsch\? The game will restart\.", 10, true);
 					host.Send("click Btn_Yes");
 					host.Expect("Label_Mail: Post", 60, true);
+					host.Expect("Label_Shop: Laden", 10, true);
 					Assert.Contains("GameText_DEU.compress -> 200", run.Server.Output);
 				}
 			}
