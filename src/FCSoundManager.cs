@@ -155,6 +155,7 @@ public class fcSoundManager : fcSingleton< fcSoundManager >
 
         if( is_ret == false )
         {
+            _audio_listner = null;
             return false;
         }
 
@@ -248,6 +249,9 @@ public class fcSoundManager : fcSingleton< fcSoundManager >
 
             if( _bgm_channel != null && _bgm_channel.isPlaying )
             {
+                List<SoundInfo> list_info = _sound_infos[snd_type];
+                string bgm = list_info[Random.Range(0, list_info.Count)].file_name;
+
                 float start_volume = _bgm_channel.volume;
 
                 // Fades out over change_time and then fades the new clip in over change_time. With
@@ -260,9 +264,6 @@ public class fcSoundManager : fcSingleton< fcSoundManager >
                 {
                     // This callback runs later from LeanTween, outside the try block, so
                     // exceptions here are not caught by it.
-                    List<SoundInfo> list_info = _sound_infos[snd_type];
-                    string bgm = list_info[Random.Range(0, list_info.Count)].file_name;
-
                     _bgm_channel.clip = ( Resources.Load( "Sound/BGM/" + bgm ) as AudioClip );
                     // Starts silent so that the fade-in below controls the volume.
                     _bgm_channel.volume = 0.0f;
