@@ -263,7 +263,7 @@ public static class fcStringFormat
             {
                 basicGoldSplit[1] = basicGoldSplit[1].Remove( 2 );
             }
-            if( basicGoldSplit[1].Substring( 1, 1 ).Equals( "0" ) )
+            if( basicGoldSplit[1].Length == 2 && basicGoldSplit[1].Substring( 1, 1 ).Equals( "0" ) )
             {
                 basicGoldSplit[1] = basicGoldSplit[1].Remove( 1 );
             }
