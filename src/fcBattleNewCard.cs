@@ -46,10 +46,9 @@ public class fcBattleNewCard : fcBaseState
         {
             case fcBattleManager.CardChangeState.None:
                 {
-                    // None queues nothing, yet MainProc below still runs on an empty list and
-                    // calls EndProc a second time, so EndDirection runs twice for this case.
+                    // None queues nothing, so EndProc runs here and MainProc below is not started.
                     EndProc();
-                    break;
+                    return;
                 }
             case fcBattleManager.CardChangeState.Buff:
                 {
