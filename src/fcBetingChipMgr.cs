@@ -105,6 +105,7 @@ public class fcBetingChipMgr : MonoBehaviour
 				current.Clear();
 			}
 			this._bet_chips.Clear();
+			this._throw_chips.Clear();
 			// Instant rebuild starts from the largest price not above base gold. Example: prices
 			// 1000/500/100, base gold 500, bet 1200 gives 500,500,100,100. A remainder below the
 			// smallest price is dropped.
