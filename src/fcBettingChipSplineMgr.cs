@@ -92,7 +92,7 @@ public class fcBettingChipSplineMgr : MonoBehaviour
             if (pair.Value.Equals(1.0f))
             {
                 pair.Key.transform.position = end_pos;
-                _last_object.transform.position = pair.Key.transform.localPosition;
+                _last_object.transform.position = pair.Key.transform.position;
             }
         }
     }
@@ -109,7 +109,7 @@ public class fcBettingChipSplineMgr : MonoBehaviour
 
         float x_dist = 0.35f;
 
-        float fv_y_up = 0.3f + (y2) / 2;
+        float fv_y_up = target.transform.position.y + 0.3f + (y2) / 2;
         float fv_y_up_dis = (fv_y_up - target.transform.position.y);
 
         // If the peak height is at or below the start height, gravity is zero or negative and the
