@@ -28,13 +28,15 @@ public class fcCardRankDirectionMgr : MonoBehaviour
 	#region 외부 제어 및 내부 제어 
 	public void Play(fcE_HAND_RANK_TYPE hand_rank, System.Action end_callback)
 	{
-		// Ranks with no entry run the callback at once. Mapped ranks do not run it when loading
-		// blocks play or the child is missing.
+		// Ranks with no entry run the callback at once. Mapped ranks also run a given callback at once
+		// when loading blocks play, and do not run it when the child is missing.
 		if (_direction_dic.ContainsKey(hand_rank))
 		{
             // 게임 로딩 중에는 연출을 하지 않는다
             if (fcLoadingScreen.GetInst() != null && fcLoadingScreen.GetInst()._battle_container != null && fcLoadingScreen.GetInst()._battle_container.activeInHierarchy == true)
             {
+                if (end_callback != null)
+                    end_callback();
                 return;
             }
 
