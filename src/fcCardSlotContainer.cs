@@ -69,9 +69,12 @@ public class fcCardSlotContainer : MonoBehaviour
     /// <param name="playing_card">등록시킬 카드</param>
     public void RegistCard(fcPlayingCard playing_card)
     {
-        // Uses the card count as the index, which is only the first free slot when there are no
-        // gaps. It overruns when every slot is full.
-        RegistCard(this.GetRegistCardCount(), playing_card);
+        // Uses the first gap, or the card count when there are no gaps. It overruns when every slot
+        // is full.
+        int slot_index = this.GetMinimunEmptySlot();
+        if (slot_index == int.MinValue)
+            slot_index = this.GetRegistCardCount();
+        RegistCard(slot_index, playing_card);
     }
     /// <summary>
     /// 정해진 위치에 카드를 추가한다 
