@@ -261,9 +261,9 @@ public class fcDataLoader
                                 break;
                             case fcE_DATA_TYPE.FLOAT:
                                 {
-                                    // Convert.ToSingle parses using the current culture's decimal
+                                    // Convert.ToSingle parses using the invariant culture's decimal
                                     // separator.
-                                    pDataElement.m_Data = System.Convert.ToSingle(strInfo);
+                                    pDataElement.m_Data = System.Convert.ToSingle(strInfo, System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 break;
                             case fcE_DATA_TYPE.BOOL:
