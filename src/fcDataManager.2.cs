@@ -378,9 +378,24 @@ public class fcDataManager : fcSingleton<fcDataManager>
             return true;
         }
 
-        // Only the keyed tables are cleared. Derived lists such as cards, skills and missions are
-        // not reset here.
+        // The keyed tables and the derived lists such as cards, skills and missions are
+        // reset here.
         _Clear();
+        _card_list.Clear();
+        _skill_list.Clear();
+        _hand_rank_list.Clear();
+        _mission_list.Clear();
+        _quest_list.Clear();
+        _other_data_one_list.Clear();
+        _random_group_list.Clear();
+        _item_key_info.Clear();
+        _default_item_key_list.Clear();
+        _icon_key_list.Clear();
+        _default_player_icon = 0;
+        _card_image_key_list.Clear();
+        _default_card_image_key = 0;
+        _nation_key_list.Clear();
+        _other_data = new fcOtherData();
 
         fcDataLoader tLoader = new fcDataLoader();
         // The path is given to fcLocalFileManager as is.
@@ -388,8 +403,6 @@ public class fcDataManager : fcSingleton<fcDataManager>
         {
             return false;
         }
-
-        _data_version = tLoader.p_iDataVersion;
 
         // Every table type needs a sheet named exactly as its enum member, or the whole load
         // fails.
@@ -451,6 +464,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 
         // Runs only after every list has been filled.
         _DataSort();
+        _data_version = tLoader.p_iDataVersion;
         return true;
     }
     //-------------------------------------------------------------------------------------
@@ -463,6 +477,10 @@ public class fcDataManager : fcSingleton<fcDataManager>
                 {
                     return -1;
                 }
+                if (x.p_key > y.p_key)
+                {
+                    return 1;
+                }
                 return 0;
             });
         }
@@ -474,6 +492,10 @@ public class fcDataManager : fcSingleton<fcDataManager>
                 {
                     return -1;
                 }
+                if (x.p_level > y.p_level)
+                {
+                    return 1;
+                }
                 return 0;
             });
         }
@@ -482,6 +504,10 @@ public class fcDataManager : fcSingleton<fcDataManager>
             if (x.p_select_rate < y.p_select_rate)
             {
                 return -1;
+            }
+            if (x.p_select_rate > y.p_select_rate)
+            {
+                return 1;
             }
             return 0;
         });
