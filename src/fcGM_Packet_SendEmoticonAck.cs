@@ -36,7 +36,7 @@ public class fcGM_Packet_SendEmoticonAck : fcGameMessage
 
         // The emoticon shows on P1's panel only when the sender is P1; any other sender, including
         // an unknown one, goes to P2's panel.
-        if (fcSingleton<fcBattleManager>.Instance.GetPlayer(fcBattleRoomPlayerData.PlayerSearchCondition.P1).p_player_no == player.p_player_no)
+        if (player != null && fcSingleton<fcBattleManager>.Instance.GetPlayer(fcBattleRoomPlayerData.PlayerSearchCondition.P1).p_player_no == player.p_player_no)
         {
             fcSingleton<fcUIManager>.Instance.GetUI<fcUI_BattlePlayerInfo_P1>(fcUIBase.UIType.B_Static_PlayerInfo_01).ShowEmoticon(_emoticon_key);
         }
