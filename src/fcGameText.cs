@@ -370,8 +370,8 @@ public class fcGameText : fcSingleton<fcGameText>
 
     public bool IsFilterName(string strString)
     {
-        // Returns true on every path, including empty input, so the result does not depend on the
-        // characters checked.
+        // Returns true for empty input or a disallowed character, and false when every character
+        // is allowed.
         if (strString.Length <= 0)
         {
             return true;
@@ -427,7 +427,7 @@ public class fcGameText : fcSingleton<fcGameText>
                 }
             }
         }
-        return true;
+        return false;
     }
 
     public bool IsEnglishOrNumber(string strText)
@@ -559,7 +559,7 @@ public class fcGameText : fcSingleton<fcGameText>
             send_key = "GT_Days";
             value = ChangeNegative(ts.Days).ToString();
         }
-        else if (ts.Hours != 0)
+        else if (ts.Hours != 0 || (no_day == true && ts.Days != 0))
         {
             send_key = "GT_Hours";
             if (no_day == false)
