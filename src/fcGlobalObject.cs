@@ -54,7 +54,7 @@ public class fcGlobalObject : MonoBehaviour
     void Awake()
     {
         // DestoryingCheck.
-        if (_Instance != null)
+        if (_Instance != null && _Instance != this)
         {
             Destroy(gameObject);
         }
