@@ -338,7 +338,22 @@ public class fcNetClient
             return;
         }
         
-        _network_stream.BeginRead(buff, 0, buff.Length, new AsyncCallback(ReadCallback), buff);
+        NetworkStream stream = _network_stream;
+        if (stream == null)
+            return;
+
+        try
+        {
+            stream.BeginRead(buff, 0, buff.Length, new AsyncCallback(ReadCallback), buff);
+        }
+        catch (ObjectDisposedException)
+        {
+            return;
+        }
+        catch (Exception ex)
+        {
+            NetClose(fcE_NET_CLOSE_TYPE.NetReadCallbackError, ex.Message);
+        }
     }
     //------------------------------------------------------
     public bool Dispatch()
