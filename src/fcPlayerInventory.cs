@@ -72,7 +72,7 @@ public class fcPlayerInventory
 		// 없으면 새로 등록
 		else
 		{
-			if(data_item.p_is_active)
+			if(data_item.p_is_active && (count > 0 || data_item.p_count_type == fcE_ITEM_COUNT_TYPE.NotDelete))
 			{
 				item = new fcItem(item_no , data_item , count , expire_time);
 				// Dictionary.Add cannot fail here because GetItem has just shown that the number
