@@ -689,9 +689,9 @@ public class fcPlayingCard : MonoBehaviour {
     }
     public void DeSelect( bool is_instant ) {
         if ( is_instant == false ) {
-            // The delayed hide is tied to this GameObject, so a LeanTween.cancel on the card
-            // during the 0.5 s drops it and the effect stays on.
-            LeanTween.delayedCall( gameObject, 0.5f, () => _select_effect.gameObject.SetActive( false ) );
+            // The delayed hide is tied to the select effect's GameObject, so a LeanTween.cancel on
+            // the card during the 0.5 s does not drop it.
+            LeanTween.delayedCall( _select_effect.gameObject, 0.5f, () => _select_effect.gameObject.SetActive( false ) );
         }
         else {
             _select_effect.gameObject.SetActive( false );
