@@ -115,6 +115,9 @@ public class fcRankingInfo
         if (_last_season_ranking_save_data_dic[type].p_last_update_time == System.DateTime.MinValue)
             return true;
 
+        if (_last_season_ranking_save_data_dic[type].GetRankingDataList(page) == null)
+            return true;
+
         // A category has one update time shared by all its pages. Caching any page marks every
         // cached page of that category as fresh.
         System.TimeSpan time_span = fcSingleton<fcTimer>.Instance.Now() - _last_season_ranking_save_data_dic[type].p_last_update_time;
@@ -169,9 +172,10 @@ public class fcRankingInfo
     // 지난 시즌 플레이어 랭킹 정보 갱신(랭크, 점수)
     public void UpdatePlayerRankingData(fcE_RANKING_TYPE _rank_type, int rank, long score)
     {
-        // Season gold takes the score for every ranking type, not only SeasonGold. Without a list,
+        // Season gold takes the score only for SeasonGold. Without a list,
         // nothing else changes.
-        fcSingleton<fcPlayerInfo>.Instance.p_player.p_season_gold = score;
+        if (_rank_type == fcE_RANKING_TYPE.SeasonGold)
+            fcSingleton<fcPlayerInfo>.Instance.p_player.p_season_gold = score;
 
         if (_player_last_season_ranking_info_list != null)
         {
