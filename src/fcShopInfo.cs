@@ -62,7 +62,7 @@ public class fcShopInfo
         {
             // A zero refresh time means no refresh is recorded, so this measures from MakeTime(0,
             // true) instead of adding the renewal interval.
-            return fcSingleton<fcTimer>.Instance.GetUTCTime() - fcSingleton<fcTimer>.Instance.MakeTime(0, true);
+            return fcSingleton<fcTimer>.Instance.MakeTime(0, true) - fcSingleton<fcTimer>.Instance.GetUTCTime();
         }
         else
         {
@@ -922,7 +922,7 @@ public class fcShopInfo
 
         // Only products with a nonzero rank qualify, and the key must resolve to an active
         // product.
-        if(GetShopData(_recommend_shop_key).p_rank == 0)
+        if(GetShopData(_recommend_shop_key) == null || GetShopData(_recommend_shop_key).p_rank == 0)
         {
             return false;
         }
