@@ -38,9 +38,10 @@ public class fcTimer : fcSingleton<fcTimer>
     public void Init(DateTime serverTime)
     {
         _isInit = true;
+        _utc_time = GetUTCTime();
         _setInterval = DateTime.Now;
-        // This overload leaves the UTC time and offset unchanged, so UTC values use the earlier
-        // Init.
+        // This overload keeps the offset from the earlier Init and carries its UTC time forward
+        // to now.
         _serverTime = serverTime;
 
     }
