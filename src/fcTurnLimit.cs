@@ -104,7 +104,7 @@ public class fcTurnLimit : MonoBehaviour {
             else
             {
                 _spr_lights[i].color = off_color;
-                _light_effect[i].gameObject.SetActive(false);
+                _light_effect[i].gameObject.SetActive(_player.p_full_card_turn_count == 0);
             }
         }
 
