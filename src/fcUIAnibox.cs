@@ -16,6 +16,8 @@ public class fcUIAnibox : fcUIBase {
 
     private bool _use_scale_effect_when_show = true;
 
+    private IEnumerator _disappear_routine;
+
     public override void InitComponents()
     {
         base.InitComponents();
@@ -32,7 +34,12 @@ public class fcUIAnibox : fcUIBase {
         transform.position = Vector3.zero;
         // Hide is running on the global object, so an old disappear run is stopped there before
         // the box is shown again.
-        fcGlobalObject.p_GlobalObject.StopCoroutine(DisappearAniBoxDirection());
+        if (_disappear_routine != null)
+        {
+            fcGlobalObject.p_GlobalObject.StopCoroutine(_disappear_routine);
+            _disappear_routine = null;
+            fcUI_InputBlock.GetInst().Release();
+        }
         if (_spr_input_block != null) _spr_input_block.gameObject.SetActive(false);
         _is_disappear_now = false;
         transform.localPosition = Vector3.zero; // fcUIBase.Show() 에서는 power show 로만 하지 않는 이상은 위치를 초기화 하지 않기 때문에 여기서 위치 초기화.
@@ -63,7 +70,8 @@ public class fcUIAnibox : fcUIBase {
 
         if (_spr_input_block != null) _spr_input_block.gameObject.SetActive(true);
         _is_disappear_now = true;
-        fcGlobalObject.p_GlobalObject.InvokeCoroutine(DisappearAniBoxDirection());
+        _disappear_routine = DisappearAniBoxDirection();
+        fcGlobalObject.p_GlobalObject.InvokeCoroutine(_disappear_routine);
     }
 
     /// <summary>
@@ -80,6 +88,7 @@ public class fcUIAnibox : fcUIBase {
         yield return new WaitForSeconds(0.1f);
 
         // block 풀때 depth 도 같이 체크하므로 먼저 처리해야 함.
+        _disappear_routine = null;
         fcUI_InputBlock.GetInst().Release();
 
         base.Hide();
