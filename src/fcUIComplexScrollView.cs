@@ -227,8 +227,8 @@ public class fcUIComplexScrollView : UIScrollView
         }
 
         // 모든 GridItem의 총 영역을 구했으면 Bounds 영역을 지정한다.
-        Vector3 min = new Vector3(_item_size_list[0].width / -2, -mPanel.GetViewSize().y / 2, 0);
-        Vector3 max = new Vector3(_item_size_list[0].width / 2, -total_pos_y + mPanel.GetViewSize().y + mPanel.GetViewSize().y / 2, 0);
+        Vector3 min = new Vector3(_item_size_list[0].width / -2, mPanel.GetViewSize().y / 2 - total_pos_y, 0);
+        Vector3 max = new Vector3(_item_size_list[0].width / 2, mPanel.GetViewSize().y / 2, 0);
         this.mBounds = new Bounds();
         this.mBounds.SetMinMax(min, max);
     }
