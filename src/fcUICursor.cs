@@ -30,8 +30,7 @@ public class fcUICursor : fcUI
 
     public GameObject SetObj(GameObject obj)
     {
-        NGUITools.AddChild(gameObject, obj);
-        return obj;
+        return NGUITools.AddChild(gameObject, obj);
     }
 
     public GameObject GetObj()
