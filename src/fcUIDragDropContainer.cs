@@ -38,8 +38,9 @@ public class fcUIDragDropContainer : UIDragDropContainer
 
     public void SetItem(Transform tr)
     {
-        // Every existing child is destroyed before the new item is added, so the slot never holds
+        // Every other existing child is destroyed before the new item is added, so the slot never holds
         // two items.
+        if (tr.parent == (reparentTarget != null ? reparentTarget : transform)) tr.parent = null;
         Clear();
 
         tr.parent = reparentTarget != null ? reparentTarget : transform;
