@@ -38,15 +38,15 @@ public class fcUIGradientSprite : UISprite
         {
             // In the sliced branch, the bottom-left corners take the bottom colour and the
             // top-right corners the top colour. The two mixed corners take the 50/50 mix of top
-            // and bottom without the base colour.
+            // and bottom times the base colour.
             if (y <= 1 && x <= 1) {
                 cols.Add(color * mGradientBottom);
             }
             else if (y >= 2 && x <= 1) {
-                cols.Add(Color.Lerp(mGradientTop, mGradientBottom, 0.5f));
+                cols.Add(color * Color.Lerp(mGradientTop, mGradientBottom, 0.5f));
             }
             else if (y <= 1 && x >= 2) {
-                cols.Add(Color.Lerp(mGradientTop, mGradientBottom, 0.5f));
+                cols.Add(color * Color.Lerp(mGradientTop, mGradientBottom, 0.5f));
             }
             else if (y >= 2 && x >= 2) {
                 cols.Add(color * mGradientTop);
