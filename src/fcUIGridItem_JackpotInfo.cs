@@ -41,7 +41,10 @@ public class fcUIGridItem_JackpotInfo : fcUISimpleBaseGridItem {
         // Grid child i shows hand rank i+1. Ranks are read in order until one has a save rate of
         // 0; that row is hidden and the rest are left as they are.
         for (int i = 0; i < _grid.transform.childCount; i++) {
-            fcUI_PokerHandsInfo.HandRankInfo info = _grid.transform.GetChild(i).gameObject.AddComponent<fcUI_PokerHandsInfo.HandRankInfo>();
+            fcUI_PokerHandsInfo.HandRankInfo info = _grid.transform.GetChild(i).gameObject.GetComponent<fcUI_PokerHandsInfo.HandRankInfo>();
+            if (info == null) {
+                info = _grid.transform.GetChild(i).gameObject.AddComponent<fcUI_PokerHandsInfo.HandRankInfo>();
+            }
             info.Init();
             rank_type += 1;
             if (rank_type != fcE_HAND_RANK_TYPE.Count) {
