@@ -73,9 +73,9 @@ public class fcUIGridItem_Shop : fcUISimpleBaseGridItem
     {
         // 아이템 타입에 따라서 크기가 많이 상이할 수 있기 때문에 초기화
         _product_texture.transform.localScale = Vector3.one;
-        if (_shop_data.GetSellItemInfo().p_item_type == fcE_ITEM_TYPE.PlayerIcon)
+        if (_shop_data.GetSellItemInfo() != null && _shop_data.GetSellItemInfo().p_item_type == fcE_ITEM_TYPE.PlayerIcon)
             _product_texture.transform.localScale = new Vector3(0.9f, 0.9f, 1.0f);
-        else if (_shop_data.GetSellItemInfo().p_item_type == fcE_ITEM_TYPE.CardImage)
+        else if (_shop_data.GetSellItemInfo() != null && _shop_data.GetSellItemInfo().p_item_type == fcE_ITEM_TYPE.CardImage)
             _product_texture.transform.localScale = new Vector3(0.55f, 0.8f, 1.0f);
 
         // Cleared so a reused cell does not keep the previous product's icon when no texture is
