@@ -42,9 +42,8 @@ public class fcUIM_Option_Info
 	public void SetBackgroundSound(float value)
 	{
 		_background_sound = value;
-		// Passes the music volume for both values, so setting it also sets effects to the same
-		// level until SetEffectSound is called.
-		fcSingleton<fcSoundManager>.Instance.SetVolume(_background_sound, _background_sound);
+		// Passes both volumes so changing the music level keeps the effects level.
+		fcSingleton<fcSoundManager>.Instance.SetVolume(_background_sound, _effect_sound);
 
 		fcSingleton<fcUserConfig>.Instance.SaveBackgroundSound();
 	}
