@@ -106,7 +106,7 @@ public class fcUIPart_GameInfo : fcUIPart
         string subject = string.Empty;
         // The device model and OS go in the mail body; the subject is left empty.
         string body = "\n\n\n\n________Device Model : " + SystemInfo.deviceModel + "\n\nDevice OS : " + SystemInfo.operatingSystem + "\n\n________";
-        // Subject and body are placed in the mailto link without escaping.
-        Application.OpenURL($"mailto:{mail_address}?subject={subject}&body={body}");
+        // Subject and body are percent-encoded before being placed in the mailto link.
+        Application.OpenURL($"mailto:{mail_address}?subject={System.Uri.EscapeDataString(subject)}&body={System.Uri.EscapeDataString(body)}");
     }
 }
