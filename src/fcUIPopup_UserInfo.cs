@@ -230,6 +230,10 @@ public class fcUIPopup_UserInfo : fcUIPopup
 				}
 			}
 		}
+		if (rankClassInfo == null)
+		{
+			rankClassInfo = fcSingleton<fcDataManager>.Instance.p_other_data.GetSeasonRankClassInfo(0L, 0);
+		}
 		this._season_rank_texture.mainTexture = fcSingleton<fcResourceManager>.Instance.Load<Texture>(fcResourceManager.ResourceFolderType.RankIcon, rankClassInfo._image_name);
 	}
 
