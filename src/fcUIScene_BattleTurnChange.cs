@@ -39,11 +39,14 @@ public class fcUIScene_BattleTurnChange : fcUIScene
     }
     else
     {
-      // On the opponent's turn the scene skips the animation and calls the callback at once. This
-      // throws if no callback was ever set.
+      // On the opponent's turn the scene skips the animation and calls the callback at once. No
+      // call is made if no callback was ever set.
       gameObject.SetActive(false);
 
-      _show_end_callback();
+      if( _show_end_callback != null )
+      {
+        _show_end_callback();
+      }
     }
   }
 
