@@ -81,7 +81,7 @@ public class fcUIScene_Mail : fcUIScene
 
         // Drops mail flagged as received and refreshes the view only if something changed.
         bool is_some_receive = false;
-        for (int i = 0; i < _mail_list.Count; i++) 
+        for (int i = _mail_list.Count - 1; i >= 0; i--) 
         {
             if(_mail_list[i]._is_receive == true)
             {
