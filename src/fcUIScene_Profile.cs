@@ -177,12 +177,11 @@ public class fcUIScene_Profile : fcUIScene {
     /// Only the first League entry is shown; if none exists the labels keep their previous text.
     /// </summary>
     public void RenderBattleScore() {
-        if( _fcUserInfo == null ) {
+        if( _fcUserInfo == null || _fcUserInfo.user_score_info_list == null ) {
             _record_info_label.text = fcUserScoreInfo.GetScoreToString(0, 0);
             _record_rate_label.text = fcUserScoreInfo.GetScoreRateToString(0, 0);
         } else {
-            // Assumes user_score_info_list is set whenever _fcUserInfo is; a user info with a null
-            // list throws here.
+            // Reached only when both the user info and its score list are set.
             for( int i = 0; i < _fcUserInfo.user_score_info_list.Count; i++ ) {
                 if( _fcUserInfo.user_score_info_list[i]._battle_Type == fcE_BATTLE_TYPE.League ) {
                     _record_info_label.text = _fcUserInfo.user_score_info_list[i].GetScoreToString();
