@@ -164,6 +164,8 @@ public class fcUIScrollView_NonWrap : UIScrollView
     /// </summary>
     private void CenterOn_LastShowItem()
     {
+        if (_grid_item_list.Count <= 0) return;
+        if (_last_show_grid_item_idx >= _grid_item_list.Count) _last_show_grid_item_idx = _grid_item_list.Count - 1;
         _center.CenterOn(_grid_item_list[_last_show_grid_item_idx].transform);
     }
 
@@ -287,7 +289,7 @@ public class fcUIScrollView_NonWrap : UIScrollView
         }
         else 
         {
-            MoveRelative( target_pos );
+            MoveRelative( target_pos - mTrans.localPosition );
         }
     }
 
