@@ -77,6 +77,8 @@ public class fcUITween : MonoBehaviour {
 
 		ResetBeginnig (true);
 
+		StopAllCoroutines ();
+
 		_on_finish = OnFinished;
 
 		StartCoroutine (OnFinished_Start());
@@ -120,6 +122,8 @@ public class fcUITween : MonoBehaviour {
 		}
 		
 		_on_finish = OnFinished;
+
+		StopAllCoroutines ();
 
 		foreach (UITweener iter in _tw_list) {
 			iter.PlayReverse();
