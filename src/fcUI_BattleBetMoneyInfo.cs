@@ -52,6 +52,7 @@ public class fcUI_BattleBetMoneyInfo : fcUI
     {
 		// Starts 330 units off to the right each time, so the slide-in replays even if it is
 		// already visible.
+		LeanTween.cancel(this.gameObject);
 		this.transform.localPosition = _origin_pos + new Vector3(_hide_add_pos, 0f, 0f);
 
 		base.Show(state, set_data, is_power_show);
@@ -63,7 +64,7 @@ public class fcUI_BattleBetMoneyInfo : fcUI
     }
     public override void Hide()
     {
-        // base.Hide runs only after the slide-out finishes; calling Show first does not cancel
+        // base.Hide runs only after the slide-out finishes; calling Show first cancels
         // this tween.
         LeanTween.moveLocal(this.gameObject, _origin_pos + new Vector3(_hide_add_pos, 0f, 0f), 0.5f).setEase(LeanTweenType.easeOutQuart).setOnComplete(
             ()=>
@@ -117,11 +118,11 @@ public class fcUI_BattleBetMoneyInfo : fcUI
 
                 _lbl_gold_value.color = Color.HSVToRGB(color_h, start_s, start_v);
 
-                // The difference is split into 100 steps, and any remainder below 100 is never
-                // shown mid-tween. For example, from 0 to 1,050 the steps are 10 each, and the
-                // label reads 1,040 at arg 0.99 and 1,000 at arg 1.
-                long calc_gold = (fcSingleton<fcBattleManager>.Instance.GetCurrentBettingGold() - start_gold) / 100;
-                calc_gold *= (int)(arg * 100f);
+                // The difference is split into 100 steps, and the full amount is reached at arg 1.
+                // For example, from 0 to 1,050 the label reads 1,039 at arg 0.99 and 1,050 at
+                // arg 1.
+                long calc_gold = (fcSingleton<fcBattleManager>.Instance.GetCurrentBettingGold() - start_gold);
+                calc_gold = calc_gold * (int)(arg * 100f) / 100;
 
                 calc_gold += start_gold;
                 // 십만단위에도 컴마찍어주니까 값이 무조건 변함.

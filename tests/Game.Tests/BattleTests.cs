@@ -222,6 +222,7 @@ namespace Game.Tests
 				Assert.Contains("PlayerInfo_02 (fcUI_BattlePlayerInfo_P2)\n  Lbl_UserName: ", s);
 				Assert.Equal((100 - int.Parse(preview)).ToString(), Regex.Match(s, @"PlayerInfo_02[^\[]*Lbl_HP: (\d+)").Groups[1].Value);
 				Assert.Contains("Lbl_BettingRate: +20%", host.Output);
+				Assert.Contains("Lbl_BetGold: $ 120", host.Output);	// the raise from 100 counts up to its last 20
 				Battle.Play(host, @"PlayerInfo_01[^\[]*Lbl_HP: [1-9]\d\n", 60);	// the computer hits back
 				host.Send("click B_Static_BattleLogSmall");
 				host.Expect(@"Tester\[-\] raises", 10, true);
