@@ -361,7 +361,7 @@ public class fcUI_BattlePlayerInfo : fcUI
 
 			_back_slider.value = normal_value;
 			_lbl_hp.text = ((int)arg).ToString();
-		}, start_hp, new_hp, (start_hp - new_hp) / 100f * var_change_time);
+		}, start_hp, new_hp, Mathf.Abs(start_hp - new_hp) / 100f * var_change_time);
 
 
 		// 색상변화
