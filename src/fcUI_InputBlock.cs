@@ -103,12 +103,12 @@ public class fcUI_InputBlock : fcUI
             }
         }
 
+        // The previous panel ordering is pushed on every Lock so each Release can restore it in
+        // reverse order when popups close.
+        _call_panel_info_list.Add(new Panel_Info() { _useSortingOrder = _panel.useSortingOrder, _sortingOrder = _panel.sortingOrder, _depth = _panel.depth });
+
         if (panel != null)
         {
-            // The previous panel ordering is pushed so Release can restore it in reverse order
-            // when popups close.
-            _call_panel_info_list.Add(new Panel_Info() { _useSortingOrder = _panel.useSortingOrder, _sortingOrder = _panel.sortingOrder, _depth = _panel.depth });
-
             _panel.useSortingOrder = panel.useSortingOrder;
             _panel.sortingOrder = panel.sortingOrder;
             // depth 는 _panel.SetDirty() 호출 시 CheckLayer() 호출 하고 여기서 sortingLayer 를 기준으로 정렬하므로 여기에서만 중간 depth 값을 뽑아낼 수 있다.
@@ -126,7 +126,7 @@ public class fcUI_InputBlock : fcUI
             _panel.useSortingOrder = info._useSortingOrder;
             _panel.sortingOrder = info._sortingOrder;
             _panel.depth = info._depth;
-            _call_panel_info_list.Remove(info);
+            _call_panel_info_list.RemoveAt(_call_panel_info_list.Count - 1);
         }
 
         // The count is clamped at zero below, so an extra Release cannot make it negative or leave
