@@ -67,7 +67,7 @@ public class fcUI_MiniGameReward : fcUI
         // Blanks the text and sets colour and icon by reward type. The text is filled in later by
         // RenderUI.
         _lbl_title.text = string.Empty;
-        if (_set_param._reward_type == fcUIScene_BigWheelMain.BWRewardType.CHIP)
+        if (_set_param != null && _set_param._reward_type == fcUIScene_BigWheelMain.BWRewardType.CHIP)
         {
             _lbl_reward_money_desc.text = string.Empty;
             _spr_money_icon.spriteName = "UI_Chip9";
