@@ -134,7 +134,10 @@ public class fcUI_SkillIcon : fcUI
     // touched.
     if (_skill_data == null)
     {
-      _spr_lock.gameObject.SetActive(false);
+      if( _spr_lock != null )
+      {
+        _spr_lock.gameObject.SetActive(false);
+      }
     }
     else
     {
@@ -164,7 +167,10 @@ public class fcUI_SkillIcon : fcUI
       if ( fcSingleton<fcBattleManager>.Instance.IsMyTurn() == true ) // 턴 플레이어가 카드선택
       {
         var is_possible_use_skill = fcAttackManager.IsUseSkill(_skill_data, play_player, wait_player);
-        _select_effect_enemy.gameObject.SetActive(false);
+        if( _select_effect_enemy != null )
+        {
+          _select_effect_enemy.gameObject.SetActive(false);
+        }
         
         if ( is_possible_use_skill == true )
         {
@@ -182,8 +188,11 @@ public class fcUI_SkillIcon : fcUI
       }
       else // 비턴 플레이어가 스킬선택 상대껄 보여줌.
       {
-        // This line has no null check, unlike the other uses of the player effect.
-        _select_effect_player.gameObject.SetActive(false);
+        // The player effect is hidden while the opponent chooses.
+        if( _select_effect_player != null )
+        {
+          _select_effect_player.gameObject.SetActive(false);
+        }
         _can_not_use_container.gameObject.SetActive(false);
         GetComponent<fcUIButton>().SetEnable(false);
 
