@@ -78,7 +78,7 @@ public class fcWebPacket_RequestFriendReq : fcWebPacket_Game
     }
 
     /// <summary>
-    /// Stays null if the response has no "result", and Update calls Equals on it.
+    /// Stays null if the response has no "result", and Update then treats it as a failure.
     /// </summary>
     string _is_success_value;
     public override void Deserialize(Dictionary<string, object> data_info)
@@ -88,7 +88,7 @@ public class fcWebPacket_RequestFriendReq : fcWebPacket_Game
 
     public override void Update()
     {
-        if (this._is_success_value.Equals("True") == true)
+        if ("True".Equals(this._is_success_value) == true)
         {
             // Only the Search tab is redrawn, with the requested player number so that its row can
             // update. The other tabs are left as they are.
@@ -306,7 +306,7 @@ public class fcWebPacket_DeleteFriendReq : fcWebPacket_Game
     /// </summary>
     public override void Update()
     {
-        if (this._is_success_value.Equals("True") == true && fcSingleton<fcUIManager>.Instance.p_current_run_ui_scene.GetUIType() == fcUIBase.UIType.M_Scene_Friend )
+        if ("True".Equals(this._is_success_value) == true && fcSingleton<fcUIManager>.Instance.p_current_run_ui_scene.GetUIType() == fcUIBase.UIType.M_Scene_Friend )
         {
             switch(fcUIScene_Friends._cur_tab)
             {
