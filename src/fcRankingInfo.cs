@@ -207,8 +207,8 @@ public class fcRankingInfo
             }
         }
 
-        // Returns null when the list has no SeasonGold entry, so callers must handle null.
-        return null;
+        // A list with no SeasonGold entry counts as rank 0, as with no list.
+        return fcSingleton<fcDataManager>.Instance.p_other_data.GetSeasonRankClassInfo(fcSingleton<fcPlayerInfo>.Instance.p_player.p_season_gold, 0);
     }
 
 
