@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// The card battle through the host against the server stand-in's computer opponent. The tutorial a new player's
-	// first battle plays (issue 16) is marked done first; the operator's "deal" and "offer" stack the draws and the
+	// first battle plays is marked done first; the operator's "deal" and "offer" stack the draws and the
 	// skill offers where a job needs a given hand or skill. Each class runs its own battle, in parallel.
 	static class Battle
 	{

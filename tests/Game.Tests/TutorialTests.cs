@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The first-game tutorial of a new player (issue 16): ENTER in the lobby, SKILLCARD, COMMAND_BUTTON and ATTACKABLE
+	// The first-game tutorial of a new player: ENTER in the lobby, SKILLCARD, COMMAND_BUTTON and ATTACKABLE
 	// in the first battle, HIT on the opponent's turn, then the final dialog. Each tip waits for a tap on it.
 	static class Tutorial
 	{
