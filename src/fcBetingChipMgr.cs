@@ -34,23 +34,23 @@ public class fcBetingChipMgr : MonoBehaviour
 		this._land_chip_mat.SetFloat("_Stencil", 0f);
 		this._land_chip_mat.SetFloat("_StencilOp", 0f);
 		fcBettingChipSlotMgr.GetInst().Init();
-		foreach (List<GameObject> current in this._bet_chips.Values)
+		foreach (List<GameObject> chips in this._bet_chips.Values)
 		{
-			for (int i = 0; i < current.Count; i++)
+			for (int i = 0; i < chips.Count; i++)
 			{
-				if (current[i] != null)
+				if (chips[i] != null)
 				{
-					Object.Destroy( current[i].gameObject);
+					Object.Destroy( chips[i].gameObject);
 				}
 			}
-			current.Clear();
+			chips.Clear();
 		}
 		this._bet_chips.Clear();
-		foreach (KeyValuePair<int, GameObject> current2 in this._throw_chips)
+		foreach (KeyValuePair<int, GameObject> throw_chip in this._throw_chips)
 		{
-			if (current2.Value != null)
+			if (throw_chip.Value != null)
 			{
-				Object.Destroy( current2.Value.gameObject);
+				Object.Destroy( throw_chip.Value.gameObject);
 			}
 		}
 		this._throw_chips.Clear();
@@ -60,17 +60,17 @@ public class fcBetingChipMgr : MonoBehaviour
 		{
 			this._price_list = new List<int>();
 			Dictionary<int, string> bettingChipInfo = fcSingleton<fcDataManager>.Instance.p_other_data.GetBettingChipInfo();
-			foreach (KeyValuePair<int, string> current3 in bettingChipInfo)
+			foreach (KeyValuePair<int, string> chip_info in bettingChipInfo)
 			{
-				if (this._chip_dic.ContainsKey(current3.Key))
+				if (this._chip_dic.ContainsKey(chip_info.Key))
 				{
 					continue;
 				}
-				GameObject gameObject = Object.Instantiate( Resources.Load("GameChip/" + current3.Value) as GameObject);
-				gameObject.gameObject.SetActive( false);
-				gameObject.transform.SetParent(base.transform);
-				this._chip_dic.Add(current3.Key, gameObject);
-				this._price_list.Add(current3.Key);
+				GameObject chip = Object.Instantiate( Resources.Load("GameChip/" + chip_info.Value) as GameObject);
+				chip.SetActive( false);
+				chip.transform.SetParent(base.transform);
+				this._chip_dic.Add(chip_info.Key, chip);
+				this._price_list.Add(chip_info.Key);
 			}
 			// Sorts prices in descending order. Index 0 is the largest chip and the last index is
 			// the smallest.
@@ -95,44 +95,44 @@ public class fcBetingChipMgr : MonoBehaviour
 		LeanTween.cancel(base.gameObject);
 		if (is_instance)
 		{
-			foreach (List<GameObject> current in this._bet_chips.Values)
+			foreach (List<GameObject> chips in this._bet_chips.Values)
 			{
-				for (int i = 0; i < current.Count; i++)
+				for (int i = 0; i < chips.Count; i++)
 				{
-					LeanTween.cancel( current[i].gameObject);
-					Object.Destroy( current[i].gameObject);
+					LeanTween.cancel( chips[i].gameObject);
+					Object.Destroy( chips[i].gameObject);
 				}
-				current.Clear();
+				chips.Clear();
 			}
 			this._bet_chips.Clear();
 			this._throw_chips.Clear();
 			// Instant rebuild starts from the largest price not above base gold. Example: prices
 			// 1000/500/100, base gold 500, bet 1200 gives 500,500,100,100. A remainder below the
 			// smallest price is dropped.
-			int num = (int)fcSingleton<fcBattleManager>.Instance.p_data_mission.p_base_gold;
+			int price = (int)fcSingleton<fcBattleManager>.Instance.p_data_mission.p_base_gold;
 			for (int j = 0; j < this._price_list.Count; j++)
 			{
-				if (this._price_list[j] <= num)
+				if (this._price_list[j] <= price)
 				{
-					num = this._price_list[j];
-					while (bet_money >= num)
+					price = this._price_list[j];
+					while (bet_money >= price)
 					{
-						fcBettingChipSlot targetSlot = fcBettingChipSlotMgr.GetInst().GetTargetSlot(num);
+						fcBettingChipSlot targetSlot = fcBettingChipSlotMgr.GetInst().GetTargetSlot(price);
 						if (targetSlot != null)
 						{
-							Vector3 pos = targetSlot.transform.position + new Vector3(0f, (float)targetSlot._chip_count * 0.009f + 0.004f, 0f);
-							GameObject gameObject = this.MakeChip(num);
-							gameObject.transform.position = pos;
-							gameObject.transform.localEulerAngles = new Vector3(-90f, (float)UnityEngine.Random.Range(0, 45), 0f);
-							ExRigidbody.SetEnable( gameObject.GetComponent<Rigidbody>(), false);
-							targetSlot.RegistChip(num,  gameObject.GetComponent<ShadowProjector>());
-							 gameObject.GetComponent<MeshRenderer>().sharedMaterial = this._land_chip_mat;
-							this.AddChip(num, gameObject);
-							targetSlot.SetLastShadow(gameObject.GetComponent<ShadowProjector>());
+							Vector3 pos = targetSlot.transform.position + new Vector3(0f, targetSlot._chip_count * CHIP_HEIGHT + CHIP_START_POS_Y, 0f);
+							GameObject chip = this.MakeChip(price);
+							chip.transform.position = pos;
+							chip.transform.localEulerAngles = new Vector3(-90f, UnityEngine.Random.Range(0, 45), 0f);
+							ExRigidbody.SetEnable( chip.GetComponent<Rigidbody>(), false);
+							targetSlot.RegistChip(price,  chip.GetComponent<ShadowProjector>());
+							 chip.GetComponent<MeshRenderer>().sharedMaterial = this._land_chip_mat;
+							this.AddChip(price, chip);
+							targetSlot.SetLastShadow(chip.GetComponent<ShadowProjector>());
 						}
 						// The bet is reduced even when no slot is found, so that chip is simply
 						// skipped.
-						bet_money -= num;
+						bet_money -= price;
 					}
 				}
 			}
@@ -140,56 +140,56 @@ public class fcBetingChipMgr : MonoBehaviour
 		else
 		{
 			this._is_bet_delay = true;
-			LeanTween.delayedCall(base.gameObject, 1f, delegate
+			LeanTween.delayedCall(base.gameObject, BET_DELAY, delegate
 			{
 				this._is_bet_delay = false;
 			});
 			// Totals the value of chips already bet. No more chips are thrown once it reaches the
 			// battle gold.
-			long num2 = 0L;
-			using (Dictionary<int, List<GameObject>>.Enumerator enumerator4 = this._bet_chips.GetEnumerator())
+			long bet_total = 0L;
+			using (Dictionary<int, List<GameObject>>.Enumerator enumerator = this._bet_chips.GetEnumerator())
 			{
-				while (enumerator4.MoveNext())
+				while (enumerator.MoveNext())
 				{
-					KeyValuePair<int, List<GameObject>> current2 = enumerator4.Current;
-					num2 += (long)(current2.Key * current2.Value.Count);
+					KeyValuePair<int, List<GameObject>> bet = enumerator.Current;
+					bet_total += bet.Key * bet.Value.Count;
 				}
 			}
-			if (num2 >= fcSingleton<fcBattleManager>.Instance.GetBattleGold())
+			if (bet_total >= fcSingleton<fcBattleManager>.Instance.GetBattleGold())
 			{
 				return;
 			}
-			int item = this._price_list[this._price_list.Count - 1];
+			int min_price = this._price_list[this._price_list.Count - 1];
 			List<KeyValuePair<int, GameObject>> maked_chips = new List<KeyValuePair<int, GameObject>>();
 			// Greedy split: each pass takes the largest price the remainder still covers.
-			while (bet_money >= item)
+			while (bet_money >= min_price)
 			{
-				int num3 = 0;
+				int price = 0;
 				for (int k = 0; k < this._price_list.Count; k++)
 				{
 					if (bet_money >= this._price_list[k])
 					{
-						num3 = this._price_list[k];
+						price = this._price_list[k];
 						break;
 					}
 				}
-				bet_money -= num3;
-				GameObject gameObject2 = this.MakeChip(num3);
-				if (gameObject2 != null)
+				bet_money -= price;
+				GameObject chip = this.MakeChip(price);
+				if (chip != null)
 				{
-					this.AddChip(num3, gameObject2);
-					maked_chips.Add(new KeyValuePair<int, GameObject>(num3, gameObject2));
+					this.AddChip(price, chip);
+					maked_chips.Add(new KeyValuePair<int, GameObject>(price, chip));
 				}
 			}
 			// A remainder below the smallest price becomes one extra smallest chip. Example:
 			// prices 100/50/10, bet 175 gives 100,50,10,10 and a 10 for the last 5.
-			if ((float)bet_money > 0f)
+			if (bet_money > 0)
 			{
-				GameObject gameObject3 = this.MakeChip(item);
-				if (gameObject3 != null)
+				GameObject chip = this.MakeChip(min_price);
+				if (chip != null)
 				{
-					this.AddChip(item, gameObject3);
-					maked_chips.Add(new KeyValuePair<int, GameObject>(item, gameObject3));
+					this.AddChip(min_price, chip);
+					maked_chips.Add(new KeyValuePair<int, GameObject>(min_price, chip));
 				}
 			}
 			// The drop sound depends on the count: 1, 2, 3–4, or 5 and more.
@@ -214,37 +214,37 @@ public class fcBetingChipMgr : MonoBehaviour
 			});
 			for (int l = 0; l < maked_chips.Count; l++)
 			{
-				Vector3 zero = Vector3.zero;
-				Vector3 a = Vector3.zero;
-				float min = 3.8f;
-				float max = 4f;
-				Vector3 a2 = Vector3.zero;
-				float min2 = 1f;
-				float max2 = 3000f;
+				Vector3 drop_pos = Vector3.zero;
+				Vector3 force = Vector3.zero;
+				float min_force = 3.8f;
+				float max_force = 4f;
+				Vector3 torque = Vector3.zero;
+				float min_torque = 1f;
+				float max_torque = 3000f;
 				// Each player throws from their own drop point in opposite directions, with spin
 				// around the opposite axis.
 				if (fcSingleton<fcBattleManager>.Instance.IsMyBattleUID(wait_player_id))
 				{
-					zero = fcCardSlotMgr.GetInst()._p1_coin_drop_pos.position;
-					a = Vector3.forward;
-					a2 = Vector3.right;
+					drop_pos = fcCardSlotMgr.GetInst()._p1_coin_drop_pos.position;
+					force = Vector3.forward;
+					torque = Vector3.right;
 				}
 				else
 				{
-					zero = fcCardSlotMgr.GetInst()._p2_coin_drop_pos.position;
-					a = Vector3.back;
-					a2 = Vector3.left;
+					drop_pos = fcCardSlotMgr.GetInst()._p2_coin_drop_pos.position;
+					force = Vector3.back;
+					torque = Vector3.left;
 				}
-				zero += new Vector3(UnityEngine.Random.Range(-0.15f, 0.15f), 0f, 0f);
-				a *= UnityEngine.Random.Range(min, max);
-				a2 *= UnityEngine.Random.Range(min2, max2);
-				maked_chips[l].Value.transform.position = zero;
+				drop_pos += new Vector3(UnityEngine.Random.Range(-0.15f, 0.15f), 0f, 0f);
+				force *= UnityEngine.Random.Range(min_force, max_force);
+				torque *= UnityEngine.Random.Range(min_torque, max_torque);
+				maked_chips[l].Value.transform.position = drop_pos;
 				maked_chips[l].Value.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
-				Rigidbody component = maked_chips[l].Value.GetComponent<Rigidbody>();
-				component.AddForce(a, ForceMode.VelocityChange);
-				component.AddTorque(a2, ForceMode.VelocityChange);
-				component.drag = 0f;
-				component.angularDrag = 0f;
+				Rigidbody body = maked_chips[l].Value.GetComponent<Rigidbody>();
+				body.AddForce(force, ForceMode.VelocityChange);
+				body.AddTorque(torque, ForceMode.VelocityChange);
+				body.drag = 0f;
+				body.angularDrag = 0f;
 			}
 			for (int m = 0; m < maked_chips.Count; m++)
 			{
@@ -285,23 +285,23 @@ public class fcBetingChipMgr : MonoBehaviour
 		{
 			return -x.Value.transform.localPosition.x;
 		}).ToList<KeyValuePair<int, GameObject>>();
-		int num = -2147483648;
+		int move_index = int.MinValue;
 		// Picks the first chip, in descending x order, that still has velocity, otherwise the last
-		// one. The list is non-empty here, so num is always set.
+		// one. The list is non-empty here, so move_index is always set.
 		for (int j = 0; j < this._throw_chips.Count; j++)
 		{
-			num = j;
+			move_index = j;
 			if (this._throw_chips[j].Value.GetComponent<Rigidbody>().velocity != Vector3.zero)
 			{
 				break;
 			}
 		}
-		if (num == -2147483648)
+		if (move_index == int.MinValue)
 		{
 			return;
 		}
-		this.SplineChip(this._throw_chips[num].Key, this._throw_chips[num].Value);
-		this._throw_chips.RemoveAt(num);
+		this.SplineChip(this._throw_chips[move_index].Key, this._throw_chips[move_index].Value);
+		this._throw_chips.RemoveAt(move_index);
 	}
 	/// <summary>
 	/// With no slot for the price, the chip goes to the centre slot and is not registered there.
@@ -316,12 +316,12 @@ public class fcBetingChipMgr : MonoBehaviour
 			
 			// Height stacks on the chips already in the slot. Example: 3 chips gives 3*0.009+0.004
 			// = 0.031.
-			Vector3 dest_pos = targetSlot.transform.position + new Vector3(0f, (float)targetSlot._chip_count * 0.009f + 0.004f, 0f);
+			Vector3 dest_pos = targetSlot.transform.position + new Vector3(0f, targetSlot._chip_count * CHIP_HEIGHT + CHIP_START_POS_Y, 0f);
 			fcBettingChipSplineMgr.GetInst().MoveObject( target, dest_pos, targetSlot, true);
 		}
 		else
 		{
-			Vector3 dest_pos = targetSlot.transform.position + new Vector3(0f, (float)targetSlot._chip_count * 0.009f + 0.004f, 0f);
+			Vector3 dest_pos = targetSlot.transform.position + new Vector3(0f, targetSlot._chip_count * CHIP_HEIGHT + CHIP_START_POS_Y, 0f);
 			fcBettingChipSplineMgr.GetInst().MoveObject( target, dest_pos, targetSlot, false);
 			targetSlot.RegistChip(price, target.GetComponent<ShadowProjector>());
 		}
@@ -349,12 +349,12 @@ public class fcBetingChipMgr : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject =  Object.Instantiate(this._chip_dic[price]);
-		gameObject.transform.SetParent(base.transform);
-		gameObject.transform.localScale = new Vector3(1f, 1f, 0.6f);
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.gameObject.SetActive( true);
-		return gameObject;
+		GameObject chip =  Object.Instantiate(this._chip_dic[price]);
+		chip.transform.SetParent(base.transform);
+		chip.transform.localScale = new Vector3(1f, 1f, 0.6f);
+		chip.transform.localEulerAngles = Vector3.zero;
+		chip.SetActive( true);
+		return chip;
 	}
 	private void AddChip(int price, GameObject chip)
 	{
