@@ -200,17 +200,13 @@ public class fcUIPopup_UserInfo : fcUIPopup
 	}
 
 	/// <summary>
-	/// Picks the season rank icon. With an empty or null list it uses the rank class for score 0
-	/// and rank 0.
+	/// Picks the season rank icon. With a null list, or one without a SeasonGold entry, it uses the
+	/// rank class for score 0 and rank 0.
 	/// </summary>
 	private void RenderSeasonRank(List<fcRankingData> datas)
 	{
 		fcSeasonRankClassInfo rankClassInfo = null;
-		if (datas == null || datas.Count == 0)
-		{
-			rankClassInfo = fcSingleton<fcDataManager>.Instance.p_other_data.GetSeasonRankClassInfo(0L, 0);
-		}
-		else
+		if (datas != null)
 		{
 			for (int i = 0; i < datas.Count; i++)
 			{
