@@ -48,10 +48,11 @@ public static class string_Expension
         return strReturn;
     }
 
-    public static void ConvertString(this string strString, char[] strParam)
+    public static string ConvertString(this string strString, char[] strParam)
     {
         var param = new string(strParam);
-        strString = param.Substring(0, param.IndexOf('\0'));        
+        int null_index = param.IndexOf('\0');
+        return null_index >= 0 ? param.Substring(0, null_index) : param;
     }
 
     /// <summary>

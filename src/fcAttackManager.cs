@@ -808,7 +808,7 @@ public class fcAttackManager : fcSingleton<fcAttackManager>
 		{
 			//방어측에서 이긴 경우 다음 금액을 넘어가는지 체크해 줘야 한다
 			//상대 금액이 부족한 경우엔 상대 소지금액으로 변경되어서 보내지니까 반대로 체크해서..
-			long add_gold = next_betting_gold - current_betting_gold;
+			long add_gold = calc_gold - current_betting_gold;
 			if ( add_gold > target_player.p_game_gold)
 			{
 				add_gold = target_player.p_game_gold;			

@@ -328,9 +328,8 @@ public class fcLoadingScreen : MonoBehaviour {
         _lbl_p1_name.text = me._user_name;
         _lbl_p1_lv.text = me._user_level;
         fcDataInfoItem p1_icon = fcPlayerInfo.Instance.p_portrait_info.GetItem(fcE_ITEM_TYPE.PlayerIcon, me._user_icon_key);
-        // GetItem's result is used without a null check, so an icon key with no portrait entry
-        // throws here and stops the coroutine.
-        _p1_face.mainTexture = fcResourceManager.Instance.Load<Texture>(fcResourceManager.ResourceFolderType.PlayerIcon, p1_icon.p_image);
+        // An icon key with no portrait entry leaves the face empty.
+        _p1_face.mainTexture = p1_icon != null ? fcResourceManager.Instance.Load<Texture>(fcResourceManager.ResourceFolderType.PlayerIcon, p1_icon.p_image) : null;
         fcDataInfoCountry p1_country_info = fcPlayerInfo.Instance.p_country_info.GetCountry(me._user_nation_key);
         if (p1_country_info != null)
         {
@@ -347,7 +346,7 @@ public class fcLoadingScreen : MonoBehaviour {
         _lbl_p2_name.text = enemy._user_name;
         _lbl_p2_lv.text = enemy._user_level;
         fcDataInfoItem p2_icon = fcPlayerInfo.Instance.p_portrait_info.GetItem(fcE_ITEM_TYPE.PlayerIcon, enemy._user_icon_key);
-        _p2_face.mainTexture = fcResourceManager.Instance.Load<Texture>(fcResourceManager.ResourceFolderType.PlayerIcon, p2_icon.p_image);
+        _p2_face.mainTexture = p2_icon != null ? fcResourceManager.Instance.Load<Texture>(fcResourceManager.ResourceFolderType.PlayerIcon, p2_icon.p_image) : null;
         fcDataInfoCountry p2_country_info = fcPlayerInfo.Instance.p_country_info.GetCountry(enemy._user_nation_key);
         if (p2_country_info != null)
         {
