@@ -50,9 +50,7 @@ public static class string_Expension
 
     public static string ConvertString(this string strString, char[] strParam)
     {
-        var param = new string(strParam);
-        int null_index = param.IndexOf('\0');
-        return null_index >= 0 ? param.Substring(0, null_index) : param;
+        return fcNetManager.ConvertString(strParam);
     }
 
     /// <summary>

@@ -397,8 +397,8 @@ namespace Game.Tests
 		public void TheDefendersRaiseStaysWithinItsGold()
 		{
 			// 120 gold does not reach the asked 130 but covers the least step (110): the raise is all it has.
-			var defender = new fcPlayer("P", 0, 0, 120, 1, 1) { p_game_gold = 120 };
-			var attacker = new fcPlayer("F", 0, 0, 1000, 2, 2) { p_game_gold = 1000, p_first_player = true };
+			var defender = new fcPlayer("P", 0, 0, 0, 1, 1) { p_game_gold = 120 };
+			var attacker = new fcPlayer("F", 0, 0, 0, 2, 2) { p_game_gold = 1000, p_first_player = true };
 			Assert.Equal(120, fcAttackManager.GetCalculateNextBettingGold(defender, attacker, 100, 130));
 		}
 
